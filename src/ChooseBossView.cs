@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class ChooseBossView : UIBaseView
+{
+    public UIGridContainer personBtnContainer;
+    public UIGridContainer personHeadContainer;
+
+    void Awake()
+    {
+        
+    }
+
+    public override void Show()
+    {
+        base.Show();
+
+        SoundManager.Instance.playBGM(SoundType.BGMForUI);
+        personBtnContainer.UpdateContainer();
+        personHeadContainer.UpdateContainer();
+    }
+
+    public void Advance()
+    {
+        Show();
+        // The carousel scrolls to the next head only while levels remain; Config.level works as a
+        // zero-based index here.
+        if (Config.level < Config.LevelNum)
+        {
+            ((PersonHeadContainer)personHeadContainer).Spring(Config.level);
+        }
+    }
+
+    public void Back()
+    {
+        this.Hide();
+        ViewHelp.GetView<MainMenuView>().Show();
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Item message code, byte-sized like the other packet code enums.
+/// </summary>
+public enum ItemPacket : byte
+{
+	ItemUpdate  = 0x80,
+	
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Order container for pass-condition sprites; adds nothing of its own.
+/// </summary>
+public class PassConditionSpriteHelper : UIOrderContainer
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour beyond UIBaseView.
+/// </summary>
+public class ResolutionCullView : UIBaseView
+{
+}

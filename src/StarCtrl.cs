@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Order container that shows a count of star children.
+/// </summary>
+public class StarCtrl : UIOrderContainer {
+
+}

@@ -1,0 +1,14 @@
+using System;
+
+/// <summary>
+/// Flags use only bits 24 to 26, so OR-ing them leaves the lower 24 bits untouched.
+/// </summary>
+[Flags]
+public enum tk2dTileFlags
+{
+	None 	= 0,
+
+	FlipX 	= 0x01000000,
+	FlipY 	= 0x02000000,
+	Rot90 	= 0x04000000,
+}
