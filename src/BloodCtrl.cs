@@ -58,7 +58,7 @@ public class BloodCtrl : MonoBehaviour
         ClearBlood();
         for (int i = 0; i < BLOOD_NUM; i++)
         {
-            var go = PoolManager.Instance.InitByLP("Blood", "Blood_" + i, tranBloodContainer, new Vector3(i*40,0,0));
+            var go = Instance.InitByLP("Blood", "Blood_" + i, tranBloodContainer, new Vector3(i*40,0,0));
             var blood = go.GetComponent<BloodUnit>();
             listBloods.Add(blood);
         }

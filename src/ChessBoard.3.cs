@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Timers;
-using DG.Tweening;
-using SimpleJSON;
 
 public partial class ChessBoard : FLEventDispatcherMono
 {

@@ -1,15 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using PureMVC.Utility;
 using System.Collections.Generic;
-using AppScriptLibrary.FlyMessage;
-using PureMVC.Patterns;
-using PureMVC.Interfaces;
-using AppScriptLibrary.AppProxy;
-using vo;
-using base_helper;
-using icact;
 
 public partial class ChessBoard : FLEventDispatcherMono
 {
@@ -1135,7 +1127,7 @@ public partial class ChessBoard : FLEventDispatcherMono
         return true;
     }
 
-    public Vector2 GetDirChess(Vector2 pos, ChessDirection dir, int dis)
+    public Vector2 GetDirChess(Vector2 pos, ChessDirection dir, int dis = 1)
     {
         Vector2 destVector2 = ChessBoardHelper.GetChessDirPos(pos, dir, dis);
         if (JudgeVector2InRange(destVector2))

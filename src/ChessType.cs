@@ -10,6 +10,7 @@ public enum ChessType
     YELLOW = 3,
     CYAN = 4,
     PURPLE = 5,
+    WARP = 6,               //bound: normal colours are below it (GameConfig.JudgeIfNormalChess)
 
     BLOCK = 100,            //半透明棋盘
     RAINBOW = 101,          //彩虹棋子

@@ -265,17 +265,17 @@ public class GameManager : UIBaseView
 	
 	private void SendRankRecordToServer()
     {
-		NetMessage.RankType rankType = NetMessage.RankType.EndlesseClassic;
+		NetMessage.RankType rankType = NetMessage.RankType.DeathMode;
 		switch(Config.mode)
 		{
 			case GameMode.DeathMode:
-				rankType = NetMessage.RankType.EndlesseClassic;
+				rankType = NetMessage.RankType.DeathMode;
 				break;
 			case GameMode.MoveMode:
-				rankType = NetMessage.RankType.EndlesseMove;
+				rankType = NetMessage.RankType.MoveMode;
 				break;
 			case GameMode.TimeMode:
-				rankType = NetMessage.RankType.EndlesseTime;
+				rankType = NetMessage.RankType.TimeMode;
 				break;
 		}
 		print("send Endless ");

@@ -9,4 +9,7 @@ public enum GameMode
     TimeMode = 3,
     MoveMode = 4,
 	EditorMode = 5,
+    NormalMode = LevelMode,
+    TutorialMode = LevelMode,
+    Level = LevelMode,
 }

@@ -4,11 +4,8 @@ using System.Collections;
 
 using System.Collections.Generic;
 
-using MyData;
 
 using System;
-using MyData.DataService;
-using MyData.DataService.Data;
 
 /// <summary>
 /// Editor scene controller that owns the level procedure list and the game guide list, and writes

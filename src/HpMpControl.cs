@@ -90,7 +90,7 @@ public class HpMpControl : MonoBehaviour
         GameObject gameObj = GameObjPool.instance.GetGameObj("BloodFly", true);
         if(gameObj == null)
         {
-            gameObj = Prefabs.Instance.Init("BloodFly", "BloodFly", transform, null);
+            gameObj = Instance.Init("BloodFly", "BloodFly", transform, null);
         }
 
         // The pooled object is parented here and zeroed, so it starts at this control's origin.

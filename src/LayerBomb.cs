@@ -29,7 +29,7 @@ public class LayerBomb
 
     public LayerBomb(
         int run, float time, int seq, int hurt, int score, int bombRound, 
-        Chess bombChess, Vector2 bombPos, Vector2 rootPos, BombType type, LayerBomb preLayerBomb, ShapeJudgeResult sr)
+        Chess bombChess, Vector2 bombPos, Vector2 rootPos, BombType type, LayerBomb preLayerBomb, ShapeJudgeResult sr = null)
     {
         this.run = run;
         this.time = time;

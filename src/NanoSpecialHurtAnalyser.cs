@@ -4,6 +4,7 @@ public class NanoSpecialHurtAnalyser
 {
     public int rainbowSuckHurt;
     public List<int> suckHurtList = new List<int>();
+    public static NanoSpecialHurtAnalyser instance { get { return SingletonO<NanoSpecialHurtAnalyser>.instance; } }
 
 	public NanoSpecialHurtAnalyser ()
 	{

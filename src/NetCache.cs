@@ -142,7 +142,7 @@ public class NetCache : FLEventDispatcherMono {
         // A reply of another type would make res null and throw on the next line.
         NetMessage.Login_Res res = data as NetMessage.Login_Res;
         
-        if (res.result == NetMessage.LoginResult.SUCC) {
+        if (res.result == NetMessage.LoginResult.LOGIN_SUCCESS) {
             Debug.Log("login success !");
             if (onOpen != null) onOpen(true);
         } else {
@@ -237,7 +237,7 @@ public class NetCache : FLEventDispatcherMono {
         
         print("ask :" + level + " level  rank info ");
         getRankList.level = level;
-        getRankList.type = NetMessage.RankType.LEVEL;
+        getRankList.type = NetMessage.RankType.LevelMode;
         getRankList.range = NetMessage.RankRange.ALL;
         getRankList.start = 1;
         getRankList.count = 10;
@@ -255,13 +255,13 @@ public class NetCache : FLEventDispatcherMono {
         // with the default rank type.
         switch (mode) {
             case GameMode.DeathMode:
-                getRankList.type = NetMessage.RankType.ENDLESS;
+                getRankList.type = NetMessage.RankType.DeathMode;
                 break;
             case GameMode.MoveMode:
-                getRankList.type = NetMessage.RankType.MOVE;
+                getRankList.type = NetMessage.RankType.MoveMode;
                 break;
             case GameMode.TimeMode:
-                getRankList.type = NetMessage.RankType.TIME;
+                getRankList.type = NetMessage.RankType.TimeMode;
                 break;
         }
 

@@ -27,18 +27,18 @@ public class OtherModeEndView : MonoBehaviour
         #region 网络连接
         if (SingletonM<NetCache>.instance.isOpened)
         {
-            // Decaying is the default kept for any mode other than the three listed.
-            NetMessage.RankType type = NetMessage.RankType.Decaying;
+            // DeathMode is the default kept for any mode other than the three listed.
+            NetMessage.RankType type = NetMessage.RankType.DeathMode;
             switch (Config.mode)
             {
                 case GameMode.DeathMode:
-                    type = NetMessage.RankType.Decaying;
+                    type = NetMessage.RankType.DeathMode;
                     break;
                 case GameMode.MoveMode:
-                    type = NetMessage.RankType.HeightRun;
+                    type = NetMessage.RankType.MoveMode;
                     break;
                 case GameMode.TimeMode:
-                    type = NetMessage.RankType.SpringFestivalCounterMode;
+                    type = NetMessage.RankType.TimeMode;
                     break;
             }
 

@@ -1,7 +1,6 @@
 using System;
 
 
-public delegate void SC_DELEGATE(ProtoBuf.IExtensible data);
 
 /// <summary>
 /// Dispose pattern base class: SelfDispose runs at most once, whether called directly or from the

@@ -3,7 +3,6 @@ using System.Threading;
 using UnityEngine;
 
 
-public delegate void DISCONNECT(string msg);
 
 /// <summary>
 /// Manages connect threads around TAsyncTcpClient and forwards its events and send and receive

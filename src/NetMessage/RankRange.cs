@@ -1,0 +1,5 @@
+namespace NetMessage {
+    public enum RankRange {
+        ALL = 0,
+    }
+}

@@ -1,0 +1,61 @@
+// Stand-in for NGUI's UIScrollView (own code, written from the game's calls).
+using UnityEngine;
+
+public class UIScrollView : MonoBehaviour
+{
+    public enum Movement { Horizontal, Vertical, Unrestricted }
+    public delegate void OnDragNotification();
+
+    public Movement movement = Movement.Horizontal;
+    public OnDragNotification onDragging;
+    public OnDragNotification onDragFinished;
+    protected bool mStartSet;
+    protected Vector3 mStartPos;
+    protected bool mPressed;
+
+    public UIPanel panel { get { UIPanel p = GetComponent<UIPanel>(); return p != null ? p : gameObject.AddComponent<UIPanel>(); } }
+
+    void Awake() { Remember(); }
+
+    void Remember()
+    {
+        if (mStartSet) return;
+        mStartSet = true;
+        mStartPos = transform.localPosition;
+    }
+
+    // Moves the panel by delta and keeps the view's clip region in place.
+    public void MoveRelative(Vector3 delta)
+    {
+        Remember();
+        transform.localPosition = transform.localPosition + delta;
+        UIPanel p = panel;
+        p.clipOffset = new Vector2(p.clipOffset.x - delta.x, p.clipOffset.y - delta.y);
+    }
+
+    // A drag step (along the movement) from a UIDragScrollView (or the host).
+    public void Drag(Vector2 delta)
+    {
+        if (!mPressed) Press(true);
+        if (movement == Movement.Horizontal) delta.y = 0;
+        else if (movement == Movement.Vertical) delta.x = 0;
+        MoveRelative(new Vector3(delta.x, delta.y, 0));
+        if (onDragging != null) onDragging();
+    }
+
+    public void Press(bool pressed)
+    {
+        if (mPressed == pressed) return;
+        mPressed = pressed;
+        if (!pressed && onDragFinished != null) onDragFinished();
+    }
+
+    // Back to the first position, the view showing the start of the content.
+    public void ResetPosition()
+    {
+        Remember();
+        SpringPanel sp = GetComponent<SpringPanel>();
+        if (sp != null) sp.enabled = false;
+        MoveRelative(mStartPos - transform.localPosition);
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for 2D Toolkit's tk2dSlicedSprite (own code, written from the game's calls).
+using UnityEngine;
+
+public class tk2dSlicedSprite : tk2dBaseSprite
+{
+    [SerializeField] Vector2 _dimensions = new Vector2(50, 50);
+    public Vector2 dimensions { get { return _dimensions; } set { _dimensions = value; } }
+}
