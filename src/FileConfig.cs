@@ -7,6 +7,7 @@ public class FileConfig
 	/// Bare names with no directory; the extension on each entry tells XML from CSV.
 	/// </summary>
 	public const string UserFile = "User.xml";
+	public const string PlayerFile = "Player.xml";
 
 	//可配置的csv文件
 	public const string LevelData = "LevelData.xml";

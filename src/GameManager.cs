@@ -253,7 +253,7 @@ public class GameManager : UIBaseView
 				// Under isShangdi nothing is written to disk.
 				if(!SingletonM<GameMain>.instance.isShangdi)
 				{
-					DataUtil.SaveToFile<PlayerVO>("User.xml", ViewHelp.GetView<MainMenuView>().playerVo, FileIOMode.XML);
+					DataUtil.SaveToFile<PlayerVO>(FileConfig.PlayerFile, ViewHelp.GetView<MainMenuView>().playerVo, FileIOMode.XML);
 				}
 				if(star > 0)
 				{

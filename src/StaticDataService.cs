@@ -16,8 +16,10 @@ public class StaticDataService
 	{
 		// Each loader starts the next one from its callback, so the files load strictly one after
 		// another.
+		// A file that fails to load stops the chain; isLoading is still cleared so LogoView.End does not wait forever.
 		Config.isLoading = true;
-		LoadGameSkillAffect();
+		try { LoadGameSkillAffect(); }
+		finally { Config.isLoading = false; }
 	}
 
 	private void LoadGameSkillAffect()
@@ -135,6 +137,8 @@ public class StaticDataService
 	{
 		//取出玩家上次游戏的数据
 		Config.userVO = UserFactory.GetFromFile();
+		Config.playerVO = SingletonO<UserModel>.instance.playerVO = MyselfVOFactory.GetFromFile(FileConfig.PlayerFile);
+		Config.loadingCount += 1;
 
 
 

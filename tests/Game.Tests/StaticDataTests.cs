@@ -15,7 +15,7 @@ public class StaticDataTests
         new StaticDataService().LoadData();
 
         Assert.False(Config.isLoading);
-        Assert.Equal(8, Config.loadingCount);
+        Assert.Equal(Config.totalLoadingCount, Config.loadingCount);
         Assert.True(SingletonO<BombSkillAnalyser>.instance.IfLearnedSkill(BombType.CENTER));
         Assert.NotNull(SingletonO<GameGuide>.instance.gameGuideList);
         Assert.NotNull(SingletonO<GameProcedure>.instance.gameProcedure);
@@ -25,5 +25,24 @@ public class StaticDataTests
         for (int level = 1; level <= 6; level++)
             Assert.True(SingletonO<LevelModel>.instance.staticLevelData[level].passConditions.Count >= 2);
         Assert.Equal(1, Config.userVO.level);
+        Assert.Same(Config.playerVO, SingletonO<UserModel>.instance.playerVO);
+    }
+
+    [Fact]
+    public void MissingDataFileIsReportedAndStopsTheChainWithoutHanging()
+    {
+        World.Fresh();
+        System.IO.File.Delete(System.IO.Path.Combine(World.Data, "NanoSpecialHurt.csv"));
+        var errors = new List<string>();
+        var log = Engine.LogHook;
+        Engine.LogHook = (type, text) => { if (type != LogType.Log) errors.Add(text); };
+        Config.loadingCount = 0;
+        new GameObject("Main").AddComponent<ResourceManager>();
+        try { new StaticDataService().LoadData(); } catch (System.ArgumentOutOfRangeException) { }
+        finally { Engine.LogHook = log; }
+
+        Assert.Contains(errors, e => e.Contains("NanoSpecialHurt.csv"));
+        Assert.False(Config.isLoading);
+        Assert.True(Config.loadingCount < Config.totalLoadingCount);
     }
 }

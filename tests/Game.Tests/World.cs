@@ -2,11 +2,13 @@ using System;
 using System.IO;
 using UnityEngine;
 
-// Test helper: a fresh engine over the repo's Data/ folder and an emptied save folder.
+// Test helper: a fresh engine over a fresh copy of the repo's Data/ folder and an emptied save folder
+// (one pair of folders per process: DataUtil keeps the paths it first reads).
 public static class World
 {
     public static readonly string Root = FindRoot();
-    public static readonly string Save = Path.Combine(Path.GetTempPath(), "game-tests-save-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+    static readonly string Temp = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+    public static readonly string Data = Path.Combine(Temp, "Data"), Save = Path.Combine(Temp, "Save");
 
     static string FindRoot()
     {
@@ -17,11 +19,13 @@ public static class World
 
     public static void Fresh()
     {
-        Engine.StreamingAssetsPath = Path.Combine(Root, "Data");
-        Engine.DataPath = Root;
+        Engine.StreamingAssetsPath = Data;
+        Engine.DataPath = Temp;
         Engine.PersistentDataPath = Save;
-        if (Directory.Exists(Save)) Directory.Delete(Save, true);
+        if (Directory.Exists(Temp)) Directory.Delete(Temp, true);
         Directory.CreateDirectory(Save);
+        Directory.CreateDirectory(Data);
+        foreach (string f in Directory.GetFiles(Path.Combine(Root, "Data"))) File.Copy(f, Path.Combine(Data, Path.GetFileName(f)));
         Engine.Reset();
         Engine.ThrowExceptions = true;
     }
