@@ -1,0 +1,164 @@
+// The scenes the game loads, built in code: their objects, the game's components on them, and the wiring a scene file would hold.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scenes
+{
+    const int UILayer = 5;
+
+    public static void Register()
+    {
+        Engine.RegisterScene("Boot", Boot);
+        Engine.RegisterScene("MenuScene", MenuScene);
+        // Still to come: "GameScene", "LevelEditor", "ProcedureEditor", the level-map tool's scene (TestLevelMap),
+        // the tween test scene (TestGroupMoveMain).
+
+        // Untyped Resources.Load of a sound name (SoundManager.LoadEffect) gives an AudioClip.
+        foreach (FieldInfo f in typeof(SoundConfig).GetFields(BindingFlags.Public | BindingFlags.Static))
+            if (f.FieldType == typeof(string)) Engine.AssetTypes[(string)f.GetValue(null)] = typeof(AudioClip);
+        Engine.AssetTypes["PassConditionSounds/"] = typeof(AudioClip);
+        Engine.AssetTypes["Person/"] = typeof(Texture2D);
+    }
+
+    // ---- helpers ----
+    static GameObject Child(GameObject parent, string name, bool active = true)
+    {
+        var g = new GameObject(name);
+        if (!active) g.SetActive(false);
+        if (parent != null) { g.transform.parent = parent.transform; g.layer = parent.layer; }
+        return g;
+    }
+    static T Add<T>(GameObject parent, string name, bool active = true) where T : Component { return Child(parent, name, active).AddComponent<T>(); }
+
+    /// <summary>A scene button: a UIButton whose onClick calls target.method (and a collider to touch).</summary>
+    static UIButton Button(GameObject parent, string name, MonoBehaviour target, string method)
+    {
+        GameObject g = Child(parent, name);
+        g.AddComponent<BoxCollider>();
+        var b = g.AddComponent<UIButton>();
+        b.onClick.Add(new EventDelegate(target, method));
+        return b;
+    }
+
+    /// <summary>Blank placeholders for what is still unset, then activation (Awake, OnEnable).</summary>
+    static void Activate(GameObject root) { Engine.FillUnsetFields(root); root.SetActive(true); }
+
+    // ---- Boot: Root with the game's main objects and every view UIManager holds ----
+    static void Boot()
+    {
+        GameObject root = Child(null, "Root", false);
+        root.AddComponent<SceneChange>();
+        GameMain main = root.AddComponent<GameMain>();
+        UIManager uiManager = root.AddComponent<UIManager>();
+        root.AddComponent<MonoHelper>();
+        main.uiManager = uiManager;
+
+        GameObject ui = Child(root, "UI");
+        ui.layer = UILayer;
+        GameObject camObj = Child(ui, "Camera");
+        Camera cam = camObj.AddComponent<Camera>();
+        cam.orthographic = true; cam.orthographicSize = 1; cam.cullingMask = 1 << UILayer;
+        camObj.AddComponent<UICamera>();
+        Child(ui, "Tips").tag = "Tips"; // GUIUtil.ShowText puts its tip under it
+
+        var views = new List<UIBaseView>();
+        Func<Type, bool, UIBaseView> view = (t, active) => { var v = (UIBaseView)Child(ui, t.Name, active).AddComponent(t); views.Add(v); return v; };
+        foreach (Type t in new[] { typeof(BgCullView), typeof(LevelMapView), typeof(MainMenuView), typeof(SkillView), typeof(LevelModeView),
+            typeof(GuideView), typeof(ExchangeView), typeof(AccountView), typeof(GameIntroView), typeof(ChooseBossView), typeof(StoreView),
+            typeof(ReadyGameView), typeof(OtherModeView), typeof(GameHUDView), typeof(RewardView), typeof(LogoView), typeof(ShopView),
+            typeof(RankListView), typeof(LoginInView), typeof(GoOnGameView) })
+            view(t, false);
+        // LoadingView hooks MonoHelper's update in Awake: it is awake from the start, then hidden.
+        var loading = (LoadingView)view(typeof(LoadingView), true);
+        uiManager.views = views.ToArray();
+        Func<Type, UIBaseView> get = t => views.Find(v => v.GetType() == t);
+
+        // The logo fades in; when the tween ends it calls LogoView.End.
+        var logo = (LogoView)get(typeof(LogoView));
+        var fade = logo.gameObject.AddComponent<TweenAlpha>();
+        fade.from = 0; fade.to = 1; fade.duration = 1;
+        fade.onFinished.Add(new EventDelegate(logo, "End"));
+
+        // The main menu's buttons.
+        var menu = get(typeof(MainMenuView));
+        Button(menu.gameObject, "levelBtn", menu, "OnLevelModeClick");
+        Button(menu.gameObject, "battleBtn", menu, "OnBattleModeClick");
+
+        // Per-mode arrays, indexed by GameMode (LevelMode, BattleMode, DeathMode, TimeMode, MoveMode).
+        GameObject hud = get(typeof(GameHUDView)).gameObject;
+        ((GameHUDView)get(typeof(GameHUDView))).childHUDs = new BaseHUD[] { Add<LevelHUD>(hud, "LevelHUD", false), Add<BattleHud>(hud, "BattleHud", false),
+            Add<DeathHUD>(hud, "DeathHUD", false), Add<TimeHUD>(hud, "TimeHUD", false), Add<MoveHUD>(hud, "MoveHUD", false) };
+        // AccountView shows a result only in battle mode or against the nano boss (level mode): GameMain.EndGame.
+        GameObject acc = get(typeof(AccountView)).gameObject;
+        ((AccountView)get(typeof(AccountView))).accounts = new AccountBase[] { Add<LevelAccount>(acc, "LevelAccount", false), Add<BattleAccount>(acc, "BattleAccount", false) };
+        // GuideView: a guide per EGuideID, each with steps "1".."6" shown one at a time; a click on the backing collider goes on.
+        var guideView = (GuideView)get(typeof(GuideView));
+        var guides = new List<GameObject>();
+        foreach (EGuideID id in Enum.GetValues(typeof(EGuideID)))
+        {
+            GameObject g = Child(guideView.gameObject, id.ToString(), false);
+            for (int i = 1; i <= 6; i++) Child(g, i.ToString(), false);
+            guides.Add(g);
+        }
+        guideView.guides = guides.ToArray();
+        GameObject back = Child(guideView.gameObject, "backCollider");
+        back.AddComponent<BoxCollider>();
+        guideView.backCollider = back.AddComponent<ClickColliderView>();
+        guideView.goClickNext = Child(guideView.gameObject, "clickNext", false);
+
+        // The level map: its LevelCtrl below it, containers for the map tiles and the cull marker; its camera is MenuScene's MapCamera.
+        var map = (LevelMapView)get(typeof(LevelMapView));
+        map.gameObject.layer = LayerMask.NameToLayer("Map");
+        Add<LevelCtrl>(map.gameObject, "LevelCtrl");
+        map.mapBgContainer = Child(map.gameObject, "MapBg").transform;
+        map.cullContainer = Child(map.gameObject, "Cull").transform;
+        Func<string, int, tk2dSpriteAnimator[]> anims = (name, n) =>
+        {
+            var a = new tk2dSpriteAnimator[n];
+            for (int i = 0; i < n; i++) { GameObject g = Child(map.gameObject, name + i); g.AddComponent<MeshRenderer>(); g.AddComponent<tk2dSprite>(); a[i] = g.AddComponent<tk2dSpriteAnimator>(); }
+            return a;
+        };
+        // Ambient animations: fish and water plants in pairs (LevelMapView.InitAnimEffect), up to 3 birds, the leaves.
+        map.animJingyu = anims("jingyu", 2); map.animShuizhu = anims("shuizhu", 2); map.animFeiniao = anims("feiniao", 3); map.animYezis = anims("yezi", 2);
+
+        Activate(root);
+        main.gameManager = null;   // GameManager (GameScene) sets it in its Awake
+        main.soundManager = null;  // SoundManager lives in MenuScene, reached as SoundManager.Instance
+        loading.Hide();
+    }
+
+    // ---- MenuScene: sound, the animation libraries, the server link, the level map's camera ----
+    static void MenuScene()
+    {
+        var lsc = Child(null, "LoadingSpriteCollection", false);
+        lsc.AddComponent<tk2dSpriteAnimator>();
+        lsc.AddComponent<LoadingSpriteCollection>();
+        Activate(lsc);
+
+        var sound = Child(null, "SoundManager", false);
+        sound.AddComponent<SoundManager>();
+        Activate(sound);
+
+        var net = Child(null, "NetCache", false);
+        net.AddComponent<NetCache>();
+        Activate(net);
+
+        var mapCam = Child(null, "MapCamera", false);
+        mapCam.tag = "MapCamera";
+        Camera cam = mapCam.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.cullingMask = LayerMask.GetMask("Map", "Level");
+        mapCam.AddComponent<tk2dCamera>();
+        mapCam.AddComponent<MapDragCtrl>();
+        Activate(mapCam);
+        foreach (LevelMapView m in AllOf<LevelMapView>()) m.camera = cam;
+    }
+
+    /// <summary>Every live component of type T, active or not (views wait hidden under Root).</summary>
+    static IEnumerable<T> AllOf<T>() where T : Component
+    {
+        foreach (GameObject g in Engine.AllObjects) foreach (T c in g.GetComponents<T>()) yield return c;
+    }
+}
