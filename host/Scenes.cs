@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     const int UILayer = 5;
 
@@ -12,8 +12,8 @@ public static class Scenes
     {
         Engine.RegisterScene("Boot", Boot);
         Engine.RegisterScene("MenuScene", MenuScene);
-        // Still to come: "GameScene", "LevelEditor", "ProcedureEditor", the level-map tool's scene (TestLevelMap),
-        // the tween test scene (TestGroupMoveMain).
+        Engine.RegisterScene("GameScene", GameScene);
+        RegisterEditors();
 
         // Untyped Resources.Load of a sound name (SoundManager.LoadEffect) gives an AudioClip.
         foreach (FieldInfo f in typeof(SoundConfig).GetFields(BindingFlags.Public | BindingFlags.Static))
