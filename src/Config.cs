@@ -18,7 +18,7 @@ public class Config{
 	
 	public static readonly int levelCanPlayOtherMode = 10;  //10关后才能玩特定类型
 
-	public static readonly int totalLoadingCount = 9;      //最后切换到Home会用到的Loading个数
+	public static readonly int totalLoadingCount = 21;     //最后切换到Home会用到的Loading个数
 
 	public static readonly int levelToLevelupSkillGuide = 7;//解锁了升级
 	public static readonly int levelToLearnSkillGuide = 16;

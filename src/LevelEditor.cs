@@ -318,9 +318,11 @@ public class LevelEditor : UIBaseView {
             StaticLevelVO temp = levels[int.Parse(iptChangeLevel.value) - 1];
             levels[int.Parse(iptChangeLevel.value) - 1] = levels[tmpSelectedLevel-1];
             levels[tmpSelectedLevel-1] = temp;
-            isChange = true;
+            levels[tmpSelectedLevel-1].level = tmpSelectedLevel;
+            levels[int.Parse(iptChangeLevel.value) - 1].level = int.Parse(iptChangeLevel.value);
+            isChange = false;
             iptChangeLevel.value = string.Empty;
-            GUIUtil.ShowText("第 " + tmpSelectedLevel + " 关与第" + (int.Parse(iptChangeLevel.value) - 1 )+ "关交换成功！",4,1);
+            GUIUtil.ShowText("第 " + tmpSelectedLevel + " 关与第" + lbLevel.text + "关交换成功！",4,1);
             DataUtil.SaveEditorData<List<StaticLevelVO>>("LevelData.xml",levels);
             return;
         }
@@ -494,8 +496,7 @@ public class LevelEditor : UIBaseView {
             GUIUtil.ShowText("没有这一关，请重新输入要交换的关卡!",4,1);
             return;
         }
-        lbLevel.text = iptChangeLevel.ToString();
-        tmpSelectedLevel = int.Parse(lbLevel.text);
+        lbLevel.text = iptChangeLevel.value;
         isChange = true;
         GUIUtil.ShowText("点击保存来保存数据",4,1);
     }

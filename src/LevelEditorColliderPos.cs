@@ -167,8 +167,7 @@ public class LevelEditorColliderPos : MonoBehaviour
 
     /// <summary>
     /// Rebuilds markers from saved positions. The poses are placed into posesDic by CopyTo, which
-    /// overwrites from index 0 and needs the target list to already be at least as long, so an
-    /// empty list throws.
+    /// clears the type's list and appends them, so they replace what that type held.
     /// </summary>
     public void SetPos(List<Vector2> poses, int type)
     {

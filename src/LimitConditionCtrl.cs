@@ -108,8 +108,8 @@ public class LimitConditionCtrl : MonoBehaviour {
 
                 if (mLecp.GetPos(type) != null)
                 {
-                    // CopyTo into a new empty list throws unless the source is empty, so this
-                    // works only when there are no positions.
+                    // CopyTo clears the new list and appends the positions, so the row gets a
+                    // copy.
                     mLecp.GetPos(type).CopyTo(result);
 
                 }

@@ -112,8 +112,8 @@ public class PassConditionCtrl : MonoBehaviour
             }
             else if (conditionType != 33)
             {
-                // The shared list is not copied because CopyTo throws on a non-empty source; the
-                // result is filled only when no positions exist.
+                // CopyTo clears result and appends the positions, so the row gets a copy of the
+                // shared list.
                 if (mLecp.GetPos(conditionType) != null)
                 {
                     mLecp.GetPos(conditionType).CopyTo(result);

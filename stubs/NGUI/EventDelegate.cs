@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     Callback mCallback;
-    MonoBehaviour mTarget;
-    string mMethodName;
+    [SerializeField] MonoBehaviour mTarget;
+    [SerializeField] string mMethodName;
 
     public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }

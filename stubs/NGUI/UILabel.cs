@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-    protected string mText = "";
+    [SerializeField] protected string mText = "";
     public bool applyGradient;
 
     public string text { get { return mText; } set { mText = value ?? ""; } }

@@ -8,7 +8,7 @@ public class UIPopupList : MonoBehaviour
 
     public List<string> items = new List<string>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    protected string mValue;
+    [SerializeField] protected string mValue;
 
     // The chosen item; a change runs onChange with current set to this list.
     public string value

@@ -39,6 +39,14 @@ namespace UnityEngine
         public static void Key(KeyCode k, bool down) { Input.SetKey(k, down); }
         public static void SetTouches(params Touch[] touches) { Input.touchList = touches ?? new Touch[0]; }
 
+        /// <summary>Makes a tree built inactive in code (so nothing in it woke) a prefab asset: out of the scene, active, what Resources.Load(name) returns.</summary>
+        public static GameObject Prefab(GameObject root, string name)
+        {
+            foreach (Transform t in root.GetComponentsInChildren<Transform>(true)) { t.go.isAsset = true; objects.Remove(t.go); }
+            root._activeSelf = true; Assets[name] = root;
+            return root;
+        }
+
         /// <summary>Gives each unset serialized Object field (public or [SerializeField]) of the tree's components a blank
         /// placeholder (a GameObject / a component on one, not in the scene; a blank asset); null arrays and lists become empty.</summary>
         public static void FillUnsetFields(GameObject root)

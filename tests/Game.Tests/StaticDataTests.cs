@@ -15,7 +15,8 @@ public class StaticDataTests
         new StaticDataService().LoadData();
 
         Assert.False(Config.isLoading);
-        Assert.Equal(Config.totalLoadingCount, Config.loadingCount);
+        // The last load counted by GameMain is LoadingSpriteCollection's, in the menu scene.
+        Assert.Equal(Config.totalLoadingCount - 1, Config.loadingCount);
         Assert.True(SingletonO<BombSkillAnalyser>.instance.IfLearnedSkill(BombType.CENTER));
         Assert.NotNull(SingletonO<GameGuide>.instance.gameGuideList);
         Assert.NotNull(SingletonO<GameProcedure>.instance.gameProcedure);
