@@ -26,7 +26,23 @@ public static class World
         Directory.CreateDirectory(Save);
         Directory.CreateDirectory(Data);
         foreach (string f in Directory.GetFiles(Path.Combine(Root, "Data"))) File.Copy(f, Path.Combine(Data, Path.GetFileName(f)));
+        Directory.SetCurrentDirectory(Temp); // the editors read and write ./Data/
         Engine.Reset();
+        // Gesture handlers of an earlier world's objects go with it.
+        foreach (var f in typeof(EasyTouch).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
         Engine.ThrowExceptions = true;
     }
+
+    /// <summary>Fresh engine with the host's scenes, then the given scene loaded and each host command run.</summary>
+    public static void Play(string scene, params string[] commands)
+    {
+        Fresh();
+        Scenes.Register();
+        Engine.LoadScene(scene);
+        Engine.Run(0.2f);
+        foreach (string c in commands) Commands.Execute(c);
+    }
+
+    public static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 }

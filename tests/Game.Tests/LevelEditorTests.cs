@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelEditorTests
+{
+    static List<StaticLevelVO> Saved(string file = "LevelData.xml") { return DataUtil.LoadEditorData<List<StaticLevelVO>>(file); }
+
+    [Fact]
+    public void LoadChangeMovesAndConditionCellsThenSave()
+    {
+        World.Play("LevelEditor", "type iptLoadLevel 2", "click btnLoad", "type iptMove 25",
+            "select PassConditions/1/type 冰块", "click PassConditions/1/select",
+            "tap BlockCollider/2_3", "tap BlockCollider/4_5", "tap BlockCollider/4_5",
+            "type PassConditions/1/posChooser/count 2", "click btnSave");
+
+        StaticLevelVO level = Saved()[1];
+        Assert.Equal(25, level.limitMove);
+        PassCondition ice = level.passConditions[1];
+        Assert.Equal((int)Condition.ICE, ice.type);
+        Assert.Equal(new[] { new Vector2(2, 3), new Vector2(4, 5) }, ice.poses);
+    }
+
+    [Fact]
+    public void InsertThenDeleteRenumbersLevels()
+    {
+        World.Play("LevelEditor", "type iptInsertLevel 3", "click btnInsert", "type iptXNum 7", "type iptYNum 8", "type iptMove 30", "type iptOneStar 10", "type iptTwoStar 20", "type iptThreeStar 30",
+            "click btnAddPass", "click btnAddPass", "select PassConditions/1/type 分数", "type PassConditions/1/score/count 500", "click btnSave");
+        List<StaticLevelVO> levels = Saved();
+        Assert.Equal(7, levels.Count);
+        Assert.Equal(30, levels[2].limitMove);
+        Assert.Equal(Enumerable.Range(1, 7), levels.Select(l => l.level));
+
+        Commands.Execute("type iptDeleteLevel 3");
+        Commands.Execute("click btnDelete");
+        Commands.Execute("click btnSave");
+        levels = Saved();
+        Assert.Equal(6, levels.Count);
+        Assert.Equal(100, levels[2].limitMove);
+        Assert.Equal(Enumerable.Range(1, 6), levels.Select(l => l.level));
+    }
+
+    [Fact]
+    public void ChangeSwapsTwoLevelsOnceAndKeepsTheirNumbers()
+    {
+        World.Play("LevelEditor", "type iptLoadLevel 2", "click btnLoad", "type iptMove 22", "click btnSave",
+            "type iptLoadLevel 2", "click btnLoad", "type iptChangeLevel 4", "click btnChange", "click btnSave",
+            "type iptLoadLevel 1", "click btnLoad", "click btnSave");
+        List<StaticLevelVO> levels = Saved();
+        Assert.Equal(22, levels[3].limitMove);
+        Assert.Equal(100, levels[1].limitMove);
+        Assert.Equal(Enumerable.Range(1, 6), levels.Select(l => l.level));
+    }
+
+    [Fact]
+    public void BranchLevelIsSavedToItsOwnFile()
+    {
+        World.Play("LevelEditor", "click btnBranch", "type iptNewBranch 101", "click btnNewBranch", "type iptXNum 7", "type iptYNum 8",
+            "type iptMove 20", "type iptOneStar 10", "type iptTwoStar 20", "type iptThreeStar 30", "click btnAddPass", "click btnAddPass", "select PassConditions/1/type 分数",
+            "type PassConditions/1/score/count 500", "click btnSaveBranch");
+        StaticLevelVO branch = Saved("BranchLevelData.xml").Single();
+        Assert.Equal(101, branch.level);
+        Assert.Equal(20, branch.limitMove);
+        Assert.Equal(6, Saved().Count);
+    }
+
+    [Fact]
+    public void LoadingAMissingLevelIsRefused()
+    {
+        World.Play("LevelEditor", "type iptLoadLevel 9", "click btnLoad");
+        Assert.Equal("还没有配置这一关", World.Text("Tips/tip/text"));
+        Assert.Equal("?", World.Text("lbLevel"));
+    }
+}
