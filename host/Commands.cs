@@ -44,22 +44,28 @@ public static class Commands
         }
     }
 
+    // "wait S real": the frames keep pace with the clock, so the game's threads (the socket's) have time to answer.
     static void Wait(string s)
     {
         float t;
-        if (!float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out t) || t < 0) { Say("error: wait SECONDS"); return; }
-        Engine.Run(t, Dt);
+        bool real = s.EndsWith(" real");
+        if (real) s = s.Substring(0, s.Length - 5).Trim();
+        if (!float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out t) || t < 0) { Say("error: wait SECONDS [real]"); return; }
+        if (!real) { Engine.Run(t, Dt); return; }
+        for (float d = 0; d < t - 1e-4f; d += Dt) { Engine.Step(Dt); System.Threading.Thread.Sleep((int)(Dt * 1000)); }
     }
 
     // ---- finding objects ----
     static string PathOf(GameObject g) { return g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name; }
 
-    /// <summary>The one active object at PATH ("A/B/C", matched from the end as GameObject.Find does; "/A/B" from a root) or of that unique name.</summary>
+    /// <summary>The one active object at PATH ("A/B/C", matched from the end as GameObject.Find does; "/A/B" from a root) or of that unique name; "Unit#2" picks the third of same-named ones.</summary>
     static GameObject Resolve(string path)
     {
         if (string.IsNullOrEmpty(path)) throw new Fail("no object path given");
         bool rooted = path[0] == '/';
         string[] parts = path.Trim('/').Split('/');
+        int hash = parts[parts.Length - 1].LastIndexOf('#'), nth = -1; // "Name#k": the k-th (from 0) of same-named objects
+        if (hash > 0 && int.TryParse(parts[parts.Length - 1].Substring(hash + 1), out nth)) parts[parts.Length - 1] = parts[parts.Length - 1].Substring(0, hash);
         var found = new List<GameObject>();
         foreach (GameObject g in Engine.AllObjects)
         {
@@ -68,6 +74,7 @@ public static class Commands
             for (int i = parts.Length - 2; i >= 0 && ok; i--) { t = t.parent; ok = t != null && t.name == parts[i]; }
             if (ok && (!rooted || t.parent == null)) found.Add(g);
         }
+        if (nth >= 0) { if (nth < found.Count) return found[nth]; throw new Fail("'" + path + "': only " + found.Count + " such objects"); }
         if (found.Count == 1) return found[0];
         if (found.Count == 0) throw new Fail("no active object '" + path + "'");
         throw new Fail("'" + path + "' names " + found.Count + " objects: " + string.Join(", ", found.Take(5).Select(PathOf)));

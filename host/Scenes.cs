@@ -90,9 +90,52 @@ public static partial class Scenes
         GameObject hud = get(typeof(GameHUDView)).gameObject;
         ((GameHUDView)get(typeof(GameHUDView))).childHUDs = new BaseHUD[] { Add<LevelHUD>(hud, "LevelHUD", false), Add<BattleHud>(hud, "BattleHud", false),
             Add<DeathHUD>(hud, "DeathHUD", false), Add<TimeHUD>(hud, "TimeHUD", false), Add<MoveHUD>(hud, "MoveHUD", false) };
+        ((GameHUDView)get(typeof(GameHUDView))).tranEffectContainer = Child(hud, "EffectContainer").transform;
+        // Each duel HUD: an HP bar per player (head, bar of "Blood" units, HP label, flying hits), guide tips, the boss's thinking bubble.
+        foreach (BaseHUD h in ((GameHUDView)get(typeof(GameHUDView))).childHUDs)
+        {
+            if (!(h is LevelHUD)) continue;
+            Func<string, BloodCtrl> blood = n =>
+            {
+                var b = Add<BloodCtrl>(h.gameObject, n);
+                b.action = Child(b.gameObject, "action", false);
+                b.spHead = Add<UISprite>(b.gameObject, "head"); b.spHead.gameObject.AddComponent<TweenScale>();
+                b.tranBloodContainer = Child(b.gameObject, "bloods").transform;
+                b.lbHp = Add<UILabel>(b.gameObject, "hp");
+                b.goTotalLoseHp = Child(b.gameObject, "totalLose", false); b.goTotalLoseHp.AddComponent<UILabel>(); b.goTotalLoseHp.AddComponent<TweenAlpha>();
+                Add<HpMpControl>(b.gameObject, "hpFly");
+                return b;
+            };
+            h.ctrl1 = blood("player1"); h.ctrl2 = blood("player2");
+            Func<string, GameGuideTipView> tip = n =>
+            {
+                var t = Add<GameGuideTipView>(h.gameObject, n, false);
+                t.gameLabel = Add<UILabel>(t.gameObject, "label"); t.bg = Add<UISprite>(t.gameObject, "bg"); t.bg.gameObject.AddComponent<TweenScale>();
+                return t;
+            };
+            h.guide1 = tip("guide1"); h.guide2 = tip("guide2");
+            h.goThink = Child(h.gameObject, "think", false); Add<UILabel>(h.goThink, "label");
+        }
+        GameObject fly = Child(null, "BloodFly", false);
+        var hm = fly.AddComponent<HpMpControl>(); hm.container = Add<UIWidget>(fly, "container"); hm.label = Add<UILabel>(hm.container.gameObject, "label");
+        Engine.FillUnsetFields(fly); Engine.Prefab(fly, "BloodFly");
         // AccountView shows a result only in battle mode or against the nano boss (level mode): GameMain.EndGame.
         GameObject acc = get(typeof(AccountView)).gameObject;
         ((AccountView)get(typeof(AccountView))).accounts = new AccountBase[] { Add<LevelAccount>(acc, "LevelAccount", false), Add<BattleAccount>(acc, "BattleAccount", false) };
+        // The duel's result: win or lose panel, "next" (back to the ladder) and "restart" buttons (LevelAccount.Awake hooks them).
+        var la = (LevelAccount)((AccountView)get(typeof(AccountView))).accounts[0];
+        la.goWin = Child(la.gameObject, "win", false); la.goLose = Child(la.gameObject, "lose", false);
+        foreach (string n in new[] { "next", "restart" }) { GameObject bt = Child(la.gameObject, n); bt.AddComponent<BoxCollider>(); if (n == "next") la.btnNext = bt.AddComponent<UIButton>(); else la.btnRestart = bt.AddComponent<UIButton>(); }
+        la.lbChoose = Add<UILabel>(la.btnNext.gameObject, "label");
+        // The HUD's pause button opens StopView (its level and other-mode panels: resume, back to the menu, replay).
+        GameObject stopObj = Child(hud, "StopView", false);
+        var stop = stopObj.AddComponent<StopView>();
+        Button(hud, "pauseBtn", stop, "Open");
+        stop.goLevel = Child(stopObj, "level", false); stop.goOther = Child(stopObj, "other", false);
+        foreach (GameObject panel in new[] { stop.goLevel, stop.goOther })
+        {
+            Button(panel, "resumeBtn", stop, "Close"); Button(panel, "menuBtn", stop, "BackToMenu"); Button(panel, "replayBtn", stop, "StopToReplay");
+        }
         // GuideView: a guide per EGuideID, each with steps "1".."6" shown one at a time; a click on the backing collider goes on.
         var guideView = (GuideView)get(typeof(GuideView));
         var guides = new List<GameObject>();
@@ -108,10 +151,41 @@ public static partial class Scenes
         guideView.backCollider = back.AddComponent<ClickColliderView>();
         guideView.goClickNext = Child(guideView.gameObject, "clickNext", false);
 
-        // The level map: its LevelCtrl below it, containers for the map tiles and the cull marker; its camera is MenuScene's MapCamera.
+        // ChooseBossView: the heads in a scroll view above the small buttons; the units come from the prefabs "PersonHead" and "PersonBtn".
+        var boss = (ChooseBossView)get(typeof(ChooseBossView));
+        Button(boss.gameObject, "backBtn", boss, "Back");
+        GameObject scroll = Child(boss.gameObject, "ScrollView");
+        scroll.AddComponent<UIPanel>(); scroll.AddComponent<UIScrollView>();
+        GameObject heads = Child(scroll, "PersonHeadContainer"), btns = Child(boss.gameObject, "PersonBtnContainer");
+        heads.AddComponent<UIGrid>().cellWidth = 400; btns.AddComponent<UIGrid>().cellWidth = 100;
+        var headC = heads.AddComponent<PersonHeadContainer>(); var btnC = btns.AddComponent<PersonBtnContainer>();
+        headC.tranGridContainer = heads.transform; btnC.tranGridContainer = btns.transform; headC.btnContainer = btnC;
+        boss.personHeadContainer = headC; boss.personBtnContainer = btnC;
+        GameObject head = Child(null, "PersonHead", false);
+        head.AddComponent<BoxCollider>(); head.AddComponent<UIButton>(); head.AddComponent<UIDragScrollView>();
+        var hu = head.AddComponent<PersonHeadUnit>();
+        hu.texture = Add<UITexture>(head, "texture"); hu.anim = Add<UISpriteAnimation>(head, "anim"); hu.line = Add<UISprite>(head, "line");
+        hu.lbName = Add<UILabel>(head, "name"); hu.borderLight = Child(head, "borderLight", false); hu.goBadge = Child(head, "badge", false);
+        hu.goLock = Child(head, "lock", false); hu.clickEffect = Child(head, "clickEffect", false); hu.clickBgEffect = Add<UISpriteAnimation>(head, "clickBgEffect", false);
+        Engine.FillUnsetFields(head); Engine.Prefab(head, "PersonHead");
+        GameObject pb = Child(null, "PersonBtn", false);
+        var bu = pb.AddComponent<PersonBtnUnit>();
+        bu.sprite = pb.AddComponent<UISprite>(); bu.goActiving = Child(pb, "activing", false); bu.goUnActive = Child(pb, "unActive");
+        Engine.FillUnsetFields(pb); Engine.Prefab(pb, "PersonBtn");
+
+        // The level map: its LevelCtrl below it, containers for the map tiles and the cull marker; its camera, MapCamera, stays under Root:
+        // MapDragCtrl keeps its EasyTouch tap handler for good, so its camera must outlive the menu scene.
         var map = (LevelMapView)get(typeof(LevelMapView));
         map.gameObject.layer = LayerMask.NameToLayer("Map");
         Add<LevelCtrl>(map.gameObject, "LevelCtrl");
+        var mapCam = Child(root, "MapCamera");
+        mapCam.tag = "MapCamera";
+        Camera mcam = mapCam.AddComponent<Camera>();
+        mcam.orthographic = true;
+        mcam.cullingMask = LayerMask.GetMask("Map", "Level");
+        mapCam.AddComponent<tk2dCamera>();
+        mapCam.AddComponent<MapDragCtrl>();
+        map.camera = mcam;
         map.mapBgContainer = Child(map.gameObject, "MapBg").transform;
         map.cullContainer = Child(map.gameObject, "Cull").transform;
         Func<string, int, tk2dSpriteAnimator[]> anims = (name, n) =>
@@ -123,13 +197,15 @@ public static partial class Scenes
         // Ambient animations: fish and water plants in pairs (LevelMapView.InitAnimEffect), up to 3 birds, the leaves.
         map.animJingyu = anims("jingyu", 2); map.animShuizhu = anims("shuizhu", 2); map.animFeiniao = anims("feiniao", 3); map.animYezis = anims("yezi", 2);
 
+        NetViews(ui, uiManager);
+        RecordViews(get, ui);
         Activate(root);
         main.gameManager = null;   // GameManager (GameScene) sets it in its Awake
         main.soundManager = null;  // SoundManager lives in MenuScene, reached as SoundManager.Instance
         loading.Hide();
     }
 
-    // ---- MenuScene: sound, the animation libraries, the server link, the level map's camera ----
+    // ---- MenuScene: sound, the animation libraries, the server link ----
     static void MenuScene()
     {
         var lsc = Child(null, "LoadingSpriteCollection", false);
@@ -144,16 +220,6 @@ public static partial class Scenes
         var net = Child(null, "NetCache", false);
         net.AddComponent<NetCache>();
         Activate(net);
-
-        var mapCam = Child(null, "MapCamera", false);
-        mapCam.tag = "MapCamera";
-        Camera cam = mapCam.AddComponent<Camera>();
-        cam.orthographic = true;
-        cam.cullingMask = LayerMask.GetMask("Map", "Level");
-        mapCam.AddComponent<tk2dCamera>();
-        mapCam.AddComponent<MapDragCtrl>();
-        Activate(mapCam);
-        foreach (LevelMapView m in AllOf<LevelMapView>()) m.camera = cam;
     }
 
     /// <summary>Every live component of type T, active or not (views wait hidden under Root).</summary>

@@ -28,7 +28,7 @@ public class Config{
 	public static GameMode mode;
 
 	public static int level;    //选择的level
-	public static int itemNum;
+	public static int itemNum = 4;   //items 0..3 on the item bar, as ChessBoard counts them each round
 
 	/// <summary>
 	/// Static reference fields start null until something assigns them, so readers must check.

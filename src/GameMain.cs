@@ -108,7 +108,7 @@ public class GameMain : UIBaseView
 		print(Config.mode);
 		ViewHelp.GetView<LoadingView>().LoadLevel("GameScene", true, delegate {
 
-			if(Config.mode == GameMode.BattleMode)
+			if(Config.mode == GameMode.LevelMode)
 			{
 				ViewHelp.GetView<ChooseBossView>().Hide();
 			}
@@ -141,7 +141,7 @@ public class GameMain : UIBaseView
 		ViewHelp.GetView<AccountView>().Hide();
 		Config.isGameEnd = false;
 		ViewHelp.GetView<LoadingView>().LoadLevel("MenuScene", false, delegate {
-			if (Config.mode == GameMode.BattleMode)
+			if (Config.mode == GameMode.LevelMode)
 			{
 				if (isAdvanced)
 				{
@@ -172,6 +172,7 @@ public class GameMain : UIBaseView
 		if(!isShangdi)
 		{
 			DataUtil.SaveToFile<UserVO>("User.xml", Config.userVO, FileIOMode.XML);
+			DataUtil.SaveToFile<PlayerVO>(FileConfig.PlayerFile, Config.playerVO, FileIOMode.XML);
 		}
 
 	}

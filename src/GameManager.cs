@@ -241,6 +241,7 @@ public class GameManager : UIBaseView
 		this.myselfVO.bestCombo[(int)Config.mode] = this.chessBoard.bestCombo > this.myselfVO.bestCombo[(int)Config.mode]? this.chessBoard.bestCombo: this.myselfVO.bestCombo[(int)Config.mode];
 		
 		SingletonO<UserModel>.instance.SetComb(this.chessBoard.bestCombo);
+		SingletonO<UserModel>.instance.SetOnlineTaskReward((int)Config.mode, 1, this.chessBoard.score);
 		SingletonM<GameMain>.instance.EndGame(this.chessBoard.score, this.chessBoard.bestCombo, -1, -1, -1);
 	}
 	
@@ -257,7 +258,7 @@ public class GameManager : UIBaseView
 				}
 				if(star > 0)
 				{
-					SingletonM<NetCache>.instance.SendLevelData(Config.level,null);
+					NetCache.instance.SendLevelData(Config.level,null);
 				}
 				SingletonM<GameMain>.instance.EndGame(this.chessBoard.score, this.chessBoard.bestCombo, this.mCurrentLevel, star, -1 );
 	}

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Ticks every second to regenerate health and notify onHpChange when hp differed from the last
+/// Ticks every second to regenerate stamina and notify onHpChange when hp differed from the last
 /// tick.
 /// </summary>
 public class HpView : UIBaseView
@@ -41,20 +41,8 @@ public class HpView : UIBaseView
         }
         lastHp = playerVO.hp;
 
-        // At full health the timer does not advance, so it resumes from where it stopped once hp
-        // drops.
-        if (playerVO.hp == Config.maxHp)
-            return;
-
-        playerVO.timeCount++;
-
-        // Equality test: timeCount must pass exactly through Config.secPerHp, so a value set above
-        // it would never reset.
-        if (playerVO.timeCount == Config.secPerHp)
-        {
-            playerVO.hp++;
-            playerVO.timeCount = 0;
-        }
+        // Stamina is kept in seconds (UserModel): one more second each tick, up to Config.maxHp points.
+        SingletonO<UserModel>.instance.AddHpTimeCount(1);
 
 
     }

@@ -17,6 +17,7 @@ public class LevelModeView : UIBaseView {
     }
 
     public void OnStoreBtnClick() {
+        ViewHelp.GetView<StoreView>().TweenPlayForward();
         HideAndPlayOther();
     }
 

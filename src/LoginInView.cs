@@ -111,7 +111,7 @@ public class LoginInView : UIBaseView
     {
         PlayerPrefs.SetString("userName", iptName.label.text);
 
-        SingletonM<NetCache>.instance.Open();
+        NetCache.instance.Open();
     }
 
     private void LoginCallBack(ProtoBuf.IExtensible data)

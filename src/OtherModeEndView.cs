@@ -25,7 +25,7 @@ public class OtherModeEndView : MonoBehaviour
         lbScore.text = score.ToString();
 
         #region 网络连接
-        if (SingletonM<NetCache>.instance.isOpened)
+        if (NetCache.instance.isOpened)
         {
             // DeathMode is the default kept for any mode other than the three listed.
             NetMessage.RankType type = NetMessage.RankType.DeathMode;
@@ -56,7 +56,7 @@ public class OtherModeEndView : MonoBehaviour
         // This text stays in place unless the rank callback replaces it.
         lbTip.text = "无法连接到服务器!";
 
-        SingletonM<NetCache>.instance.OnGetRank(OnGetRank);
+        NetCache.instance.OnGetRank(OnGetRank);
 
         // Compared against the stored best; when equal no record is shown.
         if (score > SingletonO<UserModel>.instance.playerVO.bestScore[(int)Config.mode])

@@ -17,7 +17,7 @@ public class TimeModeView : UIBaseView
     {
         if (isActive)
         {
-            text.text = SingletonO<NetCache>.instance.serverStatus;
+            text.text = NetCache.instance.serverStatus;
         }
     }
 }

@@ -83,8 +83,7 @@ public static class GameServer {
     static void Handle(Stream s, string who, ushort code, byte[] body, ref string account) {
         switch (code) {
             case (ushort)pack.LOGIN: {
-                // The client logs in twice per connection (NetCache on connect with the device name, then
-                // LoginInView with the typed name); the last accepted account is the connection's.
+                // LoginInView logs in with the typed name once connected; the last accepted account is the connection's.
                 Login m = Parse<Login>(body);
                 bool ok = !string.IsNullOrWhiteSpace(m.account);
                 if (ok) account = m.account;

@@ -24,13 +24,14 @@ public class UIScrollView : MonoBehaviour
         mStartPos = transform.localPosition;
     }
 
-    // Moves the panel by delta and keeps the view's clip region in place.
+    // Moves the panel by delta and keeps the view's clip region in place; onDragging follows every move (a drag or a spring).
     public void MoveRelative(Vector3 delta)
     {
         Remember();
         transform.localPosition = transform.localPosition + delta;
         UIPanel p = panel;
         p.clipOffset = new Vector2(p.clipOffset.x - delta.x, p.clipOffset.y - delta.y);
+        if (onDragging != null) onDragging();
     }
 
     // A drag step (along the movement) from a UIDragScrollView (or the host).
@@ -40,7 +41,6 @@ public class UIScrollView : MonoBehaviour
         if (movement == Movement.Horizontal) delta.y = 0;
         else if (movement == Movement.Vertical) delta.x = 0;
         MoveRelative(new Vector3(delta.x, delta.y, 0));
-        if (onDragging != null) onDragging();
     }
 
     public void Press(bool pressed)
