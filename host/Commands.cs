@@ -32,6 +32,7 @@ public static class Commands
                 case "type": Type(rest); break;
                 case "select": Select(rest); break;
                 case "dump": Dump(rest); break;
+                case "pos": { Transform t = Resolve(rest).transform; Say(PathOf(t.gameObject) + " local " + t.localPosition + " world " + t.position); break; }
                 case "quit": Engine.Quit(); break;
                 default: Say("error: unknown command '" + cmd + "' (wait, click, tap, drag, key, type, select, dump, quit)"); break;
             }
@@ -59,7 +60,7 @@ public static class Commands
     static string PathOf(GameObject g) { return g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name; }
 
     /// <summary>The one active object at PATH ("A/B/C", matched from the end as GameObject.Find does; "/A/B" from a root) or of that unique name; "Unit#2" picks the third of same-named ones.</summary>
-    static GameObject Resolve(string path)
+    public static GameObject Resolve(string path)
     {
         if (string.IsNullOrEmpty(path)) throw new Fail("no object path given");
         bool rooted = path[0] == '/';

@@ -199,6 +199,7 @@ public static partial class Scenes
 
         NetViews(ui, uiManager);
         RecordViews(get, ui);
+        BattleViews(get);
         Activate(root);
         main.gameManager = null;   // GameManager (GameScene) sets it in its Awake
         main.soundManager = null;  // SoundManager lives in MenuScene, reached as SoundManager.Instance

@@ -74,7 +74,7 @@ namespace UnityEngine
         /// <summary>Drops every object, timer, coroutine, registered asset, clock and input state (for a fresh start, e.g. in tests); keeps Scenes, AssetTypes and the paths.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToArray()) g._destroyed = true;
+            foreach (GameObject g in objects.ToArray()) { g._destroyed = true; foreach (Component c in g.comps) c._destroyed = true; }
             objects.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); ops.Clear(); Assets.Clear(); UnityEngine.Resources.cache.Clear(); AudioSource.OneShots.Clear();
             OpenedUrls.Clear(); Movies.Clear(); pendingLevel = null; QuitRequested = false;
             time = delta = unscaledDelta = realtime = levelTime = 0; timeScale = 1; frame = 0;

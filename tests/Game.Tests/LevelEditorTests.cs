@@ -32,9 +32,9 @@ public class LevelEditorTests
         Assert.Equal(30, levels[2].limitMove);
         Assert.Equal(Enumerable.Range(1, 7), levels.Select(l => l.level));
 
-        Commands.Execute("type iptDeleteLevel 3");
-        Commands.Execute("click btnDelete");
-        Commands.Execute("click btnSave");
+        World.Run("type iptDeleteLevel 3");
+        World.Run("click btnDelete");
+        World.Run("click btnSave");
         levels = Saved();
         Assert.Equal(6, levels.Count);
         Assert.Equal(100, levels[2].limitMove);

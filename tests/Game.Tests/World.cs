@@ -41,8 +41,23 @@ public static class World
         Scenes.Register();
         Engine.LoadScene(scene);
         Engine.Run(0.2f);
-        foreach (string c in commands) Commands.Execute(c);
+        Run(commands);
     }
 
-    public static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    /// <summary>Runs host commands; a command the host reports as an error fails the test.</summary>
+    public static void Run(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        foreach (string c in commands)
+        {
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try { Commands.Execute(c); }
+            finally { Console.SetOut(console); }
+            foreach (string line in output.ToString().Split('\n'))
+                if (line.StartsWith("error")) throw new InvalidOperationException(c + ": " + line);
+        }
+    }
+
+    public static string Text(string path) { return Commands.Resolve(path).GetComponent<UILabel>().text; }
 }
