@@ -32,7 +32,7 @@ public static class Commands
                 case "type": Type(rest); break;
                 case "select": Select(rest); break;
                 case "dump": Dump(rest); break;
-                case "pos": { Transform t = Resolve(rest).transform; Say(PathOf(t.gameObject) + " local " + t.localPosition + " world " + t.position); break; }
+                case "pos": { Transform t = Resolve(rest).transform; Say(PathOf(t.gameObject) + " local " + t.localPosition + " world " + t.position + " scale " + t.localScale); break; }
                 case "quit": Engine.Quit(); break;
                 default: Say("error: unknown command '" + cmd + "' (wait, click, tap, drag, key, type, select, dump, quit)"); break;
             }

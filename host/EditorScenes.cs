@@ -7,6 +7,9 @@ public static partial class Scenes
     static void RegisterEditors()
     {
         Engine.RegisterScene("LevelEditor", LevelEditor);
+        Engine.RegisterScene("ProcedureEditor", ProcedureEditor);
+        Engine.RegisterScene("TestLevelMap", LevelMapTool);
+        Engine.RegisterScene("TestGroupMove", TweenTest);
     }
 
     // ---- form helpers: an input (its text shown on a label under it), a list with its items (its first item chosen), a label ----
@@ -139,5 +142,217 @@ public static partial class Scenes
             Label(choose, "label", "选择"); Add<UISprite>(choose, "bg");
         }
         Engine.Prefab(limit, "LimitCondition");
+    }
+
+    /// <summary>A tk2d button: its click sends method(tk2dUIItem) to target's object; a text under it shows its caption.</summary>
+    static tk2dUIItem TkButton(GameObject parent, string name, MonoBehaviour target, string method)
+    {
+        var i = Add<tk2dUIItem>(parent, name);
+        i.gameObject.AddComponent<BoxCollider>();
+        i.sendMessageTarget = target.gameObject; i.SendMessageOnClickMethodName = method;
+        Add<tk2dTextMesh>(i.gameObject, "text").text = name;
+        return i;
+    }
+    static tk2dTextMesh TkText(GameObject parent, string name, string tag = null)
+    {
+        var t = Add<tk2dTextMesh>(parent, name);
+        if (tag != null) t.gameObject.tag = tag;
+        return t;
+    }
+    static tk2dUITextInput TkInput(GameObject parent, string name, string tag = null)
+    {
+        var t = Add<tk2dUITextInput>(parent, name);
+        t.inputLabel = TkText(t.gameObject, "text");
+        if (tag != null) t.gameObject.tag = tag;
+        return t;
+    }
+    static tk2dUIToggleButton TkToggle(GameObject parent, string name, MonoBehaviour target = null, string method = null)
+    {
+        var b = Add<tk2dUIToggleButton>(parent, name);
+        b.gameObject.AddComponent<BoxCollider>();
+        b.onStateObject = Child(b.gameObject, "on", false); b.offStateObject = Child(b.gameObject, "off", false);
+        if (target != null) { b.sendMessageTarget = target.gameObject; b.SendMessageOnToggleMethodName = method; }
+        return b;
+    }
+    static tk2dUIToggleButtonGroup TkRadio(GameObject parent, string name, MonoBehaviour target, string method, params string[] buttons)
+    {
+        GameObject g = Child(parent, name);
+        var group = g.AddComponent<tk2dUIToggleButtonGroup>();
+        group.toggleBtns = buttons.Select(b => TkToggle(g, b)).ToArray();
+        group.sendMessageTarget = target.gameObject; group.SendMessageOnChangeMethodName = method;
+        return group;
+    }
+
+    // ---- ProcedureEditor: the board in editor mode (GameScene's objects), the editor's tk2d panels, the guide layers ----
+    static void ProcedureEditor()
+    {
+        // As in GameScene: the cameras, the board's tagged containers, the background, sounds, curves.
+        float half = 1536f * Screen.height / Screen.width / 2;
+        GameObject camObj = Child(null, "Main Camera", false);
+        camObj.tag = "MainCamera";
+        Camera cam = camObj.AddComponent<Camera>();
+        cam.orthographic = true; cam.orthographicSize = half; cam.cullingMask = ~(1 << UILayer);
+        camObj.transform.position = new Vector3(768, half, -10);
+        camObj.AddComponent<tk2dCamera>();
+        Activate(camObj);
+        GameObject backCam = Child(null, "BackgroundCamera", false);
+        backCam.tag = GameTag.BACKGROUND_CAMERA;
+        Camera bc = backCam.AddComponent<Camera>();
+        bc.orthographic = true; bc.orthographicSize = half; bc.cullingMask = 0; bc.depth = -1;
+        backCam.transform.position = camObj.transform.position;
+        Activate(backCam);
+        GameObject board = Child(null, "ChessBoard", false);
+        board.tag = GameTag.CHESS_BOARD;
+        Child(board, "AttachContainer");
+        Child(board, "BlockContainer").tag = GameTag.BLOCK_CONTAINER;
+        Child(board, "ChessContainer").tag = GameTag.CHESS_CONTAINER;
+        Child(board, "FxContainer").tag = GameTag.FX_CONTAINER;
+        GameObject ui = Child(null, "UIContainer", false);
+        ui.tag = GameTag.UI_CONTAINER;
+        ui.AddComponent<UIController>();
+        Activate(ui);
+        GameObject guide = Child(null, "GuideContainer", false);
+        guide.tag = GameTag.GAME_GUIDE;
+        Activate(guide);
+        GameObject bg = Child(null, "Background", false);
+        bg.tag = GameTag.BACKGROUND;
+        foreach (string n in new[] { "bottom", "middle", "front" }) Add<tk2dSprite>(bg, n);
+        bg.AddComponent<BackgroundController>();
+        Activate(bg);
+        GameObject bottom = Child(null, "BottomBackground", false);
+        bottom.AddComponent<MeshRenderer>(); bottom.AddComponent<tk2dSprite>();
+        bottom.AddComponent<BottomBackgroundController>();
+        Activate(bottom);
+        if (!Engine.Assets.ContainsKey("Chess"))
+        {
+            foreach (string m in new[] { "AnimationModel", "SpriteModel" })
+            {
+                var model = (GameObject)Resources.Load(m);
+                model.GetComponent<MeshRenderer>(); model.GetComponent<tk2dSprite>();
+                if (m == "AnimationModel") model.GetComponent<tk2dSpriteAnimator>();
+            }
+            var chess = (GameObject)Resources.Load("Chess");
+            GameObject touch = new GameObject("touch");
+            touch.transform.parent = chess.transform;
+            touch.layer = LayerMask.NameToLayer(GameLayer.ChessContainerLayer);
+            touch.AddComponent<BoxCollider>().size = new Vector3(BoardPosHelper.BOARD_WIDTH, BoardPosHelper.BOARD_HEIGHT, 1);
+            Engine.Prefab(chess, "Chess");
+        }
+        // The position editor's cover (a SpriteModel put on PositionEditorLayer) is touched: FingerEventController raycasts that layer.
+        var cover = (GameObject)Resources.Load("SpriteModel");
+        if (cover.GetComponents<BoxCollider>().Length == 0) cover.AddComponent<BoxCollider>().size = new Vector3(BoardPosHelper.BOARD_WIDTH, BoardPosHelper.BOARD_HEIGHT, 1);
+        GameObject sound = Child(null, "SoundManager", false);
+        sound.AddComponent<SoundManager>();
+        Activate(sound);
+        GameObject curves = Child(null, "AnimCurveHelper", false);
+        var ach = curves.AddComponent<AnimCurveHelper>();
+        ach.animCurve1 = AnimationCurve.Linear(0, 0, 1, 1); ach.animCurve2 = AnimationCurve.Linear(0, 0, 1, 1); ach.animCurve3 = AnimationCurve.Linear(0, 0, 1, 1);
+        Activate(curves);
+        var lsc = Child(null, "LoadingSpriteCollection", false);
+        lsc.AddComponent<tk2dSpriteAnimator>();
+        lsc.AddComponent<LoadingSpriteCollection>();
+        Activate(lsc);
+        // GameManager.Start shows the HUD in editor mode (its calls do nothing there).
+        Add<GameHUDView>(null, "GameHUDView");
+        // The position editor's covers lie over the pieces, in the board's frame.
+        var pe = Add<ChessBoardPosEditor>(board, "PosEditor");
+        pe.container = pe.transform;
+        Activate(board);
+
+        // The editor's panel: the tagged labels, inputs and toggles GameProcedureEditorMain.Awake finds, its buttons, the guide layers.
+        GameObject root = Child(null, "ProcedureEditor", false);
+        GameObject mainObj = Child(root, "GameProcedureEditorMain", false);
+        var main = mainObj.AddComponent<GameProcedureEditorMain>();
+        TkText(root, "Score", GameGuideEditorTag.EDITOR_SCORE_TM); TkText(root, "PossibleMove", GameGuideEditorTag.EDITOR_POSSIBLE_MOVE_TM);
+        TkText(root, "Move", GameGuideEditorTag.EDITOR_MOVE_TM); TkText(root, "Level", GameGuideEditorTag.EDITOR_LEVEL_TM);
+        TkText(root, "Loading", GameGuideEditorTag.EDITOR_LOADING_TM).text = "loading..."; TkText(root, "MoveComplete", GameGuideEditorTag.EDITOR_MOVE_COMPLETE_TM);
+        TkRadio(root, "EditOrGame", main, "OnRatioBtnChange", "EditRB", "GameRB").gameObject.AddComponent<EditOrGameRBC>().tag = GameGuideEditorTag.EDITOR_RBC;
+        var moves = Add<PossibleMoveContainerCtrl>(root, "PossibleMoves");
+        moves.tag = GameGuideEditorTag.EDITOR_POSSIBLE_MOVE_CONTAINER;
+        TkInput(root, "LevelInput", GameGuideEditorTag.EDITOR_LEVEL_TI);
+        TkToggle(root, "IfBomb", main, "OnChangeBombable").tag = GameGuideEditorTag.EDITOR_IFBOMB_TB;
+        TkToggle(root, "IfInitRandom", main, "OnChangeRandomable").tag = GameGuideEditorTag.EDITOR_IFRANDOM_TB;
+        foreach (string b in new[] { "SaveButton", "ResetButton", "CompleteButton", "UnCompleteButton", "ChangeToLevelButton", "BackButton", "DeleteLevelButton" })
+            TkButton(root, b, main, "OnBtnClick");
+        GameObject gg = Child(mainObj, "GameGuide");
+        TkButton(gg, "AddGuideButton", main, "OnGameGuideClickBtn"); TkButton(gg, "DeleteGuideButton", main, "OnGameGuideClickBtn");
+        GameObject l1 = Child(gg, "Layer1"); l1.AddComponent<LayerOneController>();
+        TkText(l1, "ifHasGameGuideTM"); TkText(l1, "IdTM");
+        GameObject l2 = Child(gg, "Layer2"); var c2 = l2.AddComponent<LayerTwoController>();
+        foreach (string n in new[] { "From", "To" }) TkButton(TkText(l2, n).gameObject, "ShowButton", c2, "ShowBtnClicked");
+        TkText(l2, "Point"); TkInput(l2, "PointIndexTI"); TkButton(l2, "ConfirmPointIndexButton", c2, "OnLayerButtonClicked");
+        GameObject l3 = Child(gg, "Layer3"); var c3 = l3.AddComponent<LayerThreeController>();
+        TkText(l3, "ContentPosTM"); TkInput(l3, "ContentPosTI"); TkButton(l3, "ConfirmContentPosButton", c3, "OnLayerButtonClicked");
+        GameObject l4 = Child(gg, "Layer4"); var c4 = l4.AddComponent<LayerFourController>();
+        TkButton(TkText(l4, "ShowBlockCountTM").gameObject, "ShowButton", c4, "ShowBtnClicked");
+        GameObject l5 = Child(gg, "Layer5"); var c5 = l5.AddComponent<LayerFiveController>();
+        TkRadio(l5, "ClickOrStepRGB", main, "ClickOrStepRBGChange", "ClickToCloseRB", "NextStepCloseRB");
+        TkButton(TkText(l5, "TouchableBlockCountTM").gameObject, "ShowButton", c5, "ShowBtnClicked");
+        // A recorded move's button (PossibleMoveContainerCtrl lists them).
+        GameObject mv = Child(null, "one_move_procedure_btn", false);
+        mv.AddComponent<PossibleMoveEditorCtrl>(); TkText(mv, "text");
+        moves.model = Engine.Prefab(mv, "one_move_procedure_btn");
+
+        // The board's GameManager wakes when the editor has loaded (GameProcedureEditorMain.StartGame).
+        GameObject gm = Child(null, "GameManager", false);
+        gm.AddComponent<GameManager>();
+        Engine.FillUnsetFields(gm);
+        main.gameManager = gm;
+        Engine.FillUnsetFields(root);
+        root.SetActive(true);
+        mainObj.SetActive(true);
+    }
+
+    // ---- TestLevelMap: the map tiles (Map layer, touched through the main camera), the markers, the form (number, buttons) ----
+    static void LevelMapTool()
+    {
+        int map = LayerMask.NameToLayer("Map");
+        GameObject tile = Child(null, PrefabConfig.Level_Map_Bg, false);
+        tile.layer = map;
+        tile.AddComponent<MeshRenderer>(); tile.AddComponent<tk2dSprite>();
+        tile.AddComponent<BoxCollider>().size = new Vector3(768, 1024, 1); // a 1536 x 2048 tile at the tool's scale 2
+        Engine.Prefab(tile, PrefabConfig.Level_Map_Bg);
+        GameObject marker = Child(null, "LevelTest", false);
+        var tlc = marker.AddComponent<TestLevelCtrl>();
+        tlc.isSelected = Add<tk2dSprite>(marker, "selected"); tlc.normal = Add<tk2dSprite>(marker, "normal"); tlc.label = TkText(marker, "label");
+        Engine.Prefab(marker, "LevelTest");
+
+        GameObject camObj = Child(null, "Main Camera", false);
+        camObj.tag = "MainCamera";
+        Camera cam = camObj.AddComponent<Camera>();
+        cam.orthographic = true; cam.orthographicSize = 1024; cam.cullingMask = 1 << map;
+        camObj.transform.position = new Vector3(0, 1024, -10);
+        Activate(camObj);
+
+        GameObject root = Child(null, "UI Root", false);
+        root.layer = UILayer;
+        Camera uiCam = Add<Camera>(root, "Camera");
+        uiCam.orthographic = true; uiCam.orthographicSize = 1; uiCam.cullingMask = 1 << UILayer;
+        uiCam.gameObject.AddComponent<UICamera>();
+        var tool = Add<TestLevelMap>(root, "TestLevelMap");
+        tool.input = Field(tool.gameObject, "input");
+        foreach (string m in new[] { "ClickToLoad", "ClickToChange", "ClickToDelete", "ClickToClear", "ClickToSave" }) Button(tool.gameObject, m, tool, m);
+        GameObject mapObj = Child(null, "Map", false);
+        mapObj.layer = map;
+        tool.mapBgContainer = Child(mapObj, "MapBg").transform;
+        tool.levelContainer = Child(mapObj, "Levels").transform;
+        Activate(mapObj); Activate(root);
+    }
+
+    // ---- TestGroupMove: TestGroupMoveMain with its piece model; its on-screen button calls OnTap ----
+    static void TweenTest()
+    {
+        GameObject piece = Child(null, "TestChess", false);
+        piece.AddComponent<MeshRenderer>(); piece.AddComponent<tk2dSprite>();
+        Engine.Prefab(piece, "TestChess");
+        GameObject camObj = Child(null, "Main Camera", false);
+        camObj.tag = "MainCamera";
+        Camera cam = camObj.AddComponent<Camera>();
+        cam.orthographic = true; cam.orthographicSize = 1024;
+        camObj.transform.position = new Vector3(768, 1024, -10);
+        Activate(camObj);
+        GameObject main = Child(null, "TestGroupMoveMain", false);
+        main.AddComponent<TestGroupMoveMain>().objModel = piece;
+        Activate(main);
     }
 }

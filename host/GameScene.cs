@@ -1,4 +1,5 @@
 // The game scene (the board, its controllers, the HUD's containers and cameras), built in code.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -63,6 +64,19 @@ public static partial class Scenes
             touch.layer = LayerMask.NameToLayer(GameLayer.ChessContainerLayer);
             touch.AddComponent<BoxCollider>().size = new Vector3(BoardPosHelper.BOARD_WIDTH, BoardPosHelper.BOARD_HEIGHT, 1);
             Engine.Prefab(chess, "Chess");
+        }
+
+        // Animation art the board is read by (blank libraries end a clip at once): a reshuffled piece (RefreshLayout) shows its
+        // new colour through its "jump", one frame of its own sprite; the idle hint's "move_tip" stays up a second on its cells.
+        tk2dSpriteCollectionData pudding = SpriteCollectionHelper.Instance.puddingSpCollection;
+        foreach (string c in new[] { "red", "green", "blue", "yellow", "cyan", "purple", "effect" })
+        {
+            var lib = ((GameObject)Resources.Load("GameAnimation_" + c)).GetComponent<tk2dSpriteAnimation>();
+            string clip = c == "effect" ? "move_tip" : RoleAnimType.JUMP, sprite = c == "effect" ? "move_tip" : "static_chess_" + c;
+            if (lib.GetClipByName(clip) != null) continue;
+            var frame = new tk2dSpriteAnimationFrame { spriteCollection = pudding, spriteId = pudding.GetSpriteIdByName(sprite) };
+            var frames = Enumerable.Repeat(frame, c == "effect" ? 30 : 1).ToArray();
+            lib.clips = lib.clips.Concat(new[] { new tk2dSpriteAnimationClip { name = clip, frames = frames, wrapMode = tk2dSpriteAnimationClip.WrapMode.Once } }).ToArray();
         }
 
         // The board's sounds (SoundManager.Instance: the menu's is gone) and the tween curves (AnimCurveHelper.Instance), plain 0..1 ramps.

@@ -11,13 +11,14 @@ public static class Program
         for (int i = 0; i < args.Length; i++)
         {
             string a = args[i];
-            if ((a == "--data" || a == "--save" || a == "--server" || a == "--scene") && i + 1 >= args.Length) return Usage("missing value for " + a);
+            if ((a == "--data" || a == "--save" || a == "--server" || a == "--scene" || a == "--seed") && i + 1 >= args.Length) return Usage("missing value for " + a);
             switch (a)
             {
                 case "--data": data = args[++i]; break;
                 case "--save": save = args[++i]; break;
                 case "--server": server = args[++i]; break;
                 case "--scene": scene = args[++i]; break;
+                case "--seed": UnityEngine.Random.seed = int.Parse(args[++i]); break; // a repeatable board
                 default:
                     if (a.StartsWith("--") || file != null) return Usage("unexpected argument " + a);
                     file = a; break;
@@ -58,7 +59,7 @@ public static class Program
     static int Usage(string error)
     {
         Console.Error.WriteLine("Host: " + error);
-        Console.Error.WriteLine("usage: Host.exe [--data DIR] [--save DIR] [--server HOST:PORT] [--scene NAME] [COMMANDFILE]");
+        Console.Error.WriteLine("usage: Host.exe [--data DIR] [--save DIR] [--server HOST:PORT] [--scene NAME] [--seed N] [COMMANDFILE]");
         return 2;
     }
 }

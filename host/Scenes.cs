@@ -116,6 +116,16 @@ public static partial class Scenes
             h.guide1 = tip("guide1"); h.guide2 = tip("guide2");
             h.goThink = Child(h.gameObject, "think", false); Add<UILabel>(h.goThink, "label");
         }
+        // The HUD's item bar (GameHUDView forwards to it; ResetHUD fills it); a button per item from the prefab "Item" (ItemUnit:
+        // icon, count, the "add" button to the shop), each a CommonButton that ItemCtrl hooks.
+        ((GameHUDView)get(typeof(GameHUDView))).itemCtrl = Add<ItemCtrl>(hud, "ItemCtrl");
+        GameObject itemObj = Child(null, "Item", false);
+        itemObj.AddComponent<BoxCollider>(); itemObj.AddComponent<CommonButton>();
+        var iu = itemObj.AddComponent<ItemUnit>();
+        iu.sprite = Add<UISprite>(itemObj, "icon"); iu.goBg = Child(itemObj, "bg"); iu.numLabel = Add<UILabel>(itemObj, "num");
+        iu.addItemSprite = Add<UISprite>(itemObj, "add", false); iu.addItemSprite.gameObject.AddComponent<BoxCollider>(); iu.addItemSprite.gameObject.AddComponent<CommonButton>();
+        iu.tween = iu.sprite.gameObject.AddComponent<TweenScale>();
+        Engine.FillUnsetFields(itemObj); Engine.Prefab(itemObj, "Item");
         GameObject fly = Child(null, "BloodFly", false);
         var hm = fly.AddComponent<HpMpControl>(); hm.container = Add<UIWidget>(fly, "container"); hm.label = Add<UILabel>(hm.container.gameObject, "label");
         Engine.FillUnsetFields(fly); Engine.Prefab(fly, "BloodFly");
@@ -200,6 +210,7 @@ public static partial class Scenes
         NetViews(ui, uiManager);
         RecordViews(get, ui);
         BattleViews(get);
+        ModeViews(get, ui);
         Activate(root);
         main.gameManager = null;   // GameManager (GameScene) sets it in its Awake
         main.soundManager = null;  // SoundManager lives in MenuScene, reached as SoundManager.Instance

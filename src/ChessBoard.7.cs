@@ -422,7 +422,10 @@ public partial class ChessBoard
 
     private bool JudgeIfUseProp(Vector2 clickPos)
     {
-        return false;
+        if (GameHUDView.uInstance.selectedItemId == -1)
+            return false;
+        UseProp(GameHUDView.uInstance.selectedItemId, GetChess(clickPos));
+        return true;
     }
 
     /// <summary>

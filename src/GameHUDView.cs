@@ -23,6 +23,7 @@ public class GameHUDView : UIBaseView
 
     public BaseHUD[] childHUDs;
     BaseHUD tmpHud;
+    public ItemCtrl itemCtrl;
     void Awake()
     {
         _instance = this;
@@ -57,6 +58,7 @@ public class GameHUDView : UIBaseView
         tmpHud = childHUDs[(int)Config.mode];
         tmpHud.gameObject.SetActive(true);
         tmpHud.Reset(vo);
+        itemCtrl.InitItems();
     }
 
     public void ResetElements()
@@ -266,6 +268,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
+        itemCtrl.UpdateItem(itemId, currentNum);
     }
 
     public void ClearSelectedItem()
@@ -276,6 +279,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
+        itemCtrl.ClearSelected();
     }
 
     public int selectedItemId
@@ -285,11 +289,10 @@ public class GameHUDView : UIBaseView
             //非编辑模式代码
             if (Config.mode == GameMode.EditorMode)
             {
-                // Both branches give -1, so no item is ever reported as selected.
                 return -1;
             }
             //代码结
-            return -1;
+            return itemCtrl.selectedItemId;
         }
     }
 
@@ -301,6 +304,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
+        tmpHud.SetPossibleMove(num);
     }
 
     public void SetRemainMove(int num)
@@ -311,6 +315,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
+        tmpHud.SetRemainMove(num);
     }
 
     public void SetRemainTime(int sec)
@@ -321,6 +326,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
+        tmpHud.SetRemainTime(sec);
     }
 
 
@@ -429,6 +435,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
+        ((TimeHUD)childHUDs[(int)GameMode.TimeMode]).ShowTimeEffect(fromPos, addTime, onComplete);
     }
 
     public Vector3 GetFingerPointPos(int id, bool ifBackCamera = true)

@@ -91,13 +91,16 @@ public class GameMain : UIBaseView
 
 	public void EndGame (int score, int comb, int level = -1, int star = -1, int winner = -1)
 	{
-		// Only battle mode or the nano boss shows a result here; in other modes this method does
-		// nothing.
+		// Battle mode and the nano boss show AccountView; a level's goals and the other modes show their own end panel.
 		if (ChessBoard.Instance.ifBattleModeOrNanoBoss())
 		{
 			ViewHelp.GetView<AccountView>().ShowResult(winner);
 			Config.isGameEnd = true;
 		}
+		else if (Config.mode == GameMode.LevelMode)
+			Instance.Init("LevelModeEndView", "LevelModeEndView", uiManager.transform).GetComponent<LevelModeEndView>().ShowResult(Config.level, star, score);
+		else
+			Instance.Init("OtherModeEndView", "OtherModeEndView", uiManager.transform).GetComponent<OtherModeEndView>().ShowResult(score);
 
 	}
 

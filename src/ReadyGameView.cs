@@ -146,6 +146,7 @@ public class ReadyGameView : UIBaseView
         {
             SingletonM<GameMain>.instance.StartGame(mSelectLevel);
             ViewHelp.GetView<BgCullView>().TweenPlayReverse();
+            HideAndReset();
         }
         else
             noLifeTip.Play();

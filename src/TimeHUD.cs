@@ -2,17 +2,19 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Time-mode HUD; reset and remaining time are not handled.
+/// Time-mode HUD; shows the remaining time, and a time piece's time is added when its effect ends.
 /// </summary>
 public class TimeHUD : BaseHUD
 {
+    public UILabel lbRemainTime;
+
     public override void Reset(StaticLevelVO levelVO)
     {
     }
 
     public override void SetRemainTime(int num)
     { 
-        
+        lbRemainTime.text = num.ToString();
     }
 
     public void ShowTimeEffect(Vector3 fromPos, int addTime, Action<int> onComplete = null)
@@ -23,5 +25,9 @@ public class TimeHUD : BaseHUD
             return;
         }
         //代码结
+        if (onComplete != null)
+        {
+            onComplete(addTime);
+        }
     }
 }

@@ -5,6 +5,8 @@ using Xunit;
 
 public class LevelEditorTests
 {
+    static readonly int Count = XMLFileUtil.ReadFromFile<List<StaticLevelVO>>(System.IO.Path.Combine(World.Root, "Data", "LevelData.xml")).Count;
+
     static List<StaticLevelVO> Saved(string file = "LevelData.xml") { return DataUtil.LoadEditorData<List<StaticLevelVO>>(file); }
 
     [Fact]
@@ -28,17 +30,17 @@ public class LevelEditorTests
         World.Play("LevelEditor", "type iptInsertLevel 3", "click btnInsert", "type iptXNum 7", "type iptYNum 8", "type iptMove 30", "type iptOneStar 10", "type iptTwoStar 20", "type iptThreeStar 30",
             "click btnAddPass", "click btnAddPass", "select PassConditions/1/type 分数", "type PassConditions/1/score/count 500", "click btnSave");
         List<StaticLevelVO> levels = Saved();
-        Assert.Equal(7, levels.Count);
+        Assert.Equal(Count + 1, levels.Count);
         Assert.Equal(30, levels[2].limitMove);
-        Assert.Equal(Enumerable.Range(1, 7), levels.Select(l => l.level));
+        Assert.Equal(Enumerable.Range(1, Count + 1), levels.Select(l => l.level));
 
         World.Run("type iptDeleteLevel 3");
         World.Run("click btnDelete");
         World.Run("click btnSave");
         levels = Saved();
-        Assert.Equal(6, levels.Count);
+        Assert.Equal(Count, levels.Count);
         Assert.Equal(100, levels[2].limitMove);
-        Assert.Equal(Enumerable.Range(1, 6), levels.Select(l => l.level));
+        Assert.Equal(Enumerable.Range(1, Count), levels.Select(l => l.level));
     }
 
     [Fact]
@@ -50,7 +52,7 @@ public class LevelEditorTests
         List<StaticLevelVO> levels = Saved();
         Assert.Equal(22, levels[3].limitMove);
         Assert.Equal(100, levels[1].limitMove);
-        Assert.Equal(Enumerable.Range(1, 6), levels.Select(l => l.level));
+        Assert.Equal(Enumerable.Range(1, Count), levels.Select(l => l.level));
     }
 
     [Fact]
@@ -62,13 +64,13 @@ public class LevelEditorTests
         StaticLevelVO branch = Saved("BranchLevelData.xml").Single();
         Assert.Equal(101, branch.level);
         Assert.Equal(20, branch.limitMove);
-        Assert.Equal(6, Saved().Count);
+        Assert.Equal(Count, Saved().Count);
     }
 
     [Fact]
     public void LoadingAMissingLevelIsRefused()
     {
-        World.Play("LevelEditor", "type iptLoadLevel 9", "click btnLoad");
+        World.Play("LevelEditor", "type iptLoadLevel 99", "click btnLoad");
         Assert.Equal("还没有配置这一关", World.Text("Tips/tip/text"));
         Assert.Equal("?", World.Text("lbLevel"));
     }

@@ -46,8 +46,9 @@ public class RecordTests
     {
         Menu();
         Player.star = 5;
-        Player.singlePlayerAchievementInfo.bestLevel = 3;
-        World.Run("click levelModeBtn", "click skillBtn", "click Skill_1/levelUpBtn", "click starBuyBtn");
+        World.Run("click levelModeBtn");
+        Player.singlePlayerAchievementInfo.bestLevel = 3; // skill 1 opens at level 2
+        World.Run("click skillBtn", "click Skill_1/levelUpBtn", "click starBuyBtn");
         Assert.Equal(2, Player.star);
         Assert.Equal(1, Player.skillLevelList[1]);
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // Test helper: a fresh engine over a fresh copy of the repo's Data/ folder and an emptied save folder
@@ -39,9 +40,16 @@ public static class World
     {
         Fresh();
         Scenes.Register();
+        UnityEngine.Random.seed = 1; // as the host's --seed 1: a repeatable board
         Engine.LoadScene(scene);
-        Engine.Run(0.2f);
+        for (int i = 0; i < 3; i++) Engine.Step();
         Run(commands);
+    }
+
+    /// <summary>The host commands of a command file beside the tests (blank lines and # comments skipped).</summary>
+    public static string[] Script(string name)
+    {
+        return File.ReadAllLines(Path.Combine(Root, "tests", "Game.Tests", name)).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")).ToArray();
     }
 
     /// <summary>Runs host commands; a command the host reports as an error fails the test.</summary>
