@@ -39,6 +39,12 @@ public static class World
     public static void Play(string scene, params string[] commands)
     {
         Fresh();
+        Start(scene, commands);
+    }
+
+    /// <summary>As Play, over the data and save folders as they are (a test may change them after Fresh).</summary>
+    public static void Start(string scene, params string[] commands)
+    {
         Scenes.Register();
         UnityEngine.Random.seed = 1; // as the host's --seed 1: a repeatable board
         Engine.LoadScene(scene);
