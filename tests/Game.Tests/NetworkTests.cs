@@ -1,0 +1,72 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+public class NetworkTests : IDisposable
+{
+    Process server;
+    readonly StringWriter serverLog = new StringWriter();
+
+    /// <summary>Starts the stand-in game server on a free loopback port and points the game at it.</summary>
+    void StartServer()
+    {
+        int port = FreePort();
+        server = Process.Start(new ProcessStartInfo("mono", Path.Combine(World.Root, "stubs/GameServer/bin/Debug/net48/GameServer.exe") + " " + port)
+        { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+        server.OutputDataReceived += (s, e) => { lock (serverLog) serverLog.WriteLine(e.Data); };
+        server.BeginOutputReadLine();
+        for (int i = 0; i < 100 && !Log().Contains("listening"); i++) System.Threading.Thread.Sleep(50);
+        NetConfig.ip = "127.0.0.1";
+        NetConfig.port = port;
+    }
+
+    static int FreePort() { var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int p = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop(); return p; }
+
+    string Log() { lock (serverLog) return serverLog.ToString(); }
+
+    /// <summary>A fresh start whose socket service is new (the old one's connection goes with it).</summary>
+    static void Start(params string[] commands)
+    {
+        var field = typeof(SingletonO<SocketService>).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+        var old = (SocketService)field.GetValue(null);
+        if (old != null) old.CloseConnect();
+        field.SetValue(null, null);
+        World.Play("Boot", commands);
+    }
+
+    static readonly string[] ToLogin = { "wait 5", "click modeBtn", "click SelectModeView/muti" };
+
+    public void Dispose() { if (server != null) { server.StandardInput.Close(); server.WaitForExit(5000); } }
+
+    [Fact]
+    public void LoginWithATypedNameReachesTheMainMenuAndAOneLetterNameIsRefused()
+    {
+        StartServer();
+        Start(ToLogin);
+        World.Run("type LoginInView/iptName A");
+        Assert.False(Commands.Resolve("LoginInView/btnStartGame").GetComponent<UIButton>().isEnabled);
+
+        World.Run("type LoginInView/iptName Alice", "click LoginInView/btnStartGame", "wait 1 real");
+        Assert.True(ViewHelp.GetView<MainMenuView>().isShow);
+        Assert.False(ViewHelp.GetView<LoginInView>().isShow);
+        Assert.Contains("Login account=Alice", Log());
+    }
+
+    [Fact]
+    public void WithTheServerDownTheConnectFailsAndTheGameGoesOn()
+    {
+        NetConfig.ip = "127.0.0.1";
+        NetConfig.port = FreePort();
+        Start(ToLogin);
+        World.Run("type LoginInView/iptName Alice", "click LoginInView/btnStartGame", "wait 1 real");
+        Assert.False(NetCache.instance.isOpened);
+        Assert.True(ViewHelp.GetView<LoginInView>().isShow);
+
+        World.Run("click LoginInView/btnBack", "click SelectModeView/single", "wait 1");
+        Assert.True(ViewHelp.GetView<MainMenuView>().isShow);
+    }
+}
