@@ -211,6 +211,7 @@ public static partial class Scenes
         RecordViews(get, ui);
         BattleViews(get);
         ModeViews(get, ui);
+        GuideViews(get);
         Activate(root);
         main.gameManager = null;   // GameManager (GameScene) sets it in its Awake
         main.soundManager = null;  // SoundManager lives in MenuScene, reached as SoundManager.Instance

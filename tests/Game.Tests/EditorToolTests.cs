@@ -8,7 +8,8 @@ public class EditorToolTests
     [Fact]
     public void ProcedureEditorRecordsLayoutTwoMovesAndGuidesThenBackToLevelEditor()
     {
-        World.Play("LevelEditor", World.Script("procedure-editor.txt"));
+        World.NoScripts();
+        World.Start("LevelEditor", World.Script("procedure-editor.txt"));
 
         Assert.Equal("LevelEditor", Application.loadedLevelName);
         OneLevelProcedure level = DataUtil.LoadEditorData<List<OneLevelProcedure>>("LevelProceduresData.xml").Single(p => p.level == 1);
@@ -25,11 +26,12 @@ public class EditorToolTests
     public void MapToolPlacesMovesAndSavesMarkersThatTheMapReadsBack()
     {
         World.Play("TestLevelMap");
-        Vector3 before = DataUtil.LoadEditorData<List<Vector3>>("LevelPos.xml")[1];
+        List<Vector3> loaded = DataUtil.LoadEditorData<List<Vector3>>("LevelPos.xml");
+        Vector3 before = loaded[1];
         World.Run("click ClickToLoad", "tap Map_0", "tap Map_1", "tap Map_2",
             "type TestLevelMap/input 2", "click ClickToChange", "tap Map_3", "click ClickToSave");
         List<Vector3> saved = DataUtil.LoadEditorData<List<Vector3>>("LevelPos.xml");
-        Assert.Equal(13, saved.Count);
+        Assert.Equal(loaded.Count + 3, saved.Count);
         Vector3 moved = saved[1];
         Assert.NotEqual(before, moved);
 

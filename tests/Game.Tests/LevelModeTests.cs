@@ -10,6 +10,9 @@ public class LevelModeTests
     static readonly string[] Duel = Ladder.Concat(new[] { "click PersonHeadContainer/Unit#0", "wait 5",
         "tap Chess_3_3", "wait 2", "tap Chess_3_3", "wait 2", "tap Chess_3_3", "wait 2" }).ToArray();
 
+    /// <summary>Level 1 as a free duel: without its tutorial script, the seed alone sets the board.</summary>
+    static void FreeDuel() { World.NoScripts(); World.Start("Boot", Duel); }
+
     static ChessType TypeAt(string name) { return Commands.Resolve(name).GetComponent<Chess>().chessType; }
 
     [Fact]
@@ -28,7 +31,7 @@ public class LevelModeTests
     [Fact]
     public void SwapWithoutALineSwapsBackAndALineIsSuckedIntoDamage()
     {
-        World.Play("Boot", Duel);
+        FreeDuel();
         ChessType a = TypeAt("Chess_0_0"), b = TypeAt("Chess_0_1");
         World.Run("tap Chess_0_0", "tap Chess_0_1", "wait 0.3");
         Assert.Equal(new[] { b, a }, new[] { TypeAt("Chess_0_0"), TypeAt("Chess_0_1") });
@@ -44,7 +47,7 @@ public class LevelModeTests
     [Fact]
     public void LineOfFiveMakesARainbowAndTappingItBlowsTheBoard()
     {
-        World.Play("Boot", Duel);
+        FreeDuel();
         World.Run("drag Chess_5_4 Chess_6_5", "wait 6", "drag Chess_4_3 Chess_5_3", "wait 6", "drag Chess_3_2 Chess_3_3", "wait 6");
         Assert.Equal(ChessType.RAINBOW, TypeAt("Chess_3_3"));
         World.Run("wait 8", "tap Chess_3_3", "wait 6");
@@ -55,7 +58,7 @@ public class LevelModeTests
     [Fact]
     public void HintShowsAfterIdling()
     {
-        World.Play("Boot", Duel);
+        FreeDuel();
         World.Run("drag Chess_5_4 Chess_6_5", "wait 14");
         Assert.Equal(2, Commands.Resolve("FxContainer").GetComponentsInChildren<tk2dBaseSprite>().Count(s => s.CurrentSpriteName == "move_tip"));
     }
@@ -63,7 +66,7 @@ public class LevelModeTests
     [Fact]
     public void BoardWithNoMoveIsReshuffledIntoOneWithMoves()
     {
-        World.Fresh();
+        World.NoScripts();
         string data = Path.Combine(World.Data, "LevelData.xml");
         string xml = File.ReadAllText(data); // level 1 (the first) on a 4 x 4 board, where the seed's board soon has no move
         int at = xml.IndexOf("<xNum>7</xNum>");
@@ -80,7 +83,7 @@ public class LevelModeTests
     [Fact]
     public void BeatingTheBossRaisesTheLevelSavesItAndNextReturnsToTheLadderOneOn()
     {
-        World.Play("Boot", Duel);
+        FreeDuel();
         ChessBoard.Instance.playerTwoHp = 1;
         World.Move();
 
@@ -97,7 +100,7 @@ public class LevelModeTests
     [Fact]
     public void LosingTheDuelShowsTheLoss()
     {
-        World.Play("Boot", Duel);
+        FreeDuel();
         ChessBoard.Instance.playerOneHp = 1;
         World.Move(12); // the boss answers on its turn
 
@@ -108,7 +111,7 @@ public class LevelModeTests
     [Fact]
     public void PauseResumesAndAShuffleItemRecoloursTheBoard()
     {
-        World.Fresh();
+        World.NoScripts();
         World.Start("Boot", "wait 5");
         SingletonO<UserModel>.instance.playerVO.itemInfos[2].itemNum = 3;
         World.Run(Duel.Skip(1).ToArray());

@@ -42,6 +42,14 @@ public static class World
         Start(scene, commands);
     }
 
+    /// <summary>Fresh, without the levels' tutorial scripts and guides (level 1 then plays free).</summary>
+    public static void NoScripts()
+    {
+        Fresh();
+        File.WriteAllText(Path.Combine(Data, "LevelProceduresData.xml"), "<ArrayOfOneLevelProcedure />");
+        File.WriteAllText(Path.Combine(Data, "GameGuideData.xml"), "<ArrayOfOneGameGuide />");
+    }
+
     /// <summary>As Play, over the data and save folders as they are (a test may change them after Fresh).</summary>
     public static void Start(string scene, params string[] commands)
     {
