@@ -401,13 +401,13 @@ public partial class ChessBoard : FLEventDispatcherMono
 
 	bool IsEnd()
 	{
-		// The first loss of a round offers a continue dialog instead of ending. chance is reset in
-		// ResetData.
+		// The first loss of a round offers a continue dialog instead of ending; the board is not
+		// unlocked until the player answers. chance is reset in ResetData.
 		if (chance)
 		{
 			ViewHelp.GetView<GoOnGameView>().Show(IsGoingOnGame);
 			chance = false;
-			return false;
+			return true;
 		}
 		else
 		{
@@ -447,6 +447,7 @@ public partial class ChessBoard : FLEventDispatcherMono
 				case GameMode.DeathMode:
 				break;
 			}
+			IsLocked = false;
 		}
 		else
 		{

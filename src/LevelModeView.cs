@@ -6,6 +6,7 @@ public class LevelModeView : UIBaseView {
 
     public override void Show() {
         base.Show();
+        Config.mode = GameMode.LevelMode;
 
         UpdateView();
     }

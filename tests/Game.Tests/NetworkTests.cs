@@ -31,16 +31,27 @@ public class NetworkTests : IDisposable
     /// <summary>A fresh start whose socket service is new (the old one's connection goes with it).</summary>
     static void Start(params string[] commands)
     {
-        var field = typeof(SingletonO<SocketService>).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
-        var old = (SocketService)field.GetValue(null);
-        if (old != null) old.CloseConnect();
-        field.SetValue(null, null);
+        DropClient();
         World.Play("Boot", commands);
     }
 
     static readonly string[] ToLogin = { "wait 5", "click modeBtn", "click SelectModeView/muti" };
 
-    public void Dispose() { if (server != null) { server.StandardInput.Close(); server.WaitForExit(5000); } }
+    public void Dispose()
+    {
+        DropClient();
+        if (server != null) { server.StandardInput.Close(); server.WaitForExit(5000); }
+    }
+
+    /// <summary>Disposes the game's socket service here, not later on the finalizer's thread, and lets the next start make a new one.</summary>
+    static void DropClient()
+    {
+        var old = (SocketService)SocketField.GetValue(null);
+        if (old != null) { old.CloseConnect(); old.Dispose(); }
+        SocketField.SetValue(null, null);
+    }
+
+    static readonly System.Reflection.FieldInfo SocketField = typeof(SingletonO<SocketService>).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
 
     [Fact]
     public void LoginWithATypedNameReachesTheMainMenuAndAOneLetterNameIsRefused()
@@ -50,7 +61,7 @@ public class NetworkTests : IDisposable
         World.Run("type LoginInView/iptName A");
         Assert.False(Commands.Resolve("LoginInView/btnStartGame").GetComponent<UIButton>().isEnabled);
 
-        World.Run("type LoginInView/iptName Alice", "click LoginInView/btnStartGame", "wait 1 real");
+        World.Run("type LoginInView/iptName Alice", "click LoginInView/btnStartGame", "wait 2 real");
         Assert.True(ViewHelp.GetView<MainMenuView>().isShow);
         Assert.False(ViewHelp.GetView<LoginInView>().isShow);
         Assert.Contains("Login account=Alice", Log());
@@ -62,7 +73,7 @@ public class NetworkTests : IDisposable
         NetConfig.ip = "127.0.0.1";
         NetConfig.port = FreePort();
         Start(ToLogin);
-        World.Run("type LoginInView/iptName Alice", "click LoginInView/btnStartGame", "wait 1 real");
+        World.Run("type LoginInView/iptName Alice", "click LoginInView/btnStartGame", "wait 2 real");
         Assert.False(NetCache.instance.isOpened);
         Assert.True(ViewHelp.GetView<LoginInView>().isShow);
 

@@ -29,7 +29,10 @@ public static class World
         foreach (string f in Directory.GetFiles(Path.Combine(Root, "Data"))) File.Copy(f, Path.Combine(Data, Path.GetFileName(f)));
         Directory.SetCurrentDirectory(Temp); // the editors read and write ./Data/
         Engine.Reset();
-        // Gesture handlers of an earlier world's objects go with it.
+        // The prefabs the game keeps (Instance), tweens (a delayed call has no object to go with) and gesture
+        // handlers of an earlier world go with it.
+        ((System.Collections.IDictionary)typeof(Instance).GetField("_dicPrefabs", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
+        ((System.Collections.IList)typeof(LeanTween).GetField("tweens", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
         foreach (var f in typeof(EasyTouch).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
             if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
         Engine.ThrowExceptions = true;
