@@ -87,10 +87,14 @@ public static class World
     /// <summary>Drags the first move of the board's own list of possible moves, then lets it play out.</summary>
     public static void Move(float seconds = 8)
     {
-        var moves = (System.Collections.Generic.List<MoveInfo>)typeof(ChessBoard).GetField("possibleMoveList",
-            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ChessBoard.Instance);
-        Vector2 a = moves[0].fromPos, b = moves[0].toPos;
+        Vector2 a = Moves()[0].fromPos, b = Moves()[0].toPos;
         Run("drag Chess_" + a.x + "_" + a.y + " Chess_" + b.x + "_" + b.y, "wait " + seconds);
+    }
+
+    public static System.Collections.Generic.List<MoveInfo> Moves()
+    {
+        return (System.Collections.Generic.List<MoveInfo>)typeof(ChessBoard).GetField("possibleMoveList",
+            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ChessBoard.Instance);
     }
 
     public static string Text(string path) { return Commands.Resolve(path).GetComponent<UILabel>().text; }
