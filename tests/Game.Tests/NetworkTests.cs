@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -79,5 +80,42 @@ public class NetworkTests : IDisposable
 
         World.Run("click LoginInView/btnBack", "click SelectModeView/single", "wait 1");
         Assert.True(ViewHelp.GetView<MainMenuView>().isShow);
+    }
+
+    static readonly string[] Login = ToLogin.Concat(new[] { "type LoginInView/iptName Alice", "click LoginInView/btnStartGame", "wait 2 real" }).ToArray();
+
+    static bool Listed<T>(string under, string name, string score) where T : Component
+    {
+        return Commands.Resolve(under).GetComponentsInChildren<T>().Any(row =>
+            ((UILabel)typeof(T).GetField("lbName").GetValue(row)).text == name && ((UILabel)typeof(T).GetField("lbScore").GetValue(row)).text == score);
+    }
+
+    [Fact]
+    public void AFinishedLevelsScoreShowsInThatLevelsRankList()
+    {
+        StartServer();
+        Start(Login);
+        PlayerVO player = SingletonO<UserModel>.instance.playerVO;
+        player.singlePlayerAchievementInfo.bestLevel = 7;
+        for (int level = 1; level < 7; level++) player.levelInfos.Add(new PlayerLevelInfo { level = level, bestScore = 100, star = 1 });
+        World.Run("click levelModeBtn", "wait 2", "tap Level_7", "wait 1", "click ReadyGameView/startGame", "wait 5");
+        for (int i = 0; i < 12 && !Engine.AllObjects.Any(g => g.activeInHierarchy && g.name == "LevelModeEndView"); i++) World.Move(5);
+        World.Run("wait 2 real", "click LevelModeEndView/btnServerRanks", "wait 1");
+
+        Assert.True(Listed<LevelRankUnitCtrl>("LevelModeEndView/serverRank", "Alice", ChessBoard.Instance.score.ToString()));
+        Assert.Contains("LevelPass", Log());
+    }
+
+    [Fact]
+    public void AFinishedTimeModeGameShowsInThatModesRankList()
+    {
+        StartServer();
+        Start(Login);
+        World.Run("click otherModeBtn", "wait 1", "click OtherModeView/Time", "click OtherModeView/startBtn", "wait 5");
+        World.Move(3);
+        World.Run("wait 130", "click GoOnGameView/endBtn", "wait 3", "wait 2 real", "click OtherModeEndView/rankBtn", "wait 3",
+            "click OtherModeView/Time", "wait 2 real");
+
+        Assert.True(Listed<OtherRankUnitCtrl>("OtherModeView/TimeContainer", "Alice", ChessBoard.Instance.score.ToString()));
     }
 }
