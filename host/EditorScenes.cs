@@ -201,43 +201,7 @@ public static partial class Scenes
         bc.orthographic = true; bc.orthographicSize = half; bc.cullingMask = 0; bc.depth = -1;
         backCam.transform.position = camObj.transform.position;
         Activate(backCam);
-        GameObject board = Child(null, "ChessBoard", false);
-        board.tag = GameTag.CHESS_BOARD;
-        Child(board, "AttachContainer");
-        Child(board, "BlockContainer").tag = GameTag.BLOCK_CONTAINER;
-        Child(board, "ChessContainer").tag = GameTag.CHESS_CONTAINER;
-        Child(board, "FxContainer").tag = GameTag.FX_CONTAINER;
-        GameObject ui = Child(null, "UIContainer", false);
-        ui.tag = GameTag.UI_CONTAINER;
-        ui.AddComponent<UIController>();
-        Activate(ui);
-        GameObject guide = Child(null, "GuideContainer", false);
-        guide.tag = GameTag.GAME_GUIDE;
-        Activate(guide);
-        GameObject bg = Child(null, "Background", false);
-        bg.tag = GameTag.BACKGROUND;
-        foreach (string n in new[] { "bottom", "middle", "front" }) Add<tk2dSprite>(bg, n);
-        bg.AddComponent<BackgroundController>();
-        Activate(bg);
-        GameObject bottom = Child(null, "BottomBackground", false);
-        bottom.AddComponent<MeshRenderer>(); bottom.AddComponent<tk2dSprite>();
-        bottom.AddComponent<BottomBackgroundController>();
-        Activate(bottom);
-        if (!Engine.Assets.ContainsKey("Chess"))
-        {
-            foreach (string m in new[] { "AnimationModel", "SpriteModel" })
-            {
-                var model = (GameObject)Resources.Load(m);
-                model.GetComponent<MeshRenderer>(); model.GetComponent<tk2dSprite>();
-                if (m == "AnimationModel") model.GetComponent<tk2dSpriteAnimator>();
-            }
-            var chess = (GameObject)Resources.Load("Chess");
-            GameObject touch = new GameObject("touch");
-            touch.transform.parent = chess.transform;
-            touch.layer = LayerMask.NameToLayer(GameLayer.ChessContainerLayer);
-            touch.AddComponent<BoxCollider>().size = new Vector3(BoardPosHelper.BOARD_WIDTH, BoardPosHelper.BOARD_HEIGHT, 1);
-            Engine.Prefab(chess, "Chess");
-        }
+        GameObject board = Board("GuideContainer");
         // The position editor's cover (a SpriteModel put on PositionEditorLayer) is touched: FingerEventController raycasts that layer.
         var cover = (GameObject)Resources.Load("SpriteModel");
         if (cover.GetComponents<BoxCollider>().Length == 0) cover.AddComponent<BoxCollider>().size = new Vector3(BoardPosHelper.BOARD_WIDTH, BoardPosHelper.BOARD_HEIGHT, 1);

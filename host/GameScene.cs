@@ -22,49 +22,8 @@ public static partial class Scenes
         backCam.transform.position = camObj.transform.position;
         Activate(backCam);
 
-        // The board and its tagged containers (found by ChessBoard, FxController, GameGuideController), the UI and guide containers.
-        GameObject board = Child(null, "ChessBoard", false);
-        board.tag = GameTag.CHESS_BOARD;
-        Child(board, "AttachContainer");
-        Child(board, "BlockContainer").tag = GameTag.BLOCK_CONTAINER;
-        Child(board, "ChessContainer").tag = GameTag.CHESS_CONTAINER;
-        Child(board, "FxContainer").tag = GameTag.FX_CONTAINER;
+        GameObject board = Board("GameGuide");
         Activate(board);
-        GameObject ui = Child(null, "UIContainer", false);
-        ui.tag = GameTag.UI_CONTAINER;
-        ui.AddComponent<UIController>();
-        Activate(ui);
-        GameObject guide = Child(null, "GameGuide", false);
-        guide.tag = GameTag.GAME_GUIDE;
-        Activate(guide);
-
-        GameObject bg = Child(null, "Background", false);
-        bg.tag = GameTag.BACKGROUND;
-        foreach (string n in new[] { "bottom", "middle", "front" }) Add<tk2dSprite>(bg, n);
-        bg.AddComponent<BackgroundController>();
-        Activate(bg);
-        GameObject bottom = Child(null, "BottomBackground", false);
-        bottom.AddComponent<MeshRenderer>(); bottom.AddComponent<tk2dSprite>();
-        bottom.AddComponent<BottomBackgroundController>();
-        Activate(bottom);
-
-        // The board's models (blank prefabs, children made when asked) carry the sprite parts that code reaches from a parent.
-        if (!Engine.Assets.ContainsKey("Chess"))
-        {
-            foreach (string m in new[] { "AnimationModel", "SpriteModel" })
-            {
-                var model = (GameObject)Resources.Load(m);
-                model.GetComponent<MeshRenderer>(); model.GetComponent<tk2dSprite>();
-                if (m == "AnimationModel") model.GetComponent<tk2dSpriteAnimator>();
-            }
-            var chess = (GameObject)Resources.Load("Chess");
-            // A chess piece's touch collider: FingerEventController raycasts the chess layer and reads the Chess on the hit's parent.
-            GameObject touch = new GameObject("touch");
-            touch.transform.parent = chess.transform;
-            touch.layer = LayerMask.NameToLayer(GameLayer.ChessContainerLayer);
-            touch.AddComponent<BoxCollider>().size = new Vector3(BoardPosHelper.BOARD_WIDTH, BoardPosHelper.BOARD_HEIGHT, 1);
-            Engine.Prefab(chess, "Chess");
-        }
 
         // Animation art the board is read by (blank libraries end a clip at once): a reshuffled piece (RefreshLayout) shows its
         // new colour through its "jump", one frame of its own sprite; the idle hint's "move_tip" stays up a second on its cells.
@@ -92,5 +51,51 @@ public static partial class Scenes
         GameObject gm = Child(null, "GameManager", false);
         gm.AddComponent<GameManager>();
         Activate(gm);
+    }
+    /// <summary>The board and its tagged containers (found by ChessBoard, FxController, GameGuideController), the UI and guide
+    /// containers, the backgrounds and the chess prefab: the objects the game scene and the procedure editor share. The board
+    /// is returned inactive.</summary>
+    static GameObject Board(string guideName)
+    {
+        GameObject board = Child(null, "ChessBoard", false);
+        board.tag = GameTag.CHESS_BOARD;
+        Child(board, "AttachContainer");
+        Child(board, "BlockContainer").tag = GameTag.BLOCK_CONTAINER;
+        Child(board, "ChessContainer").tag = GameTag.CHESS_CONTAINER;
+        Child(board, "FxContainer").tag = GameTag.FX_CONTAINER;
+        GameObject ui = Child(null, "UIContainer", false);
+        ui.tag = GameTag.UI_CONTAINER;
+        ui.AddComponent<UIController>();
+        Activate(ui);
+        GameObject guide = Child(null, guideName, false);
+        guide.tag = GameTag.GAME_GUIDE;
+        Activate(guide);
+        GameObject bg = Child(null, "Background", false);
+        bg.tag = GameTag.BACKGROUND;
+        foreach (string n in new[] { "bottom", "middle", "front" }) Add<tk2dSprite>(bg, n);
+        bg.AddComponent<BackgroundController>();
+        Activate(bg);
+        GameObject bottom = Child(null, "BottomBackground", false);
+        bottom.AddComponent<MeshRenderer>(); bottom.AddComponent<tk2dSprite>();
+        bottom.AddComponent<BottomBackgroundController>();
+        Activate(bottom);
+        // The board's models (blank prefabs, children made when asked) carry the sprite parts that code reaches from a parent.
+        if (!Engine.Assets.ContainsKey("Chess"))
+        {
+            foreach (string m in new[] { "AnimationModel", "SpriteModel" })
+            {
+                var model = (GameObject)Resources.Load(m);
+                model.GetComponent<MeshRenderer>(); model.GetComponent<tk2dSprite>();
+                if (m == "AnimationModel") model.GetComponent<tk2dSpriteAnimator>();
+            }
+            var chess = (GameObject)Resources.Load("Chess");
+            // A chess piece's touch collider: FingerEventController raycasts the chess layer and reads the Chess on the hit's parent.
+            GameObject touch = new GameObject("touch");
+            touch.transform.parent = chess.transform;
+            touch.layer = LayerMask.NameToLayer(GameLayer.ChessContainerLayer);
+            touch.AddComponent<BoxCollider>().size = new Vector3(BoardPosHelper.BOARD_WIDTH, BoardPosHelper.BOARD_HEIGHT, 1);
+            Engine.Prefab(chess, "Chess");
+        }
+        return board;
     }
 }
