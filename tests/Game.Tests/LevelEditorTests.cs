@@ -22,6 +22,12 @@ public class LevelEditorTests
         PassCondition ice = level.passConditions[1];
         Assert.Equal((int)Condition.ICE, ice.type);
         Assert.Equal(new[] { new Vector2(2, 3), new Vector2(4, 5) }, ice.poses);
+
+        // The game reads the saved level at its next start.
+        Engine.Reset();
+        Engine.LoadScene("Boot");
+        Engine.Run(5);
+        Assert.Equal(25, SingletonO<LevelModel>.instance.staticLevelData[2].limitMove);
     }
 
     [Fact]
