@@ -19,7 +19,6 @@ public static class LeanTween
     static LeanTweenRunner runner;
     static int lastId;
 
-    public static int tweensRunning { get { return tweens.Count; } }
 
     // The capacity is not limited here.
     public static void init(int maxSimultaneousTweens) { ensureRunner(); }

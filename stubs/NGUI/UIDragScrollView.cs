@@ -14,5 +14,4 @@ public class UIDragScrollView : MonoBehaviour
 
     // Touch messages on the item are passed to the scroll view it sits in.
     public void OnPress(bool pressed) { if (scrollView != null) mScrollView.Press(pressed); }
-    public void OnDrag(Vector2 delta) { if (scrollView != null) mScrollView.Drag(delta); }
 }

@@ -29,7 +29,6 @@ public class UIInput : MonoBehaviour
     }
 
     // Enter pressed: runs onSubmit.
-    public void Submit() { Fire(onSubmit); }
 
     void Fire(List<EventDelegate> list)
     {

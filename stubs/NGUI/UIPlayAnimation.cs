@@ -4,7 +4,6 @@ using UnityEngine;
 // The engine stand-in has no legacy Animation clips to play: this keeps the play requests.
 public class UIPlayAnimation : MonoBehaviour
 {
-    public string clipName;
     public bool resetOnPlay;
 
     public int playCount;

@@ -5,7 +5,6 @@ public class UISprite : UIWidget
 {
     public UIAtlas atlas;
     public string spriteName;
-    public float fillAmount = 1f;
 
     // Takes the sprite's size in its atlas (unchanged when the atlas does not hold it).
     public void MakePixelPerfect()

@@ -7,59 +7,37 @@ namespace UnityEngine
 {
     public enum LogType { Error, Assert, Warning, Log, Exception }
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
-    public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
     public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
     public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         static void Out(LogType t, object m) { var h = Engine.LogHook; if (h != null) h(t, m == null ? "Null" : m.ToString()); }
         public static void Log(object m) { Out(LogType.Log, m); }
         public static void Log(object m, Object context) { Out(LogType.Log, m); }
-        public static void LogFormat(string f, params object[] a) { Out(LogType.Log, string.Format(f, a)); }
         public static void LogWarning(object m) { Out(LogType.Warning, m); }
         public static void LogWarning(object m, Object context) { Out(LogType.Warning, m); }
-        public static void LogWarningFormat(string f, params object[] a) { Out(LogType.Warning, string.Format(f, a)); }
         public static void LogError(object m) { Out(LogType.Error, m); }
         public static void LogError(object m, Object context) { Out(LogType.Error, m); }
-        public static void LogErrorFormat(string f, params object[] a) { Out(LogType.Error, string.Format(f, a)); }
         public static void LogException(Exception e) { Out(LogType.Exception, e); }
         public static void LogException(Exception e, Object context) { Out(LogType.Exception, e); }
         public static void Assert(bool c) { if (!c) Out(LogType.Assert, "Assertion failed"); }
         public static void Assert(bool c, object m) { if (!c) Out(LogType.Assert, m); }
         public static void DrawLine(Vector3 a, Vector3 b, Color c = default(Color), float d = 0, bool depthTest = true) { }
         public static void DrawRay(Vector3 a, Vector3 dir, Color c = default(Color), float d = 0, bool depthTest = true) { }
-        public static void Break() { }
     }
 
     public static class Application
     {
         public static RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static bool isWebPlayer { get { return false; } }
-        public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
         public static string loadedLevelName { get; internal set; } = "";
         public static int loadedLevel { get; internal set; }
-        public static int levelCount { get { return Engine.Scenes.Count; } }
-        public static bool isLoadingLevel { get { return Engine.ops.Count > 0 || Engine.pendingLevel != null; } }
         public static string streamingAssetsPath { get { return Path.GetFullPath(Engine.StreamingAssetsPath); } }
         public static string dataPath { get { return Path.GetFullPath(Engine.DataPath); } }
         public static string persistentDataPath { get { string p = Path.GetFullPath(Engine.PersistentDataPath); Directory.CreateDirectory(p); return p; } }
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
-        public static string unityVersion { get { return "4.6.9f1"; } }
         public static string version { get { return "1.0"; } }
-        public static string bundleIdentifier { get { return "com.game.hex"; } }
-        public static string productName { get { return "Game"; } }
-        public static string companyName { get { return "Game"; } }
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Chinese;
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static void LoadLevel(string name) { Engine.RequestLoad(name); }
         public static void LoadLevel(int index) { LoadLevel(Engine.Scenes.Keys.ElementAtOrDefault(index) ?? index.ToString()); }
         public static AsyncOperation LoadLevelAsync(string name)
@@ -69,9 +47,6 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(Engine.Scenes.Keys.ElementAtOrDefault(index) ?? index.ToString()); }
         public static void Quit() { Engine.Quit(); }
         public static void OpenURL(string url) { Engine.OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
-        public static void CaptureScreenshot(string file) { }
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-        public static void RegisterLogCallback(LogCallback cb) { }
     }
 
     public static class SystemInfo
@@ -79,14 +54,8 @@ namespace UnityEngine
         public static string deviceName { get { return Environment.MachineName; } }
         public static string deviceModel { get { return "PC"; } }
         public static string deviceUniqueIdentifier { get { return "stand-in-" + Environment.MachineName.ToLowerInvariant(); } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static DeviceType deviceType { get { return DeviceType.Desktop; } }
         public static int systemMemorySize { get { return 4096; } }
-        public static int graphicsMemorySize { get { return 512; } }
         public static string graphicsDeviceName { get { return "Stand-in GPU"; } }
-        public static string graphicsDeviceVendor { get { return "Stand-in"; } }
-        public static string processorType { get { return "CPU"; } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
     }
 
     public static class PlayerPrefs
@@ -109,9 +78,6 @@ namespace UnityEngine
         internal static void Reload() { data = null; }
         public static void Save() { var d = D; File.WriteAllLines(file, d.Select(kv => Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value)).ToArray()); }
         static void Set(string k, string v) { D[k] = v; Save(); }
-        public static bool HasKey(string k) { return D.ContainsKey(k); }
-        public static void DeleteKey(string k) { if (D.Remove(k)) Save(); }
-        public static void DeleteAll() { D.Clear(); Save(); }
         public static void SetInt(string k, int v) { Set(k, "i" + v); }
         public static void SetFloat(string k, float v) { Set(k, "f" + v.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string k, string v) { Set(k, "s" + v); }
@@ -129,9 +95,7 @@ namespace UnityEngine
         public static float value { get { return (float)rng.NextDouble(); } }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static Vector2 insideUnitCircle { get { double a = rng.NextDouble() * Math.PI * 2, r = Math.Sqrt(rng.NextDouble()); return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r)); } }
         public static Vector3 insideUnitSphere { get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
-        public static Vector3 onUnitSphere { get { return insideUnitSphere.normalized; } }
         public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
     }
 
@@ -170,7 +134,6 @@ namespace UnityEngine
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
         public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { _asset = Load(path, type), _progress = 1, _done = true }; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { _progress = 1, _done = true }; }
-        public static void UnloadAsset(Object o) { }
     }
 
     public static class Screen
@@ -178,26 +141,13 @@ namespace UnityEngine
         public static int width = 640, height = 960;
         public static float dpi = 320;
         public static bool fullScreen { get; set; }
-        public static int sleepTimeout { get; set; }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; }
-        public static bool autorotateToLandscapeRight { get; set; }
-        public static bool showCursor { get; set; } = true;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
     public static class Handheld
     {
         public static bool PlayFullScreenMovie(string path) { return PlayFullScreenMovie(path, Color.black); }
         public static bool PlayFullScreenMovie(string path, Color bg, FullScreenMovieControlMode c = FullScreenMovieControlMode.Full, FullScreenMovieScalingMode s = FullScreenMovieScalingMode.AspectFit)
         { Engine.Movies.Add(path); Debug.Log("PlayFullScreenMovie " + path); return true; }
-        public static void Vibrate() { }
-        public static void SetActivityIndicatorStyle(int style) { }
-        public static void StartActivityIndicator() { }
-        public static void StopActivityIndicator() { }
     }
 }
 namespace UnityEngine.SceneManagement
@@ -205,18 +155,14 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name; public int buildIndex;
-        public bool isLoaded { get { return true; } }
-        public bool IsValid() { return name != null; }
     }
     public enum LoadSceneMode { Single, Additive }
     public static class SceneManager
     {
-        public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName, buildIndex = Application.loadedLevel }; }
         public static void LoadScene(string name) { Application.LoadLevel(name); }
         public static void LoadScene(int index) { Application.LoadLevel(index); }
         public static void LoadScene(string name, LoadSceneMode mode) { Application.LoadLevel(name); }
         public static AsyncOperation LoadSceneAsync(string name) { return Application.LoadLevelAsync(name); }
         public static AsyncOperation LoadSceneAsync(int index) { return Application.LoadLevelAsync(index); }
-        public static int sceneCount { get { return 1; } }
     }
 }

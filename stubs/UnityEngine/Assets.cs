@@ -9,7 +9,6 @@ namespace UnityEngine
     public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, PVRTC_RGB4 = 32, PVRTC_RGBA4 = 33, ETC_RGB4 = 34 }
-    public enum SpriteMeshType { FullRect, Tight }
 
     public class Texture : Object
     {
@@ -17,7 +16,6 @@ namespace UnityEngine
         public virtual int width { get { return w; } set { w = value; } }
         public virtual int height { get { return h; } set { h = value; } }
         public FilterMode filterMode = FilterMode.Bilinear; public TextureWrapMode wrapMode; public int anisoLevel = 1;
-        public Vector2 texelSize { get { return new Vector2(1f / width, 1f / height); } }
     }
     public class Texture2D : Texture
     {
@@ -27,31 +25,21 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat f, bool mipmap) : this(width, height) { format = f; }
         public Texture2D(int width, int height, TextureFormat f, bool mipmap, bool linear) : this(width, height) { format = f; }
         internal Texture2D() { }
-        public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); t.SetPixels(Enumerable.Repeat(Color.white, 16).ToArray()); return t; } }
-        public static Texture2D blackTexture { get { return new Texture2D(4, 4); } }
         Color[] P { get { if (px == null || px.Length != w * h) px = new Color[w * h]; return px; } }
         public Color GetPixel(int x, int y) { x = Mathf.Clamp(x, 0, w - 1); y = Mathf.Clamp(y, 0, h - 1); return P[y * w + x]; }
-        public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * w), (int)(v * h)); }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) P[y * w + x] = c; }
         public Color[] GetPixels() { return (Color[])P.Clone(); }
         public Color[] GetPixels(int x, int y, int bw, int bh) { var r = new Color[bw * bh]; for (int j = 0; j < bh; j++) for (int i = 0; i < bw; i++) r[j * bw + i] = GetPixel(x + i, y + j); return r; }
         public void SetPixels(Color[] c) { Array.Copy(c, P, Math.Min(c.Length, P.Length)); }
         public void SetPixels(int x, int y, int bw, int bh, Color[] c) { for (int j = 0; j < bh; j++) for (int i = 0; i < bw; i++) SetPixel(x + i, y + j, c[j * bw + i]); }
-        public Color32[] GetPixels32() { return P.Select(c => (Color32)c).ToArray(); }
-        public void SetPixels32(Color32[] c) { for (int i = 0; i < Math.Min(c.Length, P.Length); i++) P[i] = c[i]; }
         public void Apply() { }
         public void Apply(bool mip, bool nonReadable = false) { }
-        public bool Resize(int nw, int nh) { w = nw; h = nh; px = null; return true; }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public byte[] EncodeToPNG() { return new byte[0]; }
     }
     public class RenderTexture : Texture { public RenderTexture(int w, int h, int depth) { this.w = w; this.h = h; } public static RenderTexture active; public bool Create() { return true; } public void Release() { } }
 
     public class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { _name = name }; }
-        public static int PropertyToID(string n) { return n.GetHashCode(); }
-        public bool isSupported { get { return true; } }
         public int renderQueue = 2000;
     }
     public class Material : Object
@@ -64,21 +52,10 @@ namespace UnityEngine
         public Material(Material m) { if (m != null) { shader = m.shader; mainTexture = m.mainTexture; _color = m._color; _name = m.name; foreach (var kv in m.props) props[kv.Key] = kv.Value; } }
         public Material(string contents) { }
         public Color color { get { return _color; } set { _color = value; } }
-        public bool HasProperty(string n) { return n == "_Color" || n == "_MainTex" || props.ContainsKey(n); }
         public void SetColor(string n, Color c) { if (n == "_Color") _color = c; else props[n] = c; }
-        public Color GetColor(string n) { object v; return n == "_Color" ? _color : props.TryGetValue(n, out v) && v is Color ? (Color)v : Color.clear; }
         public void SetFloat(string n, float f) { props[n] = f; }
         public float GetFloat(string n) { object v; return props.TryGetValue(n, out v) && v is float ? (float)v : 0; }
         public void SetInt(string n, int f) { props[n] = (float)f; }
-        public void SetVector(string n, Vector4 v) { props[n] = v; }
-        public Vector4 GetVector(string n) { object v; return props.TryGetValue(n, out v) && v is Vector4 ? (Vector4)v : Vector4.zero; }
-        public void SetTexture(string n, Texture t) { if (n == "_MainTex") mainTexture = t; else props[n] = t; }
-        public Texture GetTexture(string n) { object v; return n == "_MainTex" ? mainTexture : props.TryGetValue(n, out v) ? v as Texture : null; }
-        public void SetTextureOffset(string n, Vector2 o) { mainTextureOffset = o; }
-        public void SetTextureScale(string n, Vector2 s) { mainTextureScale = s; }
-        public void CopyPropertiesFromMaterial(Material m) { var c = new Material(m); _color = c._color; mainTexture = c.mainTexture; foreach (var kv in c.props) props[kv.Key] = kv.Value; }
-        public void EnableKeyword(string k) { }
-        public void DisableKeyword(string k) { }
     }
     public class Sprite : Object
     {
@@ -93,7 +70,6 @@ namespace UnityEngine
         public TextAsset(string text) { _text = text ?? ""; }
         public string text { get { return _bytes != null ? Encoding.UTF8.GetString(_bytes) : _text; } }
         public byte[] bytes { get { return _bytes ?? Encoding.UTF8.GetBytes(_text); } }
-        public static TextAsset FromBytes(string name, byte[] b) { return new TextAsset { _name = name, _bytes = b }; }
         public override string ToString() { return text; }
     }
     public class Mesh : Object
@@ -101,19 +77,11 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0], normals = new Vector3[0]; public Vector2[] uv = new Vector2[0], uv2 = new Vector2[0];
         public Color[] colors = new Color[0]; public Color32[] colors32 = new Color32[0]; public int[] triangles = new int[0]; public Vector4[] tangents = new Vector4[0];
         public int subMeshCount = 1; public Bounds bounds;
-        public int vertexCount { get { return vertices.Length; } }
         public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; }
-        public void RecalculateBounds() { if (vertices.Length == 0) { bounds = new Bounds(); return; } var b = new Bounds(vertices[0], Vector3.zero); foreach (var v in vertices) b.Encapsulate(v); bounds = b; }
-        public void RecalculateNormals() { }
-        public void MarkDynamic() { }
-        public void SetTriangles(int[] t, int sub) { triangles = t; }
-        public int[] GetTriangles(int sub) { return triangles; }
-        public void Optimize() { }
     }
     public class AudioClip : Object
     {
         public float length; public int samples, channels = 1, frequency = 44100;
-        public bool isReadyToPlay { get { return true; } }
         public static AudioClip Create(string name, int samples, int channels, int freq, bool is3D, bool stream) { return new AudioClip { _name = name, samples = samples, channels = channels, frequency = freq, length = freq > 0 ? (float)samples / freq : 0 }; }
     }
     public class AnimationClip : Object { public float length, frameRate = 60; public WrapMode wrapMode; public bool legacy; }
@@ -135,15 +103,12 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys;
-        public WrapMode preWrapMode, postWrapMode;
         public AnimationCurve(params Keyframe[] keys) { this.keys = (keys ?? new Keyframe[0]).OrderBy(k => k.time).ToArray(); }
         public AnimationCurve() : this(new Keyframe[0]) { }
         public int length { get { return keys.Length; } }
         public Keyframe this[int i] { get { return keys[i]; } }
         public int AddKey(float t, float v) { return AddKey(new Keyframe(t, v)); }
         public int AddKey(Keyframe k) { var l = keys.ToList(); l.Add(k); keys = l.OrderBy(x => x.time).ToArray(); return Array.IndexOf(keys, k); }
-        public void MoveKey(int i, Keyframe k) { keys[i] = k; keys = keys.OrderBy(x => x.time).ToArray(); }
-        public void RemoveKey(int i) { var l = keys.ToList(); l.RemoveAt(i); keys = l.ToArray(); }
         public float Evaluate(float t)
         {
             if (keys == null || keys.Length == 0) return 0;
@@ -181,16 +146,12 @@ namespace UnityEngine
         public byte[] bytes { get { return data ?? new byte[0]; } }
         public string text { get { return data == null ? "" : Encoding.UTF8.GetString(data); } }
         public Texture2D texture { get { return new Texture2D(2, 2); } }
-        public AudioClip audioClip { get { return new AudioClip { _name = Path.GetFileNameWithoutExtension(_url) }; } }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
         public void Dispose() { }
     }
     public class WWWForm
     {
         public void AddField(string n, string v) { }
         public void AddField(string n, int v) { }
-        public void AddBinaryData(string n, byte[] d, string file = null, string mime = null) { }
         public byte[] data { get { return new byte[0]; } }
     }
 }

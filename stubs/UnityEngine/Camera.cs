@@ -4,34 +4,25 @@ using System.Collections.Generic;
 using System.Linq;
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
 
     public class Camera : Behaviour
     {
         public bool orthographic;
         public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
         public int cullingMask = -1;
-        public CameraClearFlags clearFlags = CameraClearFlags.SolidColor;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
         public Rect rect = new Rect(0, 0, 1, 1);
         [SerializeField] float _aspect = -1;
-        public RenderTexture targetTexture;
-        public bool useOcclusionCulling = true;
         public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
         public static Camera main { get { return allCameras.FirstOrDefault(c => c.go.tag == "MainCamera"); } }
         public static Camera mainCamera { get { return main; } }
         public static Camera current { get { return null; } }
         public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToArray(); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
         public float aspect { get { return _aspect > 0 ? _aspect : (float)pixelWidth / Math.Max(1, pixelHeight); } set { _aspect = value; } }
-        public void ResetAspect() { _aspect = -1; }
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); } }
         public int pixelWidth { get { return (int)pixelRect.width; } }
         public int pixelHeight { get { return (int)pixelRect.height; } }
         public Vector3 velocity { get { return Vector3.zero; } }
-        public void Render() { }
 
         Vector2 Half(float z)
         {
@@ -75,7 +66,6 @@ namespace UnityEngine
         int m;
         public int value { get { return m; } set { m = value; } }
         public static int NameToLayer(string n) { return string.IsNullOrEmpty(n) ? -1 : Array.IndexOf(names, n); }
-        public static string LayerToName(int l) { return l >= 0 && l < 32 ? names[l] ?? "" : ""; }
         public static int GetMask(params string[] ns) { int r = 0; foreach (string n in ns) { int l = NameToLayer(n); if (l >= 0) r |= 1 << l; } return r; }
         public static implicit operator int(LayerMask l) { return l.m; }
         public static implicit operator LayerMask(int v) { return new LayerMask { m = v }; }
@@ -84,7 +74,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = ~4, AllLayers = -1;
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int mask = DefaultRaycastLayers)
         {
             var r = new List<RaycastHit>();
@@ -105,10 +94,6 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int mask = DefaultRaycastLayers) { RaycastHit h; return Raycast(ray, out h, maxDistance, mask); }
         public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int mask = DefaultRaycastLayers) { return Raycast(new Ray(o, d), out hit, maxDistance, mask); }
         public static bool Raycast(Vector3 o, Vector3 d, float maxDistance = float.PositiveInfinity, int mask = DefaultRaycastLayers) { RaycastHit h; return Raycast(new Ray(o, d), out h, maxDistance, mask); }
-        public static Collider[] OverlapSphere(Vector3 p, float r, int mask = AllLayers)
-        {
-            return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && ((1 << c.go.layer) & mask) != 0 && Vector3.Distance(Closest(c.bounds, p), p) <= r).ToArray();
-        }
         static Vector3 Closest(Bounds b, Vector3 p) { return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
     }
 
@@ -116,7 +101,6 @@ namespace UnityEngine
     {
         public bool enabled = true, isTrigger;
         public PhysicMaterial material, sharedMaterial;
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         internal virtual Bounds Local() { return new Bounds(Vector3.zero, Vector3.one); }
         public Bounds bounds
         {
@@ -134,40 +118,18 @@ namespace UnityEngine
             hit.collider = this; hit.distance = d; hit.point = ray.GetPoint(d); hit.normal = -ray.direction;
             return true;
         }
-        public Vector3 ClosestPointOnBounds(Vector3 p) { Bounds b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
     }
     public class BoxCollider : Collider
     {
         public Vector3 center, size = Vector3.one;
         internal override Bounds Local() { return new Bounds(center, size); }
     }
-    public class SphereCollider : Collider
-    {
-        public Vector3 center; public float radius = 0.5f;
-        internal override Bounds Local() { return new Bounds(center, Vector3.one * radius * 2); }
-    }
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center; public float radius = 0.5f, height = 2; public int direction = 1;
-        internal override Bounds Local() { Vector3 s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return new Bounds(center, s); }
-    }
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh; public bool convex;
-        internal override Bounds Local() { return sharedMesh != null ? sharedMesh.bounds : base.Local(); }
-    }
     public class PhysicMaterial : Object { public float bounciness, dynamicFriction, staticFriction; }
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity; public float mass = 1, drag, angularDrag = 0.05f;
-        public bool isKinematic, useGravity = true, detectCollisions = true;
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
-        public void AddForce(Vector3 f, ForceMode m = ForceMode.Force) { }
-        public void AddTorque(Vector3 f, ForceMode m = ForceMode.Force) { }
         public void Sleep() { }
-        public void WakeUp() { }
     }
 }

@@ -10,17 +10,12 @@ namespace UnityEngine
         public bool enabled = true, castShadows, receiveShadows;
         public int sortingOrder, sortingLayerID; public string sortingLayerName = "Default";
         [SerializeField] Material[] mats = new Material[0];
-        public bool isVisible { get { return enabled && go != null && go.activeInHierarchy; } }
         public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { if (mats.Length == 0) mats = new Material[1]; mats[0] = value; } }
         public Material material { get { if (mats.Length == 0 || mats[0] == null) sharedMaterial = new Material((Shader)null); return mats[0]; } set { sharedMaterial = value; } }
         public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = value ?? new Material[0]; } }
-        public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
-    public class LineRenderer : Renderer { public void SetPosition(int i, Vector3 p) { } public void SetVertexCount(int n) { } public void SetWidth(float a, float b) { } public void SetColors(Color a, Color b) { } }
-    public class ParticleSystemRenderer : Renderer { }
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;
@@ -47,13 +42,10 @@ namespace UnityEngine
         bool Paused { get { return AudioListener.pause && !ignoreListenerPause; } }
         public void Play() { playing = clip != null; startedAt = Time.time; }
         public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float d) { Play(); }
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }
-        public void UnPause() { playing = clip != null; }
         public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
         public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) OneShots.Add(c.name); }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p, float v = 1) { if (c != null) OneShots.Add(c.name); }
     }
     public class AudioListener : Behaviour
     {
@@ -68,60 +60,38 @@ namespace UnityEngine
         public Color startColor = Color.white; public bool loop = true, playOnAwake = true, enableEmission = true;
         public int maxParticles = 1000; public ParticleSystemSimulationSpace simulationSpace; public int randomSeed;
         [SerializeField] bool playing = true, paused; [SerializeField] float startedAt;
-        public int particleCount { get { return isPlaying ? 1 : 0; } }
         public bool isPlaying { get { if (playing && !loop && Time.time - startedAt >= duration + startLifetime) playing = false; return playing && !paused && go != null && go.activeInHierarchy; } }
-        public bool isStopped { get { return !isPlaying && !paused; } }
         public bool isPaused { get { return paused; } }
         IEnumerable<ParticleSystem> All(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
         public void Play(bool withChildren = true) { foreach (var p in All(withChildren)) { p.playing = true; p.paused = false; p.startedAt = Time.time; } }
         public void Stop(bool withChildren = true) { foreach (var p in All(withChildren)) { p.playing = false; p.paused = false; } }
         public void Pause(bool withChildren = true) { foreach (var p in All(withChildren)) p.paused = true; }
         public void Clear(bool withChildren = true) { }
-        public void Simulate(float t, bool withChildren = true, bool restart = true) { }
         public void Emit(int count) { }
-        public bool IsAlive(bool withChildren = true) { return All(withChildren).Any(p => p.isPlaying); }
     }
 
     public enum AnimatorCullingMode { AlwaysAnimate, BasedOnRenderers, CullUpdateTransforms, CullCompletely }
     public class RuntimeAnimatorController : Object { }
-    public struct AnimatorStateInfo
-    {
-        public int nameHash, fullPathHash; public float normalizedTime, length;
-        internal string name;
-        public bool IsName(string n) { return name == n || (name != null && name.EndsWith("." + n)); }
-    }
     public class Animator : Behaviour
     {
         public float speed = 1; public bool applyRootMotion; public RuntimeAnimatorController runtimeAnimatorController; public AnimatorCullingMode cullingMode;
         [SerializeField] string state; [SerializeField] float stateAt;
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        /// <summary>Last state played and parameters set (what a host shows).</summary>
-        public string currentState { get { return state; } }
         public static int StringToHash(string n) { return n == null ? 0 : n.GetHashCode(); }
         public void Play(string s, int layer = -1, float normalizedTime = 0) { state = s; stateAt = Time.time; }
         public void Play(int hash, int layer = -1, float normalizedTime = 0) { state = hash.ToString(); stateAt = Time.time; }
         public void CrossFade(string s, float t, int layer = -1, float nt = 0) { Play(s); }
-        public void SetTrigger(string n) { parameters[n] = true; }
-        public void ResetTrigger(string n) { parameters[n] = false; }
         public void SetBool(string n, bool v) { parameters[n] = v; }
-        public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && v is bool && (bool)v; }
         public void SetFloat(string n, float v) { parameters[n] = v; }
         public float GetFloat(string n) { object v; return parameters.TryGetValue(n, out v) && v is float ? (float)v : 0; }
-        public void SetInteger(string n, int v) { parameters[n] = v; }
-        public int GetInteger(string n) { object v; return parameters.TryGetValue(n, out v) && v is int ? (int)v : 0; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { name = state, nameHash = StringToHash(state), normalizedTime = (Time.time - stateAt) * speed, length = 1 }; }
-        public void Rebind() { }
         public void Update(float dt) { }
     }
 
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-    public enum AnimationBlendMode { Blend, Additive }
     public class AnimationState
     {
         public string name; public AnimationClip clip; public float time, speed = 1, weight, normalizedSpeed = 1; public bool enabled; public WrapMode wrapMode; public int layer;
-        public AnimationBlendMode blendMode;
         public float length { get { return clip != null ? clip.length : 0; } }
         public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
     }
@@ -138,16 +108,11 @@ namespace UnityEngine
         public bool Play(PlayMode m) { return Play(); }
         public bool Play(string n, PlayMode m = PlayMode.StopSameLayer) { playingName = n; playedAt = Time.time; this[n].enabled = true; this[n].time = 0; return true; }
         public void CrossFade(string n, float f = 0.3f, PlayMode m = PlayMode.StopSameLayer) { Play(n); }
-        public AnimationState PlayQueued(string n, QueueMode q = QueueMode.CompleteOthers, PlayMode m = PlayMode.StopSameLayer) { Play(n); return this[n]; }
         public void Stop() { playingName = null; }
         public void Stop(string n) { if (playingName == n) playingName = null; }
         public void Rewind() { }
         public void Rewind(string n) { }
         public void Sample() { }
-        public void AddClip(AnimationClip c, string n) { if (c != null) { clips.Add(c); states.Remove(n); this[n].clip = c; } }
-        public void RemoveClip(string n) { clips.RemoveAll(c => c != null && c.name == n); states.Remove(n); }
-        public int GetClipCount() { return clips.Count; }
-        public AnimationClip GetClip(string n) { return clips.FirstOrDefault(c => c != null && c.name == n); }
         public IEnumerator GetEnumerator() { return clips.Where(c => c != null).Select(c => this[c.name]).ToList().GetEnumerator(); }
     }
 

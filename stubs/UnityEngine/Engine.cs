@@ -26,7 +26,6 @@ namespace UnityEngine
         /// <summary>Runs frames of dt for the given simulated seconds.</summary>
         public static void Run(float seconds, float dt = 1f / 30) { for (float t = 0; t < seconds - 1e-4f; t += dt) Frame(dt); }
         public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
-        public static void Focus(bool focused) { Broadcast("OnApplicationFocus", focused); }
         /// <summary>Sends OnApplicationQuit to every active object.</summary>
         public static void Quit() { Broadcast("OnApplicationQuit", null); QuitRequested = true; }
         public static bool QuitRequested { get; internal set; }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum TextAlignment { Left, Center, Right }
     public class GUIContent
     {
         public string text, tooltip; public Texture image;
@@ -18,11 +17,9 @@ namespace UnityEngine
     {
         public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
         public Font font; public int fontSize; public FontStyle fontStyle; public TextAnchor alignment; public bool wordWrap, richText, stretchWidth, stretchHeight;
-        public float fixedWidth, fixedHeight;
         public GUIStyle() { }
         public GUIStyle(GUIStyle o) { if (o != null) { font = o.font; fontSize = o.fontSize; fontStyle = o.fontStyle; alignment = o.alignment; wordWrap = o.wordWrap; } }
         public static GUIStyle none { get { return new GUIStyle(); } }
-        public Vector2 CalcSize(GUIContent c) { return new Vector2((c.text ?? "").Length * 8, 16); }
     }
     public class GUISkin : ScriptableObject
     {
@@ -31,7 +28,6 @@ namespace UnityEngine
     public sealed class GUILayoutOption { }
     public static class GUI
     {
-        public static GUISkin skin = new GUISkin();
         public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
         public static bool enabled = true, changed; public static int depth; public static Matrix4x4 matrix = Matrix4x4.identity;
         public static void Label(Rect r, string t) { }
@@ -49,27 +45,17 @@ namespace UnityEngine
         public static string TextArea(Rect r, string t) { return t; }
         public static bool Toggle(Rect r, bool v, string t) { return v; }
         public static float HorizontalSlider(Rect r, float v, float a, float b) { return v; }
-        public static float VerticalSlider(Rect r, float v, float a, float b) { return v; }
         public static int Toolbar(Rect r, int s, string[] t) { return s; }
-        public static int SelectionGrid(Rect r, int s, string[] t, int x) { return s; }
         public static void DrawTexture(Rect r, Texture t) { }
         public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alpha = true, float aspect = 0) { }
         public static Vector2 BeginScrollView(Rect r, Vector2 p, Rect v) { return p; }
         public static void EndScrollView() { }
-        public static void BeginGroup(Rect r) { }
-        public static void EndGroup() { }
-        public static void FocusControl(string n) { }
-        public static void SetNextControlName(string n) { }
-        public static string GetNameOfFocusedControl() { return ""; }
     }
     public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
     public static class GUILayout
     {
         public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
         public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
-        public static GUILayoutOption MinWidth(float w) { return new GUILayoutOption(); }
-        public static GUILayoutOption MaxWidth(float w) { return new GUILayoutOption(); }
-        public static GUILayoutOption ExpandWidth(bool b) { return new GUILayoutOption(); }
         public static void Label(string t, params GUILayoutOption[] o) { }
         public static void Label(string t, GUIStyle s, params GUILayoutOption[] o) { }
         public static void Box(string t, params GUILayoutOption[] o) { }
@@ -80,26 +66,14 @@ namespace UnityEngine
         public static bool Toggle(bool v, string t, params GUILayoutOption[] o) { return v; }
         public static float HorizontalSlider(float v, float a, float b, params GUILayoutOption[] o) { return v; }
         public static int Toolbar(int s, string[] t, params GUILayoutOption[] o) { return s; }
-        public static void BeginHorizontal(params GUILayoutOption[] o) { }
-        public static void EndHorizontal() { }
-        public static void BeginVertical(params GUILayoutOption[] o) { }
-        public static void EndVertical() { }
-        public static void BeginArea(Rect r) { }
-        public static void EndArea() { }
         public static Vector2 BeginScrollView(Vector2 p, params GUILayoutOption[] o) { return p; }
         public static void EndScrollView() { }
         public static void Space(float p) { }
-        public static void FlexibleSpace() { }
     }
     public static class Gizmos
     {
         public static Color color = Color.white; public static Matrix4x4 matrix = Matrix4x4.identity;
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawWireCube(Vector3 c, Vector3 s) { }
-        public static void DrawCube(Vector3 c, Vector3 s) { }
-        public static void DrawWireSphere(Vector3 c, float r) { }
-        public static void DrawSphere(Vector3 c, float r) { }
-        public static void DrawIcon(Vector3 c, string n) { }
     }
 }

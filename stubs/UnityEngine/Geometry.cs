@@ -15,11 +15,9 @@ namespace UnityEngine
         public static Color blue { get { return new Color(0, 0, 1, 1); } }
         public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f, 1); } }
         public static Color cyan { get { return new Color(0, 1, 1, 1); } }
-        public static Color magenta { get { return new Color(1, 0, 1, 1); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
         public static Color grey { get { return gray; } }
         public static Color clear { get { return new Color(0, 0, 0, 0); } }
-        public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
         public float this[int i] { get { return i == 0 ? r : i == 1 ? g : i == 2 ? b : a; } set { if (i == 0) r = value; else if (i == 1) g = value; else if (i == 2) b = value; else a = value; } }
         public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
         public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
@@ -54,7 +52,6 @@ namespace UnityEngine
         public float x, y, width, height;
         public Rect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
         public Rect(Vector2 pos, Vector2 size) : this(pos.x, pos.y, size.x, size.y) { }
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
         public float xMin { get { return x; } set { float m = xMax; x = value; width = m - x; } }
         public float yMin { get { return y; } set { float m = yMax; y = value; height = m - y; } }
         public float xMax { get { return x + width; } set { width = value - x; } }
@@ -66,7 +63,6 @@ namespace UnityEngine
         public Vector2 max { get { return new Vector2(xMax, yMax); } set { xMax = value.x; yMax = value.y; } }
         public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
         public bool Contains(Vector3 p) { return Contains((Vector2)p); }
-        public bool Overlaps(Rect o) { return o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax; }
         public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
         public static bool operator !=(Rect a, Rect b) { return !(a == b); }
         public override bool Equals(object o) { return o is Rect && this == (Rect)o; }
@@ -84,9 +80,7 @@ namespace UnityEngine
         public void SetMinMax(Vector3 mn, Vector3 mx) { extents = (mx - mn) * 0.5f; center = mn + extents; }
         public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
         public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
-        public void Expand(float a) { extents += new Vector3(a, a, a) * 0.5f; }
         public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
-        public bool Intersects(Bounds o) { Vector3 a = min, b = max, c = o.min, d = o.max; return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z; }
         public bool IntersectRay(Ray r) { float d; return IntersectRay(r, out d); }
         public bool IntersectRay(Ray r, out float dist)
         {
@@ -122,7 +116,6 @@ namespace UnityEngine
         public Plane(Vector3 normal, Vector3 point) { this.normal = normal.normalized; distance = -Vector3.Dot(this.normal, point); }
         public Plane(Vector3 normal, float d) { this.normal = normal.normalized; distance = d; }
         public float GetDistanceToPoint(Vector3 p) { return Vector3.Dot(normal, p) + distance; }
-        public bool GetSide(Vector3 p) { return GetDistanceToPoint(p) > 0; }
         public bool Raycast(Ray r, out float enter)
         {
             float a = Vector3.Dot(r.direction, normal), n = -Vector3.Dot(r.origin, normal) - distance;

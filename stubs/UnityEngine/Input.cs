@@ -6,7 +6,6 @@ namespace UnityEngine
     public struct Touch
     {
         public int fingerId; public Vector2 position, deltaPosition; public float deltaTime; public int tapCount; public TouchPhase phase;
-        public Vector2 rawPosition { get { return position; } }
     }
     public enum KeyCode
     {
@@ -38,14 +37,7 @@ namespace UnityEngine
         }
         internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); touchList = new Touch[0]; mouse = Vector3.zero; }
 
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool simulateMouseWithTouches { get; set; }
-        public static bool touchSupported { get { return false; } }
-        public static bool mousePresent { get { return true; } }
         public static Vector3 mousePosition { get { return mouse; } }
-        public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
-        public static bool GetMouseButton(int b) { return held.Contains((int)KeyCode.Mouse0 + b); }
-        public static bool GetMouseButtonDown(int b) { return down.Contains((int)KeyCode.Mouse0 + b); }
         public static bool GetMouseButtonUp(int b) { return up.Contains((int)KeyCode.Mouse0 + b); }
         public static bool GetKey(KeyCode k) { return held.Contains((int)k); }
         public static bool GetKeyDown(KeyCode k) { return down.Contains((int)k); }
@@ -54,17 +46,7 @@ namespace UnityEngine
         public static bool GetKey(string n) { return GetKey(Parse(n)); }
         public static bool GetKeyDown(string n) { return GetKeyDown(Parse(n)); }
         public static bool GetKeyUp(string n) { return GetKeyUp(Parse(n)); }
-        public static bool GetButton(string n) { return false; }
-        public static bool GetButtonDown(string n) { return false; }
-        public static bool GetButtonUp(string n) { return false; }
-        public static float GetAxis(string n) { return 0; }
-        public static float GetAxisRaw(string n) { return 0; }
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
-        public static string inputString { get { return ""; } }
         public static int touchCount { get { return touchList.Length; } }
         public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
-        public static Touch GetTouch(int i) { return touchList[i]; }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
     }
 }

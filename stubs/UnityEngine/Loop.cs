@@ -9,7 +9,6 @@ namespace UnityEngine
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner; internal string method; internal IEnumerator root;
@@ -31,17 +30,9 @@ namespace UnityEngine
     {
         public static float time { get { return Engine.time; } }
         public static float deltaTime { get { return Engine.delta; } }
-        public static float unscaledDeltaTime { get { return Engine.unscaledDelta; } }
-        public static float unscaledTime { get { return Engine.realtime; } }
-        public static float smoothDeltaTime { get { return Engine.delta; } }
         public static float realtimeSinceStartup { get { return Engine.realtime; } }
-        public static float timeSinceLevelLoad { get { return Engine.time - Engine.levelTime; } }
-        public static int frameCount { get { return Engine.frame; } }
         public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = Math.Max(0, value); } }
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get { return Engine.time; } }
-        public static int captureFramerate { get; set; }
     }
 
     public static partial class Engine

@@ -6,8 +6,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSave = 52, HideAndDontSave = 61 }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class Object
     {
@@ -15,9 +13,7 @@ namespace UnityEngine
         internal string _name = "";
         internal bool _destroyed;
         readonly int id = ++nextId;
-        public HideFlags hideFlags;
         public virtual string name { get { return _name; } set { _name = value; } }
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && !this; }
         public override int GetHashCode() { return id; }
@@ -53,7 +49,6 @@ namespace UnityEngine
             return r.ToArray();
         }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-        public static Object[] FindSceneObjectsOfType(Type t) { return FindObjectsOfType(t); }
     }
 
     public class Component : Object
@@ -103,12 +98,10 @@ namespace UnityEngine
             get { return _enabled; }
             set { if (_enabled == value) return; _enabled = value; if (go != null) Engine.Refresh(this); }
         }
-        public bool isActiveAndEnabled { get { return _enabled && go != null && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
         public static void print(object message) { Debug.Log(message); }
         public void Invoke(string method, float time) { Engine.AddInvoke(this, method, time, -1); }
         public void InvokeRepeating(string method, float time, float rate) { Engine.AddInvoke(this, method, time, rate); }
@@ -123,11 +116,9 @@ namespace UnityEngine
             object r = Engine.Invoke(this, method, value, true);
             return r is IEnumerator ? Engine.StartRoutine(this, (IEnumerator)r, method) : null;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
         public void StopCoroutine(string method) { foreach (Coroutine c in Engine.routines.ToArray()) if (c.owner == this && c.method == method) c.Stop(); }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Engine.routines.ToArray()) if (c.owner == this && c.root == routine) c.Stop(); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-        public void StopAllCoroutines() { Engine.StopRoutines(this); }
     }
 
     public sealed class GameObject : Object
@@ -149,12 +140,6 @@ namespace UnityEngine
             _name = name; isAsset = asset;
             transform = new Transform(); transform.go = this; comps.Add(transform); transform.awoken = true;
             if (!asset) { Engine.objects.Add(this); wasActive = true; }
-        }
-        public static GameObject CreatePrimitive(PrimitiveType t)
-        {
-            var g = new GameObject(t.ToString()); g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>();
-            if (t == PrimitiveType.Sphere) g.AddComponent<SphereCollider>(); else g.AddComponent<BoxCollider>();
-            return g;
         }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _activeSelf; } }
@@ -268,8 +253,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag) { return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
     }
 }

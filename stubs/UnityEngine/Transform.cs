@@ -37,11 +37,7 @@ namespace UnityEngine
         public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
-        public int GetSiblingIndex() { return _parent != null ? _parent.children.IndexOf(this) : 0; }
         public void SetSiblingIndex(int i) { if (_parent == null) return; var l = _parent.children; l.Remove(this); l.Insert(Mathf.Clamp(i, 0, l.Count), this); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public Transform Find(string path)
         {
@@ -80,7 +76,6 @@ namespace UnityEngine
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Matrix4x4 localToWorldMatrix { get { Matrix4x4 m = Matrix4x4.TRS(lp, lr, ls); return _parent != null ? _parent.localToWorldMatrix * m : m; } }
-        public bool hasChanged { get; set; }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -96,9 +91,6 @@ namespace UnityEngine
         }
         public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-        public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
 
         public void Translate(Vector3 t) { Translate(t, Space.Self); }
         public void Translate(Vector3 t, Space s) { position += s == Space.World ? t : TransformDirection(t); }
@@ -114,11 +106,6 @@ namespace UnityEngine
         public void Rotate(Vector3 axis, float angle, Space s = Space.Self)
         {
             if (s == Space.Self) lr = lr * Quaternion.AngleAxis(angle, axis); else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point); rotation = q * rotation;
         }
         public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
         public void LookAt(Vector3 p) { LookAt(p, Vector3.up); }

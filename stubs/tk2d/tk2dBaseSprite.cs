@@ -11,7 +11,6 @@ public class tk2dBaseSprite : MonoBehaviour
     [SerializeField] protected Vector3 _scale = Vector3.one;
     [SerializeField] protected int sortingOrder;
 
-    public tk2dSpriteCollectionData Collection { get { return collection; } set { collection = value; } }
     public Color color { get { return _color; } set { _color = value; } }
     public Vector3 scale { get { return _scale; } set { _scale = value; } }
     public int SortingOrder { get { return sortingOrder; } set { sortingOrder = value; } }

@@ -7,9 +7,6 @@ public class tk2dSpriteAnimationFrame
     public tk2dSpriteCollectionData spriteCollection;
     public int spriteId;
     public bool triggerEvent;
-    public string eventInfo = "";
-    public int eventInt;
-    public float eventFloat;
 }
 
 [Serializable]
@@ -23,7 +20,6 @@ public class tk2dSpriteAnimationClip
     public int loopStart;
     public WrapMode wrapMode = WrapMode.Loop;
 
-    public tk2dSpriteAnimationFrame GetFrame(int frame) { return frames[frame]; }
     public bool Empty { get { return frames == null || frames.Length == 0; } }
     public bool Looping { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.LoopSection || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.RandomLoop; } }
 }

@@ -18,12 +18,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
     float clipTime, clipFps = 30f;
     int tick, frame = -1;
 
-    public tk2dSpriteAnimationClip CurrentClip { get { return currentClip; } }
     public tk2dSpriteAnimationClip DefaultClip { get { return Library != null ? Library.GetClipById(DefaultClipId) : null; } }
     public bool Playing { get { return playing; } }
     public bool IsPlaying(string name) { return playing && currentClip != null && currentClip.name == name; }
     public bool IsPlaying(tk2dSpriteAnimationClip clip) { return playing && currentClip == clip; }
-    public int CurrentFrame { get { return frame; } }
     public float ClipFps { get { return clipFps; } set { if (value > 0) clipFps = value; } }
 
     public void Start()

@@ -16,7 +16,6 @@ public class tk2dUIItem : MonoBehaviour
     public event Action<tk2dUIItem> OnDownUIItem, OnUpUIItem, OnClickUIItem, OnReleaseUIItem;
 
     bool isPressed;
-    public bool IsPressed { get { return isPressed; } }
 
     public void Press()
     {
