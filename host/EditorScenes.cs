@@ -187,31 +187,10 @@ public static partial class Scenes
     static void ProcedureEditor()
     {
         // As in GameScene: the cameras, the board's tagged containers, the background, sounds, curves.
-        float half = 1536f * Screen.height / Screen.width / 2;
-        GameObject camObj = Child(null, "Main Camera", false);
-        camObj.tag = "MainCamera";
-        Camera cam = camObj.AddComponent<Camera>();
-        cam.orthographic = true; cam.orthographicSize = half; cam.cullingMask = ~(1 << UILayer);
-        camObj.transform.position = new Vector3(768, half, -10);
-        camObj.AddComponent<tk2dCamera>();
-        Activate(camObj);
-        GameObject backCam = Child(null, "BackgroundCamera", false);
-        backCam.tag = GameTag.BACKGROUND_CAMERA;
-        Camera bc = backCam.AddComponent<Camera>();
-        bc.orthographic = true; bc.orthographicSize = half; bc.cullingMask = 0; bc.depth = -1;
-        backCam.transform.position = camObj.transform.position;
-        Activate(backCam);
         GameObject board = Board("GuideContainer");
         // The position editor's cover (a SpriteModel put on PositionEditorLayer) is touched: FingerEventController raycasts that layer.
         var cover = (GameObject)Resources.Load("SpriteModel");
         if (cover.GetComponents<BoxCollider>().Length == 0) cover.AddComponent<BoxCollider>().size = new Vector3(BoardPosHelper.BOARD_WIDTH, BoardPosHelper.BOARD_HEIGHT, 1);
-        GameObject sound = Child(null, "SoundManager", false);
-        sound.AddComponent<SoundManager>();
-        Activate(sound);
-        GameObject curves = Child(null, "AnimCurveHelper", false);
-        var ach = curves.AddComponent<AnimCurveHelper>();
-        ach.animCurve1 = AnimationCurve.Linear(0, 0, 1, 1); ach.animCurve2 = AnimationCurve.Linear(0, 0, 1, 1); ach.animCurve3 = AnimationCurve.Linear(0, 0, 1, 1);
-        Activate(curves);
         var lsc = Child(null, "LoadingSpriteCollection", false);
         lsc.AddComponent<tk2dSpriteAnimator>();
         lsc.AddComponent<LoadingSpriteCollection>();

@@ -6,22 +6,6 @@ public static partial class Scenes
 {
     static void GameScene()
     {
-        // The board camera (tk2d: a world unit is a design pixel; 1536 wide) and the background camera PosHelper converts with.
-        float half = 1536f * Screen.height / Screen.width / 2;
-        GameObject camObj = Child(null, "Main Camera", false);
-        camObj.tag = "MainCamera";
-        Camera cam = camObj.AddComponent<Camera>();
-        cam.orthographic = true; cam.orthographicSize = half; cam.cullingMask = ~(1 << UILayer);
-        camObj.transform.position = new Vector3(768, half, -10);
-        camObj.AddComponent<tk2dCamera>();
-        Activate(camObj);
-        GameObject backCam = Child(null, "BackgroundCamera", false);
-        backCam.tag = GameTag.BACKGROUND_CAMERA;
-        Camera bc = backCam.AddComponent<Camera>();
-        bc.orthographic = true; bc.orthographicSize = half; bc.cullingMask = 0; bc.depth = -1;
-        backCam.transform.position = camObj.transform.position;
-        Activate(backCam);
-
         GameObject board = Board("GameGuide");
         Activate(board);
 
@@ -38,25 +22,32 @@ public static partial class Scenes
             lib.clips = lib.clips.Concat(new[] { new tk2dSpriteAnimationClip { name = clip, frames = frames, wrapMode = tk2dSpriteAnimationClip.WrapMode.Once } }).ToArray();
         }
 
-        // The board's sounds (SoundManager.Instance: the menu's is gone) and the tween curves (AnimCurveHelper.Instance), plain 0..1 ramps.
-        GameObject sound = Child(null, "SoundManager", false);
-        sound.AddComponent<SoundManager>();
-        Activate(sound);
-        GameObject curves = Child(null, "AnimCurveHelper", false);
-        var ach = curves.AddComponent<AnimCurveHelper>();
-        ach.animCurve1 = AnimationCurve.Linear(0, 0, 1, 1); ach.animCurve2 = AnimationCurve.Linear(0, 0, 1, 1); ach.animCurve3 = AnimationCurve.Linear(0, 0, 1, 1);
-        Activate(curves);
-
         // GameManager last: its Awake adds ChessBoard and the controllers, which find the objects above.
         GameObject gm = Child(null, "GameManager", false);
         gm.AddComponent<GameManager>();
         Activate(gm);
     }
-    /// <summary>The board and its tagged containers (found by ChessBoard, FxController, GameGuideController), the UI and guide
-    /// containers, the backgrounds and the chess prefab: the objects the game scene and the procedure editor share. The board
-    /// is returned inactive.</summary>
+
+    /// <summary>The cameras, the board and its tagged containers (found by ChessBoard, FxController, GameGuideController), the UI
+    /// and guide containers, the backgrounds, the chess prefab, sounds and curves: the objects the game scene and the procedure
+    /// editor share. The board is returned inactive.</summary>
     static GameObject Board(string guideName)
     {
+        // The board camera (tk2d: a world unit is a design pixel; 1536 wide) and the background camera PosHelper converts with.
+        float half = 1536f * Screen.height / Screen.width / 2;
+        GameObject camObj = Child(null, "Main Camera", false);
+        camObj.tag = "MainCamera";
+        Camera cam = camObj.AddComponent<Camera>();
+        cam.orthographic = true; cam.orthographicSize = half; cam.cullingMask = ~(1 << UILayer);
+        camObj.transform.position = new Vector3(768, half, -10);
+        camObj.AddComponent<tk2dCamera>();
+        Activate(camObj);
+        GameObject backCam = Child(null, "BackgroundCamera", false);
+        backCam.tag = GameTag.BACKGROUND_CAMERA;
+        Camera bc = backCam.AddComponent<Camera>();
+        bc.orthographic = true; bc.orthographicSize = half; bc.cullingMask = 0; bc.depth = -1;
+        backCam.transform.position = camObj.transform.position;
+        Activate(backCam);
         GameObject board = Child(null, "ChessBoard", false);
         board.tag = GameTag.CHESS_BOARD;
         Child(board, "AttachContainer");
@@ -96,6 +87,14 @@ public static partial class Scenes
             touch.AddComponent<BoxCollider>().size = new Vector3(BoardPosHelper.BOARD_WIDTH, BoardPosHelper.BOARD_HEIGHT, 1);
             Engine.Prefab(chess, "Chess");
         }
+        // The board's sounds (SoundManager.Instance: the menu's is gone) and the tween curves (AnimCurveHelper.Instance), plain 0..1 ramps.
+        GameObject sound = Child(null, "SoundManager", false);
+        sound.AddComponent<SoundManager>();
+        Activate(sound);
+        GameObject curves = Child(null, "AnimCurveHelper", false);
+        var ach = curves.AddComponent<AnimCurveHelper>();
+        ach.animCurve1 = AnimationCurve.Linear(0, 0, 1, 1); ach.animCurve2 = AnimationCurve.Linear(0, 0, 1, 1); ach.animCurve3 = AnimationCurve.Linear(0, 0, 1, 1);
+        Activate(curves);
         return board;
     }
 }
