@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class ChooseBossView : UIBaseView
 {
@@ -26,8 +27,19 @@ public class ChooseBossView : UIBaseView
         // zero-based index here.
         if (Config.level < Config.LevelNum)
         {
-            ((PersonHeadContainer)personHeadContainer).Spring(Config.level);
+            StartCoroutine(SpringToLevel());
         }
+    }
+
+    /// <summary>
+    /// On a first Show the heads are built in the carousel's Start and centred on the first in its
+    /// LateUpdate, so the scroll waits two frames.
+    /// </summary>
+    IEnumerator SpringToLevel()
+    {
+        yield return null;
+        yield return null;
+        ((PersonHeadContainer)personHeadContainer).Spring(Config.level);
     }
 
     public void Back()

@@ -141,64 +141,71 @@ public class GameManager : UIBaseView
 		// Only level mode settles a win here. Other modes lock the board and go no further.
 		if(Config.mode == GameMode.LevelMode)
 		{
-			// Thresholds are checked from highest down. For example, with three-, two- and
-			// one-star scores of 3000, 2000 and 1000, a score of 2500 earns 2 stars and 900 earns
-			// 0.
-			int star = 0;
-			if(this.chessBoard.score >= this.mTmpLevelVO.threeStarScore)
-			{
-				star = 3;
-			}
-			else if(this.chessBoard.score >=this.mTmpLevelVO.twoStarScore)
-			{
-				star = 2;
-			}
-			else if(this.chessBoard.score >= this.mTmpLevelVO.oneStarScore)
-			{
-				star = 1;
-			}
-			else
-			{
-				star = 0;
-			}
-
-			// Beating the furthest level unlocks the next and appends a new record; "isNewRecord"
-			// is set to 0 on this path.
-			if(this.mCurrentLevel == myselfVO.singlePlayerAchievementInfo.bestLevel)
-			{
-				myselfVO.singlePlayerAchievementInfo.AddBestLevel(1);
-
-				PlayerLevelInfo levelInfo = new PlayerLevelInfo();
-				levelInfo.level = this.mCurrentLevel;
-				levelInfo.bestScore = this.chessBoard.score;
-				levelInfo.star = star;
-				
-				PlayerPrefs.SetInt("isNewRecord", 0);
-				
-				myselfVO.levelInfos.Add(levelInfo);
-				
-			}
-			else
-			{
-				// Replays keep the higher score and the higher star count of old and new.
-				PlayerLevelInfo levelInfo  = this.mUserModel.GetLevelInfo(this.mCurrentLevel);
-				
-				if(chessBoard.score > levelInfo.bestScore)
-				{
-					levelInfo.bestScore = this.chessBoard.score;
-					PlayerPrefs.SetInt("isNewRecord", 1);
-				}
-				else
-				{
-					print("not record!");
-					PlayerPrefs.SetInt("isNewRecord", 0);
-				}
-				levelInfo.star = (star > levelInfo.star)? star:levelInfo.star;
-			}
-			
-			this.LevelModeGameOver(star);
+			this.LevelModeGameOver(this.RecordLevelWin());
 		}
     }
+
+	/// <summary>
+	/// Stars for this round's score, recorded in the player's level infos; returns the stars.
+	/// </summary>
+	private int RecordLevelWin()
+	{
+		// Thresholds are checked from highest down. For example, with three-, two- and
+		// one-star scores of 3000, 2000 and 1000, a score of 2500 earns 2 stars and 900 earns
+		// 0.
+		int star = 0;
+		if(this.chessBoard.score >= this.mTmpLevelVO.threeStarScore)
+		{
+			star = 3;
+		}
+		else if(this.chessBoard.score >=this.mTmpLevelVO.twoStarScore)
+		{
+			star = 2;
+		}
+		else if(this.chessBoard.score >= this.mTmpLevelVO.oneStarScore)
+		{
+			star = 1;
+		}
+		else
+		{
+			star = 0;
+		}
+
+		// Beating the furthest level unlocks the next and appends a new record; "isNewRecord"
+		// is set to 0 on this path.
+		if(this.mCurrentLevel == myselfVO.singlePlayerAchievementInfo.bestLevel)
+		{
+			myselfVO.singlePlayerAchievementInfo.AddBestLevel(1);
+
+			PlayerLevelInfo levelInfo = new PlayerLevelInfo();
+			levelInfo.level = this.mCurrentLevel;
+			levelInfo.bestScore = this.chessBoard.score;
+			levelInfo.star = star;
+			
+			PlayerPrefs.SetInt("isNewRecord", 0);
+			
+			myselfVO.levelInfos.Add(levelInfo);
+			
+		}
+		else
+		{
+			// Replays keep the higher score and the higher star count of old and new.
+			PlayerLevelInfo levelInfo  = this.mUserModel.GetLevelInfo(this.mCurrentLevel);
+			
+			if(chessBoard.score > levelInfo.bestScore)
+			{
+				levelInfo.bestScore = this.chessBoard.score;
+				PlayerPrefs.SetInt("isNewRecord", 1);
+			}
+			else
+			{
+				print("not record!");
+				PlayerPrefs.SetInt("isNewRecord", 0);
+			}
+			levelInfo.star = (star > levelInfo.star)? star:levelInfo.star;
+		}
+		return star;
+	}
 	
 	public void LevelLose(FLEventBase e)
     {
@@ -216,6 +223,16 @@ public class GameManager : UIBaseView
 	
 	void BattleModeGameOver(int winner)
 	{
+		// A won duel at the map's furthest level, started from the map, is recorded as a goal level's win is, and
+		// the map advances.
+		if(winner == 1 && Config.mode == GameMode.LevelMode && this.mCurrentLevel == myselfVO.singlePlayerAchievementInfo.bestLevel && this.mCurrentLevel == ViewHelp.GetView<LevelMapView>().bestLevel)
+		{
+			ViewHelp.GetView<LevelMapView>().UpdateLevelMap(this.mCurrentLevel, this.RecordLevelWin());
+			if(!SingletonM<GameMain>.instance.isShangdi)
+			{
+				DataUtil.SaveToFile<PlayerVO>(FileConfig.PlayerFile, myselfVO, FileIOMode.XML);
+			}
+		}
 		
 		// Only a player-one win on the user's current level raises userVO.level.
 		if(winner == 1&& Config.mode == GameMode.LevelMode && Config.level==Config.userVO.level)

@@ -105,7 +105,7 @@ public class LevelCtrl : MonoBehaviour {
         // finished.
         mLevelDic[vo.singlePlayerAchievementInfo.bestLevel-1].Actived(star);
         // The next level becomes current only if one exists beyond the finished one.
-        if (vo.singlePlayerAchievementInfo.bestLevel < SingletonO<LevelModel>.instance.staticLevelData.Count) {
+        if (vo.singlePlayerAchievementInfo.bestLevel <= SingletonO<LevelModel>.instance.staticLevelData.Count) {
             mLevelDic[vo.singlePlayerAchievementInfo.bestLevel].Activing();
         }
     }

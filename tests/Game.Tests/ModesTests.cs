@@ -27,8 +27,10 @@ public class ModesTests
         Assert.True(Shown(panel), panel + " not shown after " + moves + " moves");
     }
 
+    static bool MapShows(int level, string state) { return Commands.Resolve("Level_" + level).transform.Find(state).gameObject.activeSelf; }
+
     [Fact]
-    public void MapLevelStartsFromTheReadyScreenAndIsRefusedWithoutStamina()
+    public void MapLevelStartsFromTheReadyScreenAndIsRefusedWithoutStaminaAndItsDuelWonOpensTheNext()
     {
         World.NoScripts();
         Menu();
@@ -41,6 +43,24 @@ public class ModesTests
         Assert.Equal("GameScene", Application.loadedLevelName);
         Assert.Equal(1, Config.level);
         Assert.Equal(GameMode.LevelMode, Config.mode);
+
+        World.Run("tap Chess_3_3", "wait 2", "tap Chess_3_3", "wait 2", "tap Chess_3_3", "wait 2"); // the boss's opening words
+        ChessBoard.Instance.playerTwoHp = 1;
+        World.Move();
+        World.Run("click LevelAccount/next", "wait 5", "click ChooseBossView/backBtn", "wait 2", "click levelModeBtn", "wait 2");
+        Assert.True(MapShows(1, "actived") && MapShows(2, "activing"));
+        Assert.Equal(2, XMLFileUtil.ReadFromFile<PlayerVO>(Path.Combine(World.Save, FileConfig.PlayerFile)).singlePlayerAchievementInfo.bestLevel);
+    }
+
+    [Fact]
+    public void WinningTheLastButOneLevelOpensTheLast()
+    {
+        World.Fresh();
+        Menu(9);
+        MapLevel(9); // a score of 500
+        PlayUntil("LevelModeEndView", 20);
+        World.Run("click LevelModeEndView/mapBtn", "wait 3");
+        Assert.True(MapShows(10, "activing"));
     }
 
     [Fact]
