@@ -407,6 +407,7 @@ public partial class ChessBoard : FLEventDispatcherMono
 		{
 			ViewHelp.GetView<GoOnGameView>().Show(IsGoingOnGame);
 			chance = false;
+			isLock = true;
 			return true;
 		}
 		else

@@ -460,6 +460,8 @@ public partial class ChessBoard : FLEventDispatcherMono {
 
     public void ResetChessBoard() {
         ResetData();
+        // As on a first start (the guide cover's HideTip), the clock that ResetData paused runs.
+        GameGuideController.Instance.HideTip();
         InitChessLayout();
         IsLocked = ProcessSuck(null);
     }

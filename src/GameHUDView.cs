@@ -380,6 +380,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
+        GUIUtil.ShowText(text);
     }
 
     public void HideTip()

@@ -252,6 +252,8 @@ public class GameManager : UIBaseView
 	private void OtherModeGameOver()
 	{
 		
+		// "isNewRecord" tells the end panel whether this game beat the stored best.
+		PlayerPrefs.SetInt("isNewRecord", this.chessBoard.score > this.myselfVO.bestScore[(int)Config.mode] ? 1 : 0);
 		// Best score and combo are indexed by (int)Config.mode, so those arrays must cover every
 		// mode value.
 		this.myselfVO.bestScore[(int)Config.mode] = this.chessBoard.score > this.myselfVO.bestScore[(int)Config.mode]? this.chessBoard.score : this.myselfVO.bestScore[(int)Config.mode];

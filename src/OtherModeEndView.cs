@@ -58,8 +58,8 @@ public class OtherModeEndView : MonoBehaviour
 
         NetCache.instance.OnGetRank(OnGetRank);
 
-        // Compared against the stored best; when equal no record is shown.
-        if (score > SingletonO<UserModel>.instance.playerVO.bestScore[(int)Config.mode])
+        // Set by GameManager before it raises the stored best: this game beat it.
+        if (PlayerPrefs.GetInt("isNewRecord") > 0)
         { 
             StartCoroutine(WaitToShowHighest());    //破纪录
         }

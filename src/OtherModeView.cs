@@ -57,7 +57,10 @@ public class OtherModeView : UIBaseView
         Config.mode = mSelectMode;
 
         if (SingletonO<UserModel>.instance.isHpEnough())
+        {
             SingletonM<GameMain>.instance.StartGame(-1);
+            HideAndReset();
+        }
         else
             noLifeTip.Play();
     }

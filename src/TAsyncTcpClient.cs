@@ -233,7 +233,7 @@ public class TAsyncTcpClient : SocketDispose {
     public bool IsConnect {
         get {
             try {
-                // Connected only reflects the last operation, so Poll and a one-byte Peek check
+                // Connected only reflects the last operation, so Poll and the bytes available check
                 // whether the peer has closed.
                 if (client != null && client.Client != null && client.Client.Connected) {
                     /* pear to the documentation on Poll:
@@ -246,10 +246,10 @@ public class TAsyncTcpClient : SocketDispose {
 
                     // Detect if client disconnected
                     if (client.Client.Poll(0, SelectMode.SelectRead)) {
-                        byte[] buff = new byte[1];
-                        // A readable socket with zero bytes to peek means the connection was
-                        // closed; peeked data stays for the reader.
-                        if (client.Client.Receive(buff, SocketFlags.Peek) == 0) {
+                        // Readable with no bytes available, and still readable, means the connection
+                        // was closed; bytes that the reader thread took in between leave it unreadable.
+                        // (A blocking one-byte peek here waited for ever when the reader took them.)
+                        if (client.Client.Available == 0 && client.Client.Poll(0, SelectMode.SelectRead)) {
                             // Client disconnected
                             UnityEngine.Debug.Log("seek no data ,so the socket is disConnected!");
                             return false;

@@ -76,6 +76,7 @@ public class LevelModeTests
         string stuck = Board();
         World.Run("wait 1.1");
         Assert.NotEqual(stuck, Board()); // recoloured with no input, before the boss's turn
+        Assert.Equal(StringHelper.gameStrings[14], World.Text("Tips/tip/text"));
     }
 
     static string Board() { return string.Join(",", Object.FindObjectsOfType<Chess>().OrderBy(c => c.name).Select(c => c.chessType)); }

@@ -96,7 +96,7 @@ public class ModesTests
     static void Mode(string tab) { World.Run("click otherModeBtn", "wait 1", "click OtherModeView/" + tab, "click OtherModeView/startBtn", "wait 5"); }
 
     [Fact]
-    public void DeathModeEndsWithNoMoveAndKeepsItsBestScore()
+    public void DeathModeEndsWithNoMoveAndKeepsItsBestScoreWithTheRecordMark()
     {
         World.Fresh();
         File.WriteAllText(Path.Combine(World.Data, "DeathModeHardness.csv"), "0,0,45,0,0,0,0,0,0,0,0\n"); // many blocks: the board soon has no move
@@ -108,10 +108,11 @@ public class ModesTests
         Assert.True(Shown("OtherModeEndView"));
         Assert.Equal(ChessBoard.Instance.score, Player.bestScore[(int)GameMode.DeathMode]);
         Assert.True(Player.bestScore[(int)GameMode.DeathMode] > 0);
+        Assert.True(Commands.Resolve("OtherModeEndView/weekHighest").activeSelf);
     }
 
     [Fact]
-    public void TimeModePieceWithExtraTimeAddsItWhenItGoes()
+    public void TimeModePieceAddsTimeTheReplayedClockRunsAndTheTimeOutOfferLocksTheBoard()
     {
         World.Fresh();
         Menu();
@@ -120,6 +121,17 @@ public class ModesTests
         int before = int.Parse(World.Text("TimeHUD/remainTime"));
         World.Move(3);
         Assert.True(int.Parse(World.Text("TimeHUD/remainTime")) > before);
+
+        World.Run("click pauseBtn", "wait 1", "click StopView/other/replayBtn", "wait 5");
+        Assert.True(int.Parse(World.Text("TimeHUD/remainTime")) < GameConfig.timeModeRemainTime);
+
+        World.Run("wait 125"); // idle to the time-out
+        Assert.True(Shown("GoOnGameView"));
+        string board = string.Join(",", Object.FindObjectsOfType<Chess>().OrderBy(c => c.name).Select(c => c.chessType));
+        World.Move();
+        Assert.Equal(board, string.Join(",", Object.FindObjectsOfType<Chess>().OrderBy(c => c.name).Select(c => c.chessType)));
+        World.Run("click GoOnGameView/endBtn", "wait 3");
+        Assert.Single(Engine.AllObjects, g => g.activeInHierarchy && g.name == "OtherModeEndView");
     }
 
     [Fact]

@@ -107,15 +107,22 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void AFinishedTimeModeGameShowsInThatModesRankList()
+    public void FinishedTimeModeGamesShowInThatModesRankListOnceWithTheRecordMarkOnlyOnANewBest()
     {
         StartServer();
         Start(Login);
         World.Run("click otherModeBtn", "wait 1", "click OtherModeView/Time", "click OtherModeView/startBtn", "wait 5");
         World.Move(3);
-        World.Run("wait 130", "click GoOnGameView/endBtn", "wait 3", "wait 2 real", "click OtherModeEndView/rankBtn", "wait 3",
-            "click OtherModeView/Time", "wait 2 real");
+        World.Run("wait 130", "click GoOnGameView/endBtn", "wait 3", "wait 2 real");
+        string best = ChessBoard.Instance.score.ToString();
+        Assert.True(Commands.Resolve("OtherModeEndView/weekHighest").activeSelf);
 
-        Assert.True(Listed<OtherRankUnitCtrl>("OtherModeView/TimeContainer", "Alice", ChessBoard.Instance.score.ToString()));
+        World.Run("click OtherModeEndView/rankBtn", "wait 3", "wait 2 real", "click OtherModeView/startBtn", "wait 5", // a second game, scoring 0
+            "wait 130", "click GoOnGameView/endBtn", "wait 3", "wait 2 real");
+        Assert.DoesNotContain(Engine.AllObjects, g => g.activeInHierarchy && g.name == "weekHighest");
+        World.Run("click OtherModeEndView/rankBtn", "wait 3", "wait 2 real");
+
+        Assert.True(Listed<OtherRankUnitCtrl>("OtherModeView/TimeContainer", "Alice", best));
+        Assert.Single(Commands.Resolve("OtherModeView/TimeContainer").GetComponentsInChildren<OtherRankUnitCtrl>(), row => row.lbName.text == "Alice");
     }
 }
