@@ -22,6 +22,19 @@ public static partial class Scenes
             lib.clips = lib.clips.Concat(new[] { new tk2dSpriteAnimationClip { name = clip, frames = frames, wrapMode = tk2dSpriteAnimationClip.WrapMode.Once } }).ToArray();
         }
 
+        // The paint item's colour panel (ItemCtrl shows it): a button per colour, named as its ChessType in lower case, with a collider
+        // on the layer FingerEventController raycasts while the panel is up.
+        GameObject colours = Child(null, "ChangeColorPanel", false);
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject c = Child(colours, ((ChessType)i).ToString().ToLower());
+            c.layer = LayerMask.NameToLayer(GameLayer.ChangeColorPanelLayer);
+            c.AddComponent<BoxCollider>().size = new Vector3(150, 150, 1);
+            c.transform.localPosition = new Vector3(200 + i * 200, 0, 0);
+        }
+        colours.AddComponent<ChangeColorPanelCtrl>();
+        Activate(colours);
+
         // GameManager last: its Awake adds ChessBoard and the controllers, which find the objects above.
         GameObject gm = Child(null, "GameManager", false);
         gm.AddComponent<GameManager>();

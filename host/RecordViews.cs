@@ -45,7 +45,8 @@ public static partial class Scenes
         GameObject lm = levelMode.gameObject;
         Bar(lm);
         levelMode.goTanhao = Child(lm, "tanhao");
-        Button(lm, "storeBtn", levelMode, "OnStoreBtnClick");
+        // The store's button also opens the store with this panel to come back to (a scene delegate with its argument).
+        Button(lm, "storeBtn", levelMode, "OnStoreBtnClick").onClick.Add(new EventDelegate(() => ((StoreView)get(typeof(StoreView))).ShowHasBackPanel(levelMode)));
         Button(lm, "rewardBtn", levelMode, "OnRewardBtnClick");
         Button(lm, "skillBtn", levelMode, "OnSkillBtnClick");
         Button(lm, "backBtn", levelMode, "Back");
@@ -79,6 +80,8 @@ public static partial class Scenes
         shop.lbBuyNum = Label(panel, "buyNum"); shop.lbNeedMoney = Label(panel, "needMoney"); shop.lbMoney = Label(panel, "money");
         shop.btnLeftItem = Add<UIButton>(panel, "leftBtn"); shop.btnRightItem = Add<UIButton>(panel, "rightBtn");
         shop.btnBuy = Button(panel, "buyBtn", shop, "OnClickBuy"); Label(shop.btnBuy.gameObject, "label");
+        // Its "not enough coins" tip (prefab "CommonTip", made by CommonTip.Init in ShopView.Awake).
+        Engine.Prefab(Tip(null, PrefabConfig.CommonTip).gameObject, PrefabConfig.CommonTip);
         Button(panel, "addBtn", shop, "OnClickAdd"); Button(panel, "reduceBtn", shop, "OnClickReduce"); Button(panel, "closeBtn", shop, "HideShop");
 
         // Skills: a SkillItemUnit row per skill level in the record; ExchangeView levels one up for stars or gold.

@@ -18,7 +18,6 @@ public class LevelModeView : UIBaseView {
     }
 
     public void OnStoreBtnClick() {
-        ViewHelp.GetView<StoreView>().TweenPlayForward();
         HideAndPlayOther();
     }
 

@@ -110,11 +110,14 @@ public class LevelModeTests
     }
 
     [Fact]
-    public void PauseResumesAndAShuffleItemRecoloursTheBoard()
+    public void PauseResumesTheShuffleAndPaintItemsRecolourAndTheShopRefusesShortGold()
     {
         World.NoScripts();
         World.Start("Boot", "wait 5");
-        SingletonO<UserModel>.instance.playerVO.itemInfos[2].itemNum = 3;
+        PlayerVO player = SingletonO<UserModel>.instance.playerVO;
+        player.itemInfos[2].itemNum = 3;
+        player.itemInfos[3].itemNum = 1;
+        player.gold = 30;
         World.Run(Duel.Skip(1).ToArray());
         StopView stop = Commands.Resolve("GameHUDView").GetComponentInChildren<StopView>(true);
         World.Run("click pauseBtn", "wait 1");
@@ -125,6 +128,15 @@ public class LevelModeTests
         string before = Board();
         World.Run("click Item2", "wait 3");
         Assert.NotEqual(before, Board());
-        Assert.Equal(2, SingletonO<UserModel>.instance.playerVO.itemInfos[2].itemNum);
+        Assert.Equal(2, player.itemInfos[2].itemNum);
+
+        ChessType colour = TypeAt("Chess_2_2") == ChessType.RED ? ChessType.BLUE : ChessType.RED;
+        World.Run("click Item3", "tap ChangeColorPanel/" + colour.ToString().ToLower(), "tap Chess_2_2", "wait 0.3");
+        Assert.Equal(colour, TypeAt("Chess_2_2"));
+        Assert.Equal(0, player.itemInfos[3].itemNum);
+
+        World.Run("wait 5", "click Item0/add", "wait 1", "click ShopView/shop/buyBtn"); // 50 coins
+        Assert.True(Commands.Resolve("ShopView/shop/Tip").activeSelf);
+        Assert.Equal(30, player.gold);
     }
 }

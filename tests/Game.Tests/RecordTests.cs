@@ -15,7 +15,7 @@ public class RecordTests
     }
 
     [Fact]
-    public void BuyingAnItemSpendsGoldAndIsRefusedWhenGoldIsShort()
+    public void BuyingAnItemSpendsGoldAndIsRefusedWhenGoldIsShortAndBackReturnsToTheLevelModePanel()
     {
         Menu();
         Player.gold = 100;
@@ -26,6 +26,9 @@ public class RecordTests
         PlayerVO saved = SavedPlayer();
         Assert.Equal(0, saved.gold);
         Assert.Equal(2, saved.itemInfos[0].itemNum);
+
+        World.Run("click StoreView/backBtn");
+        Assert.True(ViewHelp.GetView<LevelModeView>().isShow);
     }
 
     [Fact]
@@ -42,7 +45,7 @@ public class RecordTests
     }
 
     [Fact]
-    public void SkillLevelsUpForStarsAndIsRefusedWhenStarsAreShort()
+    public void SkillLevelsUpForStarsAndIsRefusedWhenStarsAreShortOrAtItsLastLevel()
     {
         Menu();
         Player.star = 5;
@@ -56,6 +59,17 @@ public class RecordTests
         World.Run("click starBuyBtn");
         Assert.Equal(2, Player.star);
         Assert.Equal(1, SavedPlayer().skillLevelList[1]);
+
+        // Lv4 to the last, Lv5 (opens at level 5), for 12 stars; then no level-up is offered.
+        Menu();
+        Player.star = 20;
+        Player.skillLevelList[1] = 3;
+        World.Run("click levelModeBtn");
+        Player.singlePlayerAchievementInfo.bestLevel = 6;
+        World.Run("click skillBtn", "click Skill_1/levelUpBtn", "click starBuyBtn");
+        Assert.Equal(4, Player.skillLevelList[1]);
+        Assert.Equal(8, Player.star);
+        Assert.DoesNotContain(Engine.AllObjects, g => g.activeInHierarchy && g.name == "levelUpBtn" && g.transform.parent.name == "Skill_1");
     }
 
     [Fact]
