@@ -491,8 +491,8 @@ public class LevelEditor : UIBaseView {
     }
 
     public void OnClickChange(){
-        // The target must be a 1-based level number below the current count.
-        if(int.Parse(iptChangeLevel.value) >= levels.Count || int.Parse(iptChangeLevel.value) <= 0){
+        // The target must be a 1-based level number up to the current count.
+        if(int.Parse(iptChangeLevel.value) > levels.Count || int.Parse(iptChangeLevel.value) <= 0){
             GUIUtil.ShowText("没有这一关，请重新输入要交换的关卡!",4,1);
             return;
         }
@@ -771,8 +771,9 @@ public class LevelEditor : UIBaseView {
             // replace can still be found.
             int oldLevel = int.Parse(plBranches.value);
             plBranches.items[plBranches.items.FindIndex(x=> x == plBranches.value)] = tmpSelectedLevel.ToString();
-            plBranches.value = tmpSelectedLevel.ToString();
+            // The entry is replaced first: setting the value fires OnBranchValueChange, which looks it up.
             branchLevels[branchLevels.FindIndex(x=> x.level == oldLevel)] = vo;
+            plBranches.value = tmpSelectedLevel.ToString();
             branchLevels.Sort((left,right)=>{
                 if(left.level > right.level){
                     return 1;

@@ -59,10 +59,18 @@ public class LevelEditorTests
         Assert.Equal(22, levels[3].limitMove);
         Assert.Equal(100, levels[1].limitMove);
         Assert.Equal(Enumerable.Range(1, Count), levels.Select(l => l.level));
+
+        // With the last level.
+        int last = levels[Count - 1].limitMove;
+        World.Run("type iptLoadLevel 1", "click btnLoad", "type iptChangeLevel " + Count, "click btnChange", "click btnSave");
+        levels = Saved();
+        Assert.Equal(last, levels[0].limitMove);
+        Assert.Equal(100, levels[Count - 1].limitMove);
+        Assert.Equal(Enumerable.Range(1, Count), levels.Select(l => l.level));
     }
 
     [Fact]
-    public void BranchLevelIsSavedToItsOwnFile()
+    public void BranchLevelIsSavedToItsOwnFileAndRenumbered()
     {
         World.Play("LevelEditor", "click btnBranch", "type iptNewBranch 101", "click btnNewBranch", "type iptXNum 7", "type iptYNum 8",
             "type iptMove 20", "type iptOneStar 10", "type iptTwoStar 20", "type iptThreeStar 30", "click btnAddPass", "click btnAddPass", "select PassConditions/1/type 分数",
@@ -71,6 +79,11 @@ public class LevelEditorTests
         Assert.Equal(101, branch.level);
         Assert.Equal(20, branch.limitMove);
         Assert.Equal(Count, Saved().Count);
+
+        World.Run("select plBranches 101", "type iptChangeBranch 102", "click btnChangeBranch", "click btnSaveBranch");
+        Assert.Equal(102, Saved("BranchLevelData.xml").Single().level);
+        World.Start("LevelEditor", "click btnBranch", "select plBranches 102");
+        Assert.Equal("20", Commands.Resolve("iptMove").GetComponent<UIInput>().value);
     }
 
     [Fact]
