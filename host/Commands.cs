@@ -89,6 +89,8 @@ public static class Commands
     {
         int dot = target.IndexOf('.');
         if (dot > 0 && target.IndexOf('/') < 0 && FindType(target.Substring(0, dot)) != null) { Handler(target.Substring(0, dot), target.Substring(dot + 1)); return; }
+        // A button that code draws with GUI.Button, named by its text: pressed on the next frame's OnGUI pass.
+        if (Engine.PressGUIButton(target)) { Engine.Step(Dt); return; }
         GameObject g = Resolve(target);
         UIButton b = Get<UIButton>(g);
         tk2dUIItem item;

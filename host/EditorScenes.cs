@@ -282,7 +282,7 @@ public static partial class Scenes
         Activate(mapObj); Activate(root);
     }
 
-    // ---- TestGroupMove: TestGroupMoveMain with its piece model; its on-screen button calls OnTap ----
+    // ---- TestGroupMove: TestGroupMoveMain with its piece model; its on-screen button ("btn", drawn in OnGUI) calls OnTap ----
     static void TweenTest()
     {
         GameObject piece = Child(null, "TestChess", false);

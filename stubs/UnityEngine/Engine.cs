@@ -37,6 +37,8 @@ namespace UnityEngine
         public static void MouseButton(int button, bool down) { Input.SetButton(button, down); }
         public static void Key(KeyCode k, bool down) { Input.SetKey(k, down); }
         public static void SetTouches(params Touch[] touches) { Input.touchList = touches ?? new Touch[0]; }
+        /// <summary>Presses the GUI.Button with this text that an OnGUI pass of the last frame drew (its next call returns true); false if none did.</summary>
+        public static bool PressGUIButton(string text) { if (!GUI.drawn.Contains(text)) return false; GUI.pressed = text; return true; }
 
         /// <summary>Makes a tree built inactive in code (so nothing in it woke) a prefab asset: out of the scene, active, what Resources.Load(name) returns.</summary>
         public static GameObject Prefab(GameObject root, string name)

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent, GUISkin) and Gizmos: no-ops returning defaults (own code, written from the game's calls).
+// Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent, GUISkin) and Gizmos: no-ops returning defaults,
+// but for GUI.Button(Rect, string), which the host can press (own code, written from the game's calls).
 namespace UnityEngine
 {
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
@@ -36,7 +37,11 @@ namespace UnityEngine
         public static void Label(Rect r, Texture t) { }
         public static void Box(Rect r, string t) { }
         public static void Box(Rect r, string t, GUIStyle s) { }
-        public static bool Button(Rect r, string t) { return false; }
+        // The texts of the buttons drawn in the last OnGUI pass, and the one the host pressed (Engine.PressGUIButton).
+        internal static readonly System.Collections.Generic.HashSet<string> drawn = new System.Collections.Generic.HashSet<string>();
+        internal static string pressed;
+        /// <summary>True once, on the pass after the host pressed a button with this text.</summary>
+        public static bool Button(Rect r, string t) { drawn.Add(t); if (t != pressed) return false; pressed = null; return true; }
         public static bool Button(Rect r, string t, GUIStyle s) { return false; }
         public static bool Button(Rect r, Texture t) { return false; }
         public static bool Button(Rect r, GUIContent c) { return false; }

@@ -238,6 +238,8 @@ namespace UnityEngine
                 }
                 RunRoutines(false);
                 foreach (MonoBehaviour b in list) if (Live(b) && b.started) Message(b, "LateUpdate");
+                GUI.drawn.Clear();
+                foreach (MonoBehaviour b in list) if (Live(b) && b.started) Message(b, "OnGUI");
                 foreach (AsyncOperation op in ops.ToArray())
                 {
                     op._progress = Math.Min(op._progress + 0.3f, op.allowSceneActivation ? 1f : 0.9f);

@@ -48,7 +48,7 @@ public class EditorToolTests
         World.Play("TestGroupMove");
         Transform piece = Commands.Resolve("TestChess(Clone)#0").transform;
         float start = piece.localPosition.y;
-        World.Run("click TestGroupMoveMain.OnTap", "wait 2.5");
+        World.Run("click btn", "wait 2.5");
         Assert.True(piece.localPosition.y > start + 100);
         World.Run("wait 3");
         Assert.Equal(start, piece.localPosition.y, 1);
