@@ -118,8 +118,9 @@ public class LoginInView : UIBaseView
     {
         UnityEngine.Debug.Log("get login  message  from server!");
         Login_Res res = data as Login_Res;
-        // Any result other than LOGIN_SUCCESS leaves this view shown with no feedback.
-        if (res.result == LoginResult.LOGIN_SUCCESS)
+        // Any result other than LOGIN_SUCCESS leaves this view shown with no feedback. So does the
+        // answer to NetCache's device login when it comes before LateUpdate has sent the typed name.
+        if (res.result == LoginResult.LOGIN_SUCCESS && connectStatues == -1)
         {
             UnityEngine.Debug.Log("login success !");
             Hide();

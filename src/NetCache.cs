@@ -101,8 +101,8 @@ public class NetCache : FLEventDispatcherMono {
     /// </summary>
     /// <param name="isConnected"></param>
     void OnConnectResult(bool isConnected) {
-        // This runs from the connect thread's event; the login itself is sent by LoginInView with the
-        // typed name once it sees the connect result.
+        // This runs from the connect thread's event, so the login is sent as soon as the socket is
+        // up and before any other request.
         if (isConnected) {
             Debug.Log("connect successfully!");
 
@@ -110,6 +110,9 @@ public class NetCache : FLEventDispatcherMono {
             
             connectStatues = 1;
             print("IsConnect: " + socketService.IsConnect);
+            //发送登陆请求
+            socketService.SendToServer((ushort)NetMessage.pack.LOGIN, login);
+            Debug.Log("send player info to server");
         } else {
             Debug.Log("connect failed!");
             connectStatues = 0;

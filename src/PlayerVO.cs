@@ -61,22 +61,35 @@ public class MyselfVOFactory {
         if (vo == null) {
                 vo = new PlayerVO();
                 vo.level = 1;
-                // A new player: full stamina, level 1 open, no records or items yet, the first step of each reward group, the skill levels.
+                // Full stamina, level 1 open.
                 vo.timeCount = Config.maxHp * Config.secPerHp;
-                vo.singlePlayerAchievementInfo = new SinglePlayerAchievementInfo { bestLevel = 1 };
+                vo.singlePlayerAchievementInfo = new SinglePlayerAchievementInfo();
+                vo.singlePlayerAchievementInfo.bestLevel = 1;
+                // No records or items yet.
                 vo.levelInfos = new List<PlayerLevelInfo>();
                 vo.bestScore = new List<int>(new int[(int)GameMode.EditorMode + 1]);
                 vo.bestCombo = new List<int>(new int[(int)GameMode.EditorMode + 1]);
                 vo.lastRanks = new List<int>(new int[(int)GameMode.EditorMode + 1]);
                 vo.itemInfos = new List<PlayerItemInfo>();
-                for (int i = 0; i < Config.itemNum; i++) vo.itemInfos.Add(new PlayerItemInfo { itemId = i });
+                for (int i = 0; i < Config.itemNum; i++) {
+                    PlayerItemInfo item = new PlayerItemInfo();
+                    item.itemId = i;
+                    vo.itemInfos.Add(item);
+                }
+                // The first step of each reward group.
                 vo.listOnLineRewards = new List<OnlineRewardVO>();
-                foreach (var group in SingletonO<RewardModel>.instance.dicOnlineRewardDatas.Values) foreach (var steps in group.Values) vo.listOnLineRewards.Add(steps[0]);
+                foreach (Dictionary<int, List<OnlineRewardVO>> group in SingletonO<RewardModel>.instance.dicOnlineRewardDatas.Values) {
+                    foreach (List<OnlineRewardVO> steps in group.Values) {
+                        vo.listOnLineRewards.Add(steps[0]);
+                    }
+                }
                 vo.listOffLineRewards = new List<OfflineRewardVO>();
-                foreach (var steps in SingletonO<RewardModel>.instance.dicOfflineRewardDatas.Values) vo.listOffLineRewards.Add(steps[0]);
+                foreach (List<OfflineRewardVO> steps in SingletonO<RewardModel>.instance.dicOfflineRewardDatas.Values) {
+                    vo.listOffLineRewards.Add(steps[0]);
+                }
                 vo.skillLevelList = SingletonO<BombSkillAnalyser>.instance.skillLevelList;
             }
-        // The bomb skills level up the player's own list (ExchangeView → BombSkillAnalyser.UpLevel), which is saved with the record.
+        // Skills level up the player's own list, saved with the record.
         SingletonO<BombSkillAnalyser>.instance.skillLevelList = vo.skillLevelList;
         return vo;
     }

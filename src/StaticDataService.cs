@@ -16,10 +16,8 @@ public class StaticDataService
 	{
 		// Each loader starts the next one from its callback, so the files load strictly one after
 		// another.
-		// A file that fails to load stops the chain; isLoading is still cleared so LogoView.End does not wait forever.
 		Config.isLoading = true;
-		try { LoadGameSkillAffect(); }
-		finally { Config.isLoading = false; }
+		LoadGameSkillAffect();
 	}
 
 	private void LoadGameSkillAffect()

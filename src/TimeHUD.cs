@@ -2,7 +2,8 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Time-mode HUD; shows the remaining time, and a time piece's time is added when its effect ends.
+/// Time-mode HUD; shows the remaining time. A time piece's time is added at once: ShowTimeEffect
+/// calls onComplete straight away.
 /// </summary>
 public class TimeHUD : BaseHUD
 {

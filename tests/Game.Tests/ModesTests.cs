@@ -64,10 +64,11 @@ public class ModesTests
     }
 
     [Fact]
-    public void ReachingALevelsGoalShowsItsEndWithStarsAndSavesTheRecord()
+    public void ReachingALevelsGoalShowsItsEndWithStarsAndSavesTheRecordThenTheSkillGuide()
     {
         World.Fresh();
         Menu(7);
+        Player.star = 5;
         MapLevel(7); // a score of 300 in 10 moves
         PlayUntil("LevelModeEndView", 10);
 
@@ -76,6 +77,16 @@ public class ModesTests
         Assert.Equal(8, Player.singlePlayerAchievementInfo.bestLevel);
         PlayerVO saved = XMLFileUtil.ReadFromFile<PlayerVO>(Path.Combine(World.Save, FileConfig.PlayerFile));
         Assert.Equal(info.bestScore, saved.levelInfos.Single(l => l.level == 7).bestScore);
+
+        // Level 7 passed for the first time: the next button leads through the skill level-up guide.
+        int stars = Player.star;
+        World.Run("click LevelModeEndView/nextBtn", "wait 3", "click GuideView/SKILL_LEVELUP/1/skillBtn", "wait 1", "click backCollider", "wait 0.5",
+            "click SKILL_LEVELUP/Skill_1/levelUpBtn", "wait 0.5", "click ExchangeView/starBuyBtn", "wait 0.5",
+            "click backCollider", "wait 0.5", "click SKILL_LEVELUP/6/closeBtn", "wait 0.5");
+        GuideView guide = ViewHelp.GetView<GuideView>();
+        Assert.False(guide.isGuiding || guide.isShow);
+        Assert.Equal(1, Player.skillLevelList[1]);
+        Assert.Equal(stars - 3, Player.star);
     }
 
     [Fact]

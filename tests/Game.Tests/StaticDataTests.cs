@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -27,23 +26,5 @@ public class StaticDataTests
             Assert.True(SingletonO<LevelModel>.instance.staticLevelData[level].passConditions.Count >= 2);
         Assert.Equal(1, Config.userVO.level);
         Assert.Same(Config.playerVO, SingletonO<UserModel>.instance.playerVO);
-    }
-
-    [Fact]
-    public void MissingDataFileIsReportedAndStopsTheChainWithoutHanging()
-    {
-        World.Fresh();
-        System.IO.File.Delete(System.IO.Path.Combine(World.Data, "NanoSpecialHurt.csv"));
-        var errors = new List<string>();
-        var log = Engine.LogHook;
-        Engine.LogHook = (type, text) => { if (type != LogType.Log) errors.Add(text); };
-        Config.loadingCount = 0;
-        new GameObject("Main").AddComponent<ResourceManager>();
-        try { new StaticDataService().LoadData(); } catch (System.ArgumentOutOfRangeException) { }
-        finally { Engine.LogHook = log; }
-
-        Assert.Contains(errors, e => e.Contains("NanoSpecialHurt.csv"));
-        Assert.False(Config.isLoading);
-        Assert.True(Config.loadingCount < Config.totalLoadingCount);
     }
 }

@@ -48,23 +48,4 @@ public class TutorialTests
         World.Run("tap Chess_3_3", "wait 1", "drag Chess_4_3 Chess_4_4", "wait 1");
         Assert.NotEqual(c, TypeAt("Chess_4_3"));
     }
-
-    [Fact]
-    public void SkillGuideStepsThroughToItsEnd()
-    {
-        World.Play("Boot", "wait 5");
-        PlayerVO player = SingletonO<UserModel>.instance.playerVO;
-        player.star = 5;
-        player.singlePlayerAchievementInfo.bestLevel = 3;
-        GuideView guide = ViewHelp.GetView<GuideView>();
-        guide.ShowGuide(EGuideID.SKILL_LEVELUP);
-        World.Run("click GuideView/SKILL_LEVELUP/1/skillBtn", "wait 1", "click backCollider", "wait 0.5",
-            "click SKILL_LEVELUP/Skill_1/levelUpBtn", "wait 0.5", "click ExchangeView/starBuyBtn", "wait 0.5",
-            "click backCollider", "wait 0.5", "click SKILL_LEVELUP/6/closeBtn", "wait 0.5");
-
-        Assert.False(guide.isGuiding);
-        Assert.False(guide.isShow);
-        Assert.Equal(1, player.skillLevelList[1]);
-        Assert.Equal(2, player.star);
-    }
 }
