@@ -9,7 +9,7 @@ public static partial class Scenes
         // The menu's level mode button shows the map at level 1 (a scene delegate with its arguments: Show(1, true)).
         var map = (LevelMapView)get(typeof(LevelMapView));
         UIButton lmBtn = get(typeof(MainMenuView)).transform.Find("levelModeBtn").GetComponent<UIButton>();
-        lmBtn.onClick[lmBtn.onClick.Count - 1] = new EventDelegate(() => map.Show(1, true));
+        lmBtn.onClick.Add(new EventDelegate(() => map.Show(1, true)));
 
         // A map button ("Level"): the three state panels (treasure sprite on each), the lock mask, its number, three stars; tapped on the "Level" layer.
         GameObject lv = Child(null, PrefabConfig.Level_Button, false);

@@ -39,7 +39,6 @@ public static partial class Scenes
         var levelMode = (LevelModeView)get(typeof(LevelModeView));
         UIButton open = Button(menu.gameObject, "levelModeBtn", menu, "Hide");
         open.onClick.Add(new EventDelegate(levelMode, "Show"));
-        open.onClick.Add(new EventDelegate(get(typeof(LevelMapView)), "Show"));
 
         // Level mode panel: store, reward and skill buttons, the alert mark (a reward is ready), the bar.
         GameObject lm = levelMode.gameObject;

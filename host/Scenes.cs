@@ -234,10 +234,4 @@ public static partial class Scenes
         net.AddComponent<NetCache>();
         Activate(net);
     }
-
-    /// <summary>Every live component of type T, active or not (views wait hidden under Root).</summary>
-    static IEnumerable<T> AllOf<T>() where T : Component
-    {
-        foreach (GameObject g in Engine.AllObjects) foreach (T c in g.GetComponents<T>()) yield return c;
-    }
 }

@@ -35,8 +35,6 @@ public class LTDescr
         this.to = to; this.time = time;
     }
 
-    public int id { get { return uniqueId; } }
-
     public LTDescr setEase(LeanTweenType easeType) { ease = easeType; curve = null; return this; }
     public LTDescr setEase(AnimationCurve easeCurve) { curve = easeCurve; return this; }
     public LTDescr setDelay(float delay) { this.delay = delay; return this; }

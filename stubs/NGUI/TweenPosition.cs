@@ -6,16 +6,7 @@ public class TweenPosition : UITweener
     public Vector3 from;
     public Vector3 to;
 
-    public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
+    public Vector3 value { set { transform.localPosition = value; } }
 
     protected override void OnUpdate(float factor, bool isFinished) { value = from + (to - from) * factor; }
-
-    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-    {
-        TweenPosition comp = Begin<TweenPosition>(go, duration);
-        comp.from = comp.value;
-        comp.to = pos;
-        comp.FinishIfInstant();
-        return comp;
-    }
 }

@@ -16,8 +16,6 @@ public class TypewriterEffect : MonoBehaviour
     protected bool mActive = true;
     protected UILabel mLabel;
 
-    public bool isActive { get { return mActive; } }
-
     // The text to type out; the label may be cleared after this call (GameGuideTipView).
     public void SetText(string text)
     {
@@ -28,23 +26,6 @@ public class TypewriterEffect : MonoBehaviour
         mActive = true;
         Label();
         if (mLabel != null) mLabel.text = "";
-    }
-
-    public void ResetToBeginning()
-    {
-        mFullText = null;
-        mShown = 0;
-        mCarry = 0f;
-        mActive = true;
-    }
-
-    // Shows the whole text at once and ends.
-    public void Finish()
-    {
-        if (!mActive) return;
-        if (mFullText == null) mFullText = Label() != null ? mLabel.text : "";
-        mShown = mFullText.Length;
-        Done();
     }
 
     UILabel Label()

@@ -11,18 +11,16 @@ public class UIButton : MonoBehaviour
     public List<EventDelegate> onClick = new List<EventDelegate>();
     public Action<bool> onPress;
     protected bool mIsEnabled = true;
-    protected string mNormalSprite;
 
     public bool isEnabled { get { return mIsEnabled && enabled; } set { mIsEnabled = value; } }
 
     // The sprite shown in the normal state: also put on the button's own sprite.
     public string normalSprite
     {
-        get { return mNormalSprite; }
-        set { mNormalSprite = value; UISprite sp = GetComponent<UISprite>(); if (sp != null) sp.spriteName = value; }
+        set { UISprite sp = GetComponent<UISprite>(); if (sp != null) sp.spriteName = value; }
     }
 
-    // Touch messages (sent by the host's tap, as NGUI's UICamera sends them).
+    // The touch message (sent by the host's click, as NGUI's UICamera sends it).
     public void OnClick()
     {
         if (!isEnabled) return;
@@ -30,10 +28,5 @@ public class UIButton : MonoBehaviour
         current = this;
         try { EventDelegate.Execute(onClick); }
         finally { current = prev; }
-    }
-
-    public void OnPress(bool isPressed)
-    {
-        if (isEnabled && onPress != null) onPress(isPressed);
     }
 }

@@ -10,8 +10,6 @@ public class UICenterOnChild : MonoBehaviour
     protected UIScrollView mScrollView;
     protected GameObject mCentered;
 
-    public GameObject centeredObject { get { return mCentered; } }
-
     void Start()
     {
         mScrollView = NGUITools.FindInParents<UIScrollView>(transform);

@@ -6,7 +6,6 @@ public class UIInput : MonoBehaviour
 {
     public UILabel label;
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
     protected string mValue = "";
 
     void Awake()
@@ -27,8 +26,6 @@ public class UIInput : MonoBehaviour
             Fire(onChange);
         }
     }
-
-    // Enter pressed: runs onSubmit.
 
     void Fire(List<EventDelegate> list)
     {

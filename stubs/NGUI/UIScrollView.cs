@@ -6,12 +6,10 @@ public class UIScrollView : MonoBehaviour
     public enum Movement { Horizontal, Vertical, Unrestricted }
     public delegate void OnDragNotification();
 
-    public Movement movement = Movement.Horizontal;
     public OnDragNotification onDragging;
     public OnDragNotification onDragFinished;
     protected bool mStartSet;
     protected Vector3 mStartPos;
-    protected bool mPressed;
 
     public UIPanel panel { get { UIPanel p = GetComponent<UIPanel>(); return p != null ? p : gameObject.AddComponent<UIPanel>(); } }
 
@@ -32,22 +30,6 @@ public class UIScrollView : MonoBehaviour
         UIPanel p = panel;
         p.clipOffset = new Vector2(p.clipOffset.x - delta.x, p.clipOffset.y - delta.y);
         if (onDragging != null) onDragging();
-    }
-
-    // A drag step (along the movement) from a UIDragScrollView (or the host).
-    public void Drag(Vector2 delta)
-    {
-        if (!mPressed) Press(true);
-        if (movement == Movement.Horizontal) delta.y = 0;
-        else if (movement == Movement.Vertical) delta.x = 0;
-        MoveRelative(new Vector3(delta.x, delta.y, 0));
-    }
-
-    public void Press(bool pressed)
-    {
-        if (mPressed == pressed) return;
-        mPressed = pressed;
-        if (!pressed && onDragFinished != null) onDragFinished();
     }
 
     // Back to the first position, the view showing the start of the content.

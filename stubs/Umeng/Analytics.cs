@@ -8,7 +8,6 @@ namespace Umeng
         public static readonly List<string> Events = new List<string>();  // one entry a call: "Name arg arg"
         public static string AppKey { get; private set; }
         public static string ChannelId { get; private set; }
-        public static bool LogEnabled { get; private set; }
 
         protected static void Record(string name, params object[] args)
         {
@@ -20,7 +19,7 @@ namespace Umeng
             AppKey = appKey; ChannelId = channelId;
             Record("StartWithAppKeyAndChannelId", appKey, channelId);
         }
-        public static void SetLogEnabled(bool value) { LogEnabled = value; Record("SetLogEnabled", value); }
+        public static void SetLogEnabled(bool value) { Record("SetLogEnabled", value); }
         public static void onResume(string appKey, string channelId) { Record("onResume", appKey, channelId); }
         public static void onPause() { Record("onPause"); }
         public static void onKillProcess() { Record("onKillProcess"); }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Camera, Physics, LayerMask, colliders and Rigidbody (own code, written from the game's calls).
+// Stand-in for UnityEngine's Camera, Physics, LayerMask and colliders (own code, written from the game's calls).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,21 +8,17 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public bool orthographic;
-        public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
+        public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, depth;
         public int cullingMask = -1;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
         public Rect rect = new Rect(0, 0, 1, 1);
-        [SerializeField] float _aspect = -1;
-        public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
+        public bool isOrthoGraphic { set { orthographic = value; } }
         public static Camera main { get { return allCameras.FirstOrDefault(c => c.go.tag == "MainCamera"); } }
         public static Camera mainCamera { get { return main; } }
-        public static Camera current { get { return null; } }
         public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToArray(); } }
-        public float aspect { get { return _aspect > 0 ? _aspect : (float)pixelWidth / Math.Max(1, pixelHeight); } set { _aspect = value; } }
-        public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); } }
+        public float aspect { get { return (float)pixelWidth / Math.Max(1, pixelHeight); } }
+        public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
         public int pixelWidth { get { return (int)pixelRect.width; } }
         public int pixelHeight { get { return (int)pixelRect.height; } }
-        public Vector3 velocity { get { return Vector3.zero; } }
 
         Vector2 Half(float z)
         {
@@ -63,12 +59,8 @@ namespace UnityEngine
             string[] game = { "ChessContainerLayer", "ChangeColorPanelLayer", "PositionEditorLayer", "Level", "Map" };
             for (int i = 0; i < game.Length; i++) names[8 + i] = game[i];
         }
-        int m;
-        public int value { get { return m; } set { m = value; } }
         public static int NameToLayer(string n) { return string.IsNullOrEmpty(n) ? -1 : Array.IndexOf(names, n); }
         public static int GetMask(params string[] ns) { int r = 0; foreach (string n in ns) { int l = NameToLayer(n); if (l >= 0) r |= 1 << l; } return r; }
-        public static implicit operator int(LayerMask l) { return l.m; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { m = v }; }
     }
 
     public static class Physics
@@ -84,23 +76,17 @@ namespace UnityEngine
             }
             return r.OrderBy(h => h.distance).ToArray();
         }
-        public static RaycastHit[] RaycastAll(Vector3 o, Vector3 d, float maxDistance = float.PositiveInfinity, int mask = DefaultRaycastLayers) { return RaycastAll(new Ray(o, d), maxDistance, mask); }
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int mask = DefaultRaycastLayers)
         {
             RaycastHit[] a = RaycastAll(ray, maxDistance, mask);
             hit = a.Length > 0 ? a[0] : default(RaycastHit);
             return a.Length > 0;
         }
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int mask = DefaultRaycastLayers) { RaycastHit h; return Raycast(ray, out h, maxDistance, mask); }
-        public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int mask = DefaultRaycastLayers) { return Raycast(new Ray(o, d), out hit, maxDistance, mask); }
-        public static bool Raycast(Vector3 o, Vector3 d, float maxDistance = float.PositiveInfinity, int mask = DefaultRaycastLayers) { RaycastHit h; return Raycast(new Ray(o, d), out h, maxDistance, mask); }
-        static Vector3 Closest(Bounds b, Vector3 p) { return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
     }
 
     public class Collider : Component
     {
-        public bool enabled = true, isTrigger;
-        public PhysicMaterial material, sharedMaterial;
+        public bool enabled = true;
         internal virtual Bounds Local() { return new Bounds(Vector3.zero, Vector3.one); }
         public Bounds bounds
         {
@@ -123,13 +109,5 @@ namespace UnityEngine
     {
         public Vector3 center, size = Vector3.one;
         internal override Bounds Local() { return new Bounds(center, size); }
-    }
-    public class PhysicMaterial : Object { public float bounciness, dynamicFriction, staticFriction; }
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity, angularVelocity; public float mass = 1, drag, angularDrag = 0.05f;
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void Sleep() { }
     }
 }

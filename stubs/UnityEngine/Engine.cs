@@ -15,8 +15,6 @@ namespace UnityEngine
         public static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
         /// <summary>Asset type an untyped Resources.Load(path) makes for a path (exact name, or a prefix ending in '/'), e.g. AudioClip for sound names; default a placeholder GameObject.</summary>
         public static readonly Dictionary<string, Type> AssetTypes = new Dictionary<string, Type>();
-        /// <summary>URLs given to Application.OpenURL and movies given to Handheld.PlayFullScreenMovie.</summary>
-        public static readonly List<string> OpenedUrls = new List<string>(), Movies = new List<string>();
 
         public static void RegisterScene(string name, Action build) { Scenes[name] = build; }
         /// <summary>Loads a scene now (destroys what is not kept by DontDestroyOnLoad, runs its builder).</summary>
@@ -25,7 +23,6 @@ namespace UnityEngine
         public static void Step(float dt = 1f / 30) { Frame(dt); }
         /// <summary>Runs frames of dt for the given simulated seconds.</summary>
         public static void Run(float seconds, float dt = 1f / 30) { for (float t = 0; t < seconds - 1e-4f; t += dt) Frame(dt); }
-        public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
         /// <summary>Sends OnApplicationQuit to every active object.</summary>
         public static void Quit() { Broadcast("OnApplicationQuit", null); QuitRequested = true; }
         public static bool QuitRequested { get; internal set; }
@@ -76,8 +73,8 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in objects.ToArray()) { g._destroyed = true; foreach (Component c in g.comps) c._destroyed = true; }
-            objects.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); ops.Clear(); Assets.Clear(); UnityEngine.Resources.cache.Clear(); AudioSource.OneShots.Clear();
-            OpenedUrls.Clear(); Movies.Clear(); pendingLevel = null; QuitRequested = false;
+            objects.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); ops.Clear(); Assets.Clear(); UnityEngine.Resources.cache.Clear();
+            pendingLevel = null; QuitRequested = false;
             time = delta = unscaledDelta = realtime = levelTime = 0; timeScale = 1; frame = 0;
             Application.loadedLevelName = ""; Application.loadedLevel = 0; PlayerPrefs.Reload(); Input.Reset();
         }

@@ -39,14 +39,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get { return mouse; } }
         public static bool GetMouseButtonUp(int b) { return up.Contains((int)KeyCode.Mouse0 + b); }
-        public static bool GetKey(KeyCode k) { return held.Contains((int)k); }
         public static bool GetKeyDown(KeyCode k) { return down.Contains((int)k); }
-        public static bool GetKeyUp(KeyCode k) { return up.Contains((int)k); }
-        static KeyCode Parse(string n) { KeyCode k; return System.Enum.TryParse(n, true, out k) ? k : KeyCode.None; }
-        public static bool GetKey(string n) { return GetKey(Parse(n)); }
-        public static bool GetKeyDown(string n) { return GetKeyDown(Parse(n)); }
-        public static bool GetKeyUp(string n) { return GetKeyUp(Parse(n)); }
-        public static int touchCount { get { return touchList.Length; } }
-        public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
     }
 }

@@ -157,19 +157,6 @@ namespace UnityEngine
             Refresh(g);
             return g.transform;
         }
-        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
-        internal static Type FindType(string name)
-        {
-            Type t;
-            if (types.TryGetValue(name, out t)) return t;
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type[] ts; try { ts = a.GetTypes(); } catch (ReflectionTypeLoadException e) { ts = e.Types.Where(x => x != null).ToArray(); }
-                t = ts.FirstOrDefault(x => (x.Name == name || x.FullName == name) && typeof(Component).IsAssignableFrom(x));
-                if (t != null) break;
-            }
-            return types[name] = t;
-        }
         internal static Type Concrete(Type t)
         {
             if (t == typeof(Renderer)) return typeof(MeshRenderer);

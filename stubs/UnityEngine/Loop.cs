@@ -21,18 +21,16 @@ namespace UnityEngine
         internal float _progress; internal bool _done; internal Action complete;
         public bool isDone { get { return _done; } }
         public float progress { get { return _progress; } }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
+        public bool allowSceneActivation { get { return true; } }
     }
-    public sealed class ResourceRequest : AsyncOperation { internal Object _asset; public Object asset { get { return _asset; } } }
 
     public static class Time
     {
         public static float time { get { return Engine.time; } }
         public static float deltaTime { get { return Engine.delta; } }
         public static float realtimeSinceStartup { get { return Engine.realtime; } }
-        public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = Math.Max(0, value); } }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        public static float timeScale { get { return Engine.timeScale; } }
+        public static float maximumDeltaTime { get { return 0.3333333f; } }
     }
 
     public static partial class Engine
@@ -202,7 +200,6 @@ namespace UnityEngine
             if (w is WaitForSeconds) return time >= c.until;
             if (w is Coroutine && w != c) return ((Coroutine)w).done;
             if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
-            if (w is WWW) return ((WWW)w).isDone;
             return true;
         }
         static void RunRoutines(bool endOfFrame)

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == this || (p != null && p.IsChildOf(this))) return;
@@ -37,7 +36,6 @@ namespace UnityEngine
         public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-        public void SetSiblingIndex(int i) { if (_parent == null) return; var l = _parent.children; l.Remove(this); l.Insert(Mathf.Clamp(i, 0, l.Count), this); }
 
         public Transform Find(string path)
         {
@@ -57,9 +55,9 @@ namespace UnityEngine
         public Transform FindChild(string path) { return Find(path); }
 
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
-        public Quaternion localRotation { get { return lr; } set { lr = value; } }
+        public Quaternion localRotation { set { lr = value; } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
-        public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { set { lr = Quaternion.Euler(value); } }
         public Vector3 position
         {
             get { return _parent != null ? _parent.TransformPoint(lp) : lp; }
@@ -70,45 +68,26 @@ namespace UnityEngine
             get { return _parent != null ? _parent.rotation * lr : lr; }
             set { lr = _parent != null ? Quaternion.Inverse(_parent.rotation) * value : value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return _parent != null ? Vector3.Scale(_parent.lossyScale, ls) : ls; } }
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Matrix4x4 localToWorldMatrix { get { Matrix4x4 m = Matrix4x4.TRS(lp, lr, ls); return _parent != null ? _parent.localToWorldMatrix * m : m; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = lp + lr * Vector3.Scale(ls, p);
             return _parent != null ? _parent.TransformPoint(v) : v;
         }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (_parent != null) p = _parent.InverseTransformPoint(p);
             Vector3 v = Quaternion.Inverse(lr) * (p - lp);
             return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-        public void Translate(Vector3 t) { Translate(t, Space.Self); }
-        public void Translate(Vector3 t, Space s) { position += s == Space.World ? t : TransformDirection(t); }
-        public void Translate(float x, float y, float z, Space s = Space.Self) { Translate(new Vector3(x, y, z), s); }
-        public void Translate(Vector3 t, Transform relativeTo) { position += relativeTo != null ? relativeTo.TransformDirection(t) : t; }
-        public void Rotate(Vector3 e) { Rotate(e, Space.Self); }
         public void Rotate(Vector3 e, Space s)
         {
             Quaternion q = Quaternion.Euler(e);
             if (s == Space.Self) lr = lr * q; else rotation = q * rotation;
         }
         public void Rotate(float x, float y, float z, Space s = Space.Self) { Rotate(new Vector3(x, y, z), s); }
-        public void Rotate(Vector3 axis, float angle, Space s = Space.Self)
-        {
-            if (s == Space.Self) lr = lr * Quaternion.AngleAxis(angle, axis); else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
-        public void LookAt(Vector3 p) { LookAt(p, Vector3.up); }
-        public void LookAt(Vector3 p, Vector3 up) { Vector3 d = p - position; if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, up); }
     }
 }

@@ -14,7 +14,6 @@ public class tk2dBaseSprite : MonoBehaviour
     public Color color { get { return _color; } set { _color = value; } }
     public Vector3 scale { get { return _scale; } set { _scale = value; } }
     public int SortingOrder { get { return sortingOrder; } set { sortingOrder = value; } }
-    public int spriteId { get { return _spriteId; } set { SetSprite(value); } }
     // The name of the sprite shown (kept even when the collection is a blank placeholder).
     public string CurrentSpriteName { get { return _spriteName; } }
 

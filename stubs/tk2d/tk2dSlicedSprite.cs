@@ -3,6 +3,4 @@ using UnityEngine;
 
 public class tk2dSlicedSprite : tk2dBaseSprite
 {
-    [SerializeField] Vector2 _dimensions = new Vector2(50, 50);
-    public Vector2 dimensions { get { return _dimensions; } set { _dimensions = value; } }
 }

@@ -19,10 +19,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
     int tick, frame = -1;
 
     public tk2dSpriteAnimationClip DefaultClip { get { return Library != null ? Library.GetClipById(DefaultClipId) : null; } }
-    public bool Playing { get { return playing; } }
-    public bool IsPlaying(string name) { return playing && currentClip != null && currentClip.name == name; }
-    public bool IsPlaying(tk2dSpriteAnimationClip clip) { return playing && currentClip == clip; }
-    public float ClipFps { get { return clipFps; } set { if (value > 0) clipFps = value; } }
+    public float ClipFps { set { if (value > 0) clipFps = value; } }
 
     public void Start()
     {
@@ -31,7 +28,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
     public void Play() { PlayFromFrame(DefaultClip ?? currentClip, 0); }
     public void Play(string name) { PlayFromFrame(name, 0); }
-    public void Play(tk2dSpriteAnimationClip clip) { PlayFromFrame(clip, 0); }
     public void PlayFromFrame(int frame) { PlayFromFrame(currentClip ?? DefaultClip, frame); }
 
     public void PlayFromFrame(string name, int frame)
@@ -53,8 +49,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     }
 
     public void Stop() { playing = false; }
-    public void Pause() { playing = false; }
-    public void Resume() { if (currentClip != null) playing = true; }
 
     public virtual void LateUpdate() { UpdateAnimation(Time.deltaTime); }
 

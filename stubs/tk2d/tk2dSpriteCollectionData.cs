@@ -7,8 +7,6 @@ public class tk2dSpriteCollectionData : UnityEngine.MonoBehaviour
 {
     public List<string> spriteNames = new List<string>();
 
-    public int Count { get { return spriteNames.Count; } }
-
     public int GetSpriteIdByName(string name)
     {
         if (name == null) return -1;

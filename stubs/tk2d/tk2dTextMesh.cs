@@ -12,7 +12,7 @@ public class tk2dTextMesh : MonoBehaviour
     public string text { get { return _text; } set { _text = value ?? ""; } }
     public Color color { get { return _color; } set { _color = value; } }
     public Vector3 scale { get { return _scale; } set { _scale = value; } }
-    public int SortingOrder { get { return sortingOrder; } set { sortingOrder = value; } }
+    public int SortingOrder { set { sortingOrder = value; } }
 
     public void Commit() { }
 }

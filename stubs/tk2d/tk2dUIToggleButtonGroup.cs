@@ -18,7 +18,6 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
 
     public int SelectedIndex
     {
-        get { return selectedIndex; }
         set
         {
             Setup();
