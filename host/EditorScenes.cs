@@ -24,17 +24,24 @@ public static partial class Scenes
     }
     static UILabel Label(GameObject parent, string name, string text) { var l = Add<UILabel>(parent, name); l.text = text; return l; }
 
+    /// <summary>An editor's "UI Root" on the UI layer, with its UI camera; returned inactive.</summary>
+    static GameObject UIRoot()
+    {
+        GameObject root = Child(null, "UI Root", false);
+        root.layer = UILayer;
+        Camera uiCam = Add<Camera>(root, "Camera");
+        uiCam.orthographic = true; uiCam.orthographicSize = 1; uiCam.cullingMask = 1 << UILayer;
+        uiCam.gameObject.AddComponent<UICamera>();
+        return root;
+    }
+
     // ---- LevelEditor: the form (UI layer), the board's cell colliders and markers (ChessContainerLayer, seen by the main camera) ----
     static void LevelEditor()
     {
         int board = LayerMask.NameToLayer("ChessContainerLayer");
         LevelEditorPrefabs(board);
 
-        GameObject root = Child(null, "UI Root", false);
-        root.layer = UILayer;
-        Camera uiCam = Add<Camera>(root, "Camera");
-        uiCam.orthographic = true; uiCam.orthographicSize = 1; uiCam.cullingMask = 1 << UILayer;
-        uiCam.gameObject.AddComponent<UICamera>();
+        GameObject root = UIRoot();
         Child(root, "Tips").tag = "Tips"; // GUIUtil.ShowText puts its tip under it
 
         var le = Add<global::LevelEditor>(root, "LevelEditor");
@@ -267,11 +274,7 @@ public static partial class Scenes
         camObj.transform.position = new Vector3(0, 1024, -10);
         Activate(camObj);
 
-        GameObject root = Child(null, "UI Root", false);
-        root.layer = UILayer;
-        Camera uiCam = Add<Camera>(root, "Camera");
-        uiCam.orthographic = true; uiCam.orthographicSize = 1; uiCam.cullingMask = 1 << UILayer;
-        uiCam.gameObject.AddComponent<UICamera>();
+        GameObject root = UIRoot();
         var tool = Add<TestLevelMap>(root, "TestLevelMap");
         tool.input = Field(tool.gameObject, "input");
         foreach (string m in new[] { "ClickToLoad", "ClickToChange", "ClickToDelete", "ClickToClear", "ClickToSave" }) Button(tool.gameObject, m, tool, m);
