@@ -22,7 +22,7 @@ public class BinaryMessageHandler :SocketDispose{
     List<byte> bytesList;
     /// <summary>
     /// Parsed messages wait here until the Unity update signal runs their handlers on the main
-    /// thread.
+    /// thread; the network thread enqueues and the main thread dequeues, each under its lock.
     /// </summary>
     private Queue<DelegateCallBack> deleCallBacks;
     
@@ -169,7 +169,7 @@ public class BinaryMessageHandler :SocketDispose{
         deleCallBack = (DelegateCallBack)ObjectPool.getObject(typeof(DelegateCallBack), (object)data, delegateDic[param]);
         deleCallBack.delegat = delegateDic[param];
         deleCallBack.data = data;
-        deleCallBacks.Enqueue(deleCallBack);
+        lock (deleCallBacks) deleCallBacks.Enqueue(deleCallBack);
     }
 
     /// <summary>
@@ -178,7 +178,8 @@ public class BinaryMessageHandler :SocketDispose{
     /// </summary>
     private void update(params object[] parameters) {
         while (deleCallBacks.Count > 0) {
-            DelegateCallBack deleCallBack = deleCallBacks.Dequeue();
+            DelegateCallBack deleCallBack;
+            lock (deleCallBacks) deleCallBack = deleCallBacks.Dequeue();
             deleCallBack.excute();
             ObjectPool.addToPool(deleCallBack);
         }

@@ -79,6 +79,13 @@ public class NetCache : FLEventDispatcherMono {
         AddListener();
     }
 
+    /// <summary>
+    /// The scene's next NetCache registers its own handler on the same socket service.
+    /// </summary>
+    void OnDestroy() {
+        socketService.onConnectResult -= OnConnectResult;
+    }
+
     public bool isOpened { get { return socketService.IsConnect; } }
 
 	/// <summary>

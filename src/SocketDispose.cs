@@ -3,8 +3,7 @@ using System;
 
 
 /// <summary>
-/// Dispose pattern base class: SelfDispose runs at most once, whether called directly or from the
-/// finalizer.
+/// Dispose pattern base class: SelfDispose runs at most once, when Dispose is called directly.
 /// </summary>
 public abstract class SocketDispose : FLEventDispatcher, IDisposable {
 
@@ -35,8 +34,7 @@ public abstract class SocketDispose : FLEventDispatcher, IDisposable {
     /// 析构器
     /// </summary>
     ~SocketDispose() {
-        // The finalizer also calls SelfDispose with true, so subclasses may release managed
-        // objects from the finalizer thread.
-        Dispose(true);
+        // The finalizer passes false: managed objects are not released from the finalizer thread.
+        Dispose(false);
     }
 }

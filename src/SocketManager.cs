@@ -81,12 +81,12 @@ public class SocketManager :SocketDispose {
     }
 
     /// <summary>
-    /// Sets the client to null, which makes IsConnect false and later sends throw; initTcp is not
-    /// called again here.
+    /// Closes the client, which makes IsConnect false, and connects it again to the last ip and
+    /// port; its message handler and listeners stay.
     /// </summary>
     public void Connect() {
         if (tasyncTcpClient != null) {
-            tasyncTcpClient = null;
+            tasyncTcpClient.Close();
         }
         Connect(ip, port);
     }

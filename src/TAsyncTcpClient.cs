@@ -74,6 +74,7 @@ public class TAsyncTcpClient : SocketDispose {
             // connected and exce are written by the worker and read after Join without a lock.
             thread = new Thread(delegate() {
                 try {
+                    if (client != null) client.Close();
                     client = new TcpClient();
                     client.Connect(ip, port);
                     connected = true;
@@ -125,8 +126,7 @@ public class TAsyncTcpClient : SocketDispose {
             }
 
         } catch (Exception e) {
-            // Throws NullReferenceException when no disconnect listener was added.
-            disconnect(e.Message);
+            if (disconnect != null) disconnect(e.Message);
             TcpEvent(TcpClientEvent.Connect_Result, false);
         }
     }
@@ -154,27 +154,30 @@ public class TAsyncTcpClient : SocketDispose {
     /// 异步读取完成时调用.   
     /// </summary>
     private void ReadComplete(IAsyncResult ar) {
-        
-
-        int bytesRead;
-        // Locks on the stream so EndRead and the zero-byte check do not overlap another use of
-        // that stream.
-        lock (stream) {
-            bytesRead = stream.EndRead(ar);
-            // Zero bytes means the peer closed; reading stops and BeginRead is not called again.
-            if (bytesRead <= 0) { 
-                disconnect("Read 0 byte!");
-                return;
+        try {
+            int bytesRead;
+            // Locks on the stream so EndRead and the zero-byte check do not overlap another use of
+            // that stream.
+            lock (stream) {
+                bytesRead = stream.EndRead(ar);
+                // Zero bytes means the peer closed; reading stops and BeginRead is not called again.
+                if (bytesRead <= 0) { 
+                    disconnect("Read 0 byte!");
+                    return;
+                }
             }
+
+            byte[] bytes = new byte[bytesRead];
+            Array.Copy(readBuf, 0, bytes, 0, bytesRead);
+
+            // Parsing happens on this I/O thread; handlers still run later on the main thread.
+            messageHandler.Write(bytes);
+
+            BeginRead();
+        } catch (Exception ex) {
+            // A reset peer, or a Close while the read was pending, ends the reading here.
+            if (disconnect != null) disconnect(ex.Message);
         }
-
-        byte[] bytes = new byte[bytesRead];
-        Array.Copy(readBuf, 0, bytes, 0, bytesRead);
-
-        // Parsing happens on this I/O thread; handlers still run later on the main thread.
-        messageHandler.Write(bytes);
-
-        BeginRead();
     }
 
     /// <summary>

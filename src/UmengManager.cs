@@ -1,25 +1,20 @@
 using UnityEngine;
 
 public class UmengManager : MonoBehaviour {
-    bool isPause = true;
-
     void Awake() {
         DontDestroyOnLoad(this.transform.gameObject);
         Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
     }
 
     /// <summary>
-    /// Calls alternate: the first reports a pause, the next a resume, and so on, since Awake
-    /// already reported a resume.
+    /// The engine passes whether the application is now paused.
     /// </summary>
-    void OnApplicationPause() {
+    void OnApplicationPause(bool isPause) {
         if (isPause) {
             Umeng.Analytics.onPause();
         }else{
             Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
         }
-
-        isPause = !isPause;
     }
 
     void OnApplicationQuit() {

@@ -82,6 +82,41 @@ public class NetworkTests : IDisposable
         Assert.True(ViewHelp.GetView<MainMenuView>().isShow);
     }
 
+    [Fact]
+    public void AFailedConnectAndAResetPeerAreReportedAndTheManagerReconnects()
+    {
+        World.Play("Boot", "wait 5");
+        var client = new TAsyncTcpClient();
+        bool? result = null;
+        client.AddEventListener(TcpClientEvent.Connect_Result, e => result = ((TcpClientEvent)e).result);
+        client.Connect("127.0.0.1", FreePort(), 2000); // no disconnect listener yet
+        Assert.False(result);
+
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        string lost = null;
+        client.AddListener(msg => lost = msg);
+        client.Connect("127.0.0.1", port, 2000);
+        Socket peer = listener.AcceptSocket();
+        peer.LingerState = new LingerOption(true, 0);
+        peer.Close(); // a reset while the client's read is pending
+        Until(() => lost != null);
+        Assert.NotNull(lost);
+
+        var manager = new SocketManager();
+        manager.Connect("127.0.0.1", port);
+        Until(() => manager.IsConnect);
+        manager.Connect(); // again, to the same address
+        Until(() => manager.IsConnect);
+        Assert.True(manager.IsConnect);
+        manager.Dispose();
+        client.Dispose();
+        listener.Stop();
+    }
+
+    static void Until(Func<bool> done) { for (int i = 0; i < 40 && !done(); i++) System.Threading.Thread.Sleep(50); }
+
     static readonly string[] Login = ToLogin.Concat(new[] { "type LoginInView/iptName Alice", "click LoginInView/btnStartGame", "wait 2 real" }).ToArray();
 
     static bool Listed<T>(string under, string name, string score) where T : Component
