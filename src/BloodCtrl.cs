@@ -15,7 +15,7 @@ public class BloodCtrl : MonoBehaviour
     private readonly int BLOOD_NUM = 25;
 
     private int totalHp;
-    private int hpPerBlood;
+    private float hpPerBlood;
     private int lastHp;
     private string mTweenName;
     private int checkIndex;
@@ -66,9 +66,9 @@ public class BloodCtrl : MonoBehaviour
         totalHp = hp;
         // This starts one below the total, so the first tween begins just under full health.
         lastHp = totalHp-1;
-        // Integer division, so 1000 hp gives 40 per block; hp below 25 gives 0 and the tween
-        // callback would divide by zero.
-        hpPerBlood = hp / BLOOD_NUM;
+        // 1000 hp gives 40 per block; a total that is no multiple of 25 (or below it) gives a
+        // fractional share, so every value below the total falls in blocks 0 to 24.
+        hpPerBlood = (float)hp / BLOOD_NUM;
         checkIndex = listBloods.Count - 1;
     }
 
@@ -85,8 +85,8 @@ public class BloodCtrl : MonoBehaviour
 
         TweenUtil.TweenSmoothContinue(tweenName, gameObject, true, lastHp, hp, 0.5f, (obj) =>
         {
-            // The remainder gives the fill of the current block, so 1020 with 40 per block is
-            // block 25 at alpha 0.5.
+            // The remainder gives the fill of the current block, so 980 with 40 per block is
+            // block 24 at alpha 0.5.
             float alpha = (obj % hpPerBlood) / hpPerBlood;
             // Full health divides to BLOOD_NUM, one past the last block, so start values must stay
             // below totalHp.

@@ -79,6 +79,19 @@ public class LevelModeTests
         Assert.Equal(StringHelper.gameStrings[14], World.Text("Tips/tip/text"));
     }
 
+    [Fact]
+    public void HpBarsTakeTotalsThatAreNoMultipleOfTheirBlocks()
+    {
+        World.NoScripts();
+        string hardness = Path.Combine(World.Data, "NanoAiHardness.csv"); // level 1: 20 hp for the player, 210 for the boss
+        File.WriteAllText(hardness, File.ReadAllText(hardness).Replace("1,1,60,2,300,200", "1,1,60,2,20,210"));
+        World.Start("Boot", Duel);
+        World.Move(12); // the boss answers on its turn
+        Assert.True(ChessBoard.Instance.playerOneHp < 20 && ChessBoard.Instance.playerTwoHp < 210);
+        Assert.Equal(ChessBoard.Instance.playerOneHp.ToString(), World.Text("LevelHUD/player1/hp"));
+        Assert.Equal(ChessBoard.Instance.playerTwoHp.ToString(), World.Text("LevelHUD/player2/hp"));
+    }
+
     static string Board() { return string.Join(",", Object.FindObjectsOfType<Chess>().OrderBy(c => c.name).Select(c => c.chessType)); }
 
     [Fact]
