@@ -18,16 +18,19 @@ public class FingerEventController : FLEventDispatcherMono {
             get { return _instance; }
         }
     
-        /// <summary>
-        /// Touch callbacks are added here and removed in OnDisable; re-enabling the object does not
-        /// add them again, since Awake runs only once.
-        /// </summary>
         void Awake()
         {
             _instance = this;
             _currentCamera = Camera.main;
             SetLayer(GameLayer.ChessContainerLayer);
+        }
     
+        /// <summary>
+        /// Touch callbacks are added here and removed in OnDisable, so re-enabling the object adds
+        /// them again.
+        /// </summary>
+        void OnEnable()
+        {
             EasyTouch.On_TouchStart += OnTouchStart;
             EasyTouch.On_TouchDown +=OnTouchStationary;
             EasyTouch.On_TouchUp += OnTouchUp;
