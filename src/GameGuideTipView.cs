@@ -45,7 +45,12 @@ public class GameGuideTipView : UIBaseView
         {
 			SoundManager.Instance.PlayEffect(SoundType.TypeWords);
             gameLabel.gameObject.SetActive(true);
-            // A new TypewriterEffect is added each time; Hide destroys only the latest one.
+            // A new TypewriterEffect is added each time; one left from an earlier ShowGuide goes
+            // first, so only one drives the label and Hide destroys it.
+            if (effect != null)
+            {
+                Destroy(effect);
+            }
             effect = gameLabel.gameObject.AddComponent<TypewriterEffect>();
             effect.SetText(gameLabel.text);
             effect.onFinished.Add(new EventDelegate(PlayEnd));
@@ -68,7 +73,7 @@ public class GameGuideTipView : UIBaseView
     private void PlayEnd()
     {
 		SoundManager.Instance.StopPlayEffect(SoundType.TypeWords);
-        // isPlaying drops only when typing finishes.
+        // isPlaying drops when typing finishes, or in Hide when the tip goes before that.
         isPlaying = false;
     }
 
@@ -80,6 +85,7 @@ public class GameGuideTipView : UIBaseView
     public override void Hide()
     {
         AddTypeEffectWord(false);
+        isPlaying = false;
         base.Hide();
     }
 

@@ -26,6 +26,14 @@ public class TutorialTests
     }
 
     [Fact]
+    public void ATipHiddenByAMoveBeforeItsLineIsOutStopsPlaying()
+    {
+        ScriptedLevel();
+        World.Run("wait 3", "tap Chess_3_3", "wait 4", "tap Chess_3_3", "wait 1.5", "drag Chess_0_1 Chess_1_1", "wait 4.5");
+        Assert.False(GameHUDView.uInstance.IsPlayingGuide()); // the boss's words are out and nothing else types
+    }
+
+    [Fact]
     public void FingerShowsTheScriptedMoveOtherTouchesDoNothingAndTheMoveClosesTheTip()
     {
         ScriptedLevel();
