@@ -130,15 +130,16 @@ public class HpMpControl : MonoBehaviour
         myPos.x += Random.Range(-45f, 45f);
         myPos.y += Random.Range(-30f, 30f);
         this.gameObject.transform.localPosition = myPos;
+        // The moves leave the number and its container alive: End pools them once the fade is done.
         LeanTween.moveLocal(this.gameObject, new Vector3(randomDeltaX * 2 + myPos.x, randomDeltaY * 2 +myPos.y), timeRate)
-                    .setDestroyOnComplete(true);
+                    .setDestroyOnComplete(false);
 
         // The shake loops repeatCount times inside timeRate, so each run takes 0.1 s.
         LeanTween.moveLocal(container.gameObject, new Vector3(randomDeltaX, randomDeltaY), timeRate / repeatCount)
             .setEase(LeanTweenType.easeShake)
             .setLoopClamp()
             .setRepeat(repeatCount)
-            .setDestroyOnComplete(true);
+            .setDestroyOnComplete(false);
 
         TweenScale tweenScale = TweenScale.Begin(container.gameObject, timeRate, Vector3.one * (_isCri ? 2 : 1.5f));
         TweenAlpha tweenAlpha = TweenAlpha.Begin(container.gameObject, holdTime, 0);

@@ -35,4 +35,16 @@ public class BattleTests
         Assert.True(board.playerOneHp < GameConfig.MaxHpForBattleMode);
         Assert.Equal(two, board.playerTwoHp);
     }
+
+    [Fact]
+    public void DamageNumbersGoBackToThePoolAndTheNextHitShowsOneAgain()
+    {
+        World.Play("Boot", "wait 5", "click MainMenuView.OnBattleModeClick", "wait 5");
+        World.Move(); // player two's number flies and is pooled
+        Assert.Equal(1, GameObjPool.instance.GetGameObjNum("BloodFly"));
+        World.Move(1); // player one's hit takes it from the pool
+        HpMpControl fly = Commands.Resolve("BattleHud/player1/hpFly/BloodFly").GetComponent<HpMpControl>();
+        Assert.True(fly.container.gameObject.activeInHierarchy);
+        Assert.EndsWith((GameConfig.MaxHpForBattleMode - ChessBoard.Instance.playerOneHp).ToString(), fly.label.text);
+    }
 }
