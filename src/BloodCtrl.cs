@@ -74,7 +74,7 @@ public class BloodCtrl : MonoBehaviour
 
     public void UpdateBlood(int hp, int loseHp)
     {
-        hpCtrl.SpawnHp(loseHp);
+        hpCtrl.SpawnHp(-loseHp);
 
         // Negative hp is clamped to 0 for the bar, while the floating number still shows the full
         // loss.

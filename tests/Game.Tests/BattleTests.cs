@@ -45,6 +45,6 @@ public class BattleTests
         World.Move(1); // player one's hit takes it from the pool
         HpMpControl fly = Commands.Resolve("BattleHud/player1/hpFly/BloodFly").GetComponent<HpMpControl>();
         Assert.True(fly.container.gameObject.activeInHierarchy);
-        Assert.EndsWith((GameConfig.MaxHpForBattleMode - ChessBoard.Instance.playerOneHp).ToString(), fly.label.text);
+        Assert.Equal("-" + (GameConfig.MaxHpForBattleMode - ChessBoard.Instance.playerOneHp), fly.label.text);
     }
 }
