@@ -73,9 +73,15 @@ public class ItemCtrl : MonoBehaviour
                 itemsDic[key].isChosen = false;
             }
         }
-        // Instant-use boosters apply at once and never stay selected.
+        // Another booster taking over from the colour-change one closes its colour panel.
+        if (selectedItemId == 3 && itemId != 3) {
+            ChangeColorPanelCtrl.Instacne.Hide();
+        }
+        // Instant-use boosters apply at once and never stay selected; the booster they deselected
+        // is no longer selected either.
         if (ItemModel.isClickUse(itemId))
         {
+            selectedItemId = -1;
             ChessBoard.Instance.UseProp(itemId);
             return;
         }

@@ -152,4 +152,19 @@ public class LevelModeTests
         Assert.True(Commands.Resolve("ShopView/shop/Tip").activeSelf);
         Assert.Equal(30, player.gold);
     }
+
+    [Fact]
+    public void AnotherItemDropsTheSelectedOneAndClosesTheColourPanel()
+    {
+        World.NoScripts();
+        World.Start("Boot", "wait 5");
+        PlayerVO player = SingletonO<UserModel>.instance.playerVO;
+        player.itemInfos[0].itemNum = player.itemInfos[2].itemNum = player.itemInfos[3].itemNum = 1;
+        World.Run(Duel.Skip(1).ToArray());
+        World.Run("click Item0", "click Item2", "wait 3", "tap Chess_2_2", "wait 1");
+        Assert.Equal(1, player.itemInfos[0].itemNum); // the charge was dropped with the reshuffle, not used on the tap
+
+        World.Run("click Item3", "click Item0");
+        Assert.False(ChangeColorPanelCtrl.Instacne.gameObject.activeSelf);
+    }
 }
