@@ -57,12 +57,6 @@ public class BombSkillAnalyser
                 skillLevelList.Add(pair.Value.level);
             }
         }
-        // Sets the first 8 levels to 0 and so needs at least 8 entries; with 0 counting as
-        // learned, all 8 become learned.
-        for (int i = 0; i < 8; i++)
-        {
-            skillLevelList[i] = 0;
-        }
     }
 
     public bool IfLearnedSkill(BombType skill)
