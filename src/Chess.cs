@@ -681,30 +681,30 @@ public class Chess : MotionBase
                 }
             }
         }
-        // With four or more candidate directions, two random rainbow neighbours are picked, and
-        // their directions are removed from the result. Outside a judge pass those neighbours are
-        // also set to energy 3 and redrawn.
-        if (chessType == ChessType.RAINBOW && resultDir.Count>=4)
+        // With four or more rainbow neighbour directions, two random rainbow neighbours are
+        // picked, and their directions are removed from the result. Outside a judge pass those
+        // neighbours are also set to energy 3 and redrawn.
+        if (chessType == ChessType.RAINBOW && tmpList.Count>=4)
         {
-            // num is drawn over resultDir but is also used to index tmpList. When straight-group
-            // directions were added to resultDir before the rainbow pairs, the two lists are not
-            // the same length.
-            int num = Random.Range(0, resultDir.Count);
+            // num is drawn over tmpList; the rainbow pairs' directions follow any straight-group
+            // directions in resultDir, so they sit offset places further on.
+            int offset = resultDir.Count - tmpList.Count;
+            int num = Random.Range(0, tmpList.Count);
             if (!ifJudge)
             {
                 tmpList[num].energy = 3;
                 tmpList[num].RefreshType();
             }            
             tmpList.RemoveAt(num);
-            resultDir.RemoveAt(num);
-            int num2 = Random.Range(0, resultDir.Count);
+            resultDir.RemoveAt(num + offset);
+            int num2 = Random.Range(0, tmpList.Count);
             if (!ifJudge)
             {
                 tmpList[num2].energy = 3;
                 tmpList[num2].RefreshType();
             }  
             tmpList.RemoveAt(num2);
-            resultDir.RemoveAt(num2);
+            resultDir.RemoveAt(num2 + offset);
         }
         return resultDir;
     }
@@ -1351,7 +1351,8 @@ public class Chess : MotionBase
     public int CenterToConner(int num)
     {
         int cNum = 0;
-        for (int i = 0; i < conStraightGroupList.Count; i++)
+        // At most num lines are turned; the rest stay centre lines.
+        for (int i = 0; i < conStraightGroupList.Count && cNum < num; i++)
         {
             if (conStraightGroupList[i].posList.Count > 3 && !conStraightGroupList[i].ifConner)
             {
