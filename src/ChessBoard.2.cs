@@ -1207,7 +1207,7 @@ public partial class ChessBoard : FLEventDispatcherMono
 						JudgeIfCouldSuck(allChess[i][j].position, tmpList);
 						if (tmpList.Count > 0)
 						{
-							suckInfoList.Add(new SuckInfo(allChess[i][j], allChess[i][j].GetSuckDirsList(true)));
+							suckInfoList.Add(new SuckInfo(allChess[i][j], tmpList));
 						}
 					}
 				}
