@@ -622,7 +622,7 @@ public class FxController : FLEventDispatcherMono
         if (lineBomb == null)
         {
             if (isBig) 
-                lineBomb = Instantiate(smallLineBombModel) as GameObject;
+                lineBomb = Instantiate(bigLineBombModel) as GameObject;
             else
                 lineBomb = Instantiate( smallLineBombModel) as GameObject;
             
