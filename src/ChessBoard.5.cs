@@ -570,6 +570,7 @@ public partial class ChessBoard : FLEventDispatcherMono
                     currentGameGuide = SingletonO<GameGuide>.instance.GetGameGuide(moveProcedure.guideIndex);
                     currentGameGuideDepict = SingletonO<GameGuide>.instance.GetGameGuideDepict(moveProcedure.guideIndex);
                     ifFound = true;
+                    break;
                 }
             }
             // A move that leaves the scripted branch ends the procedure for the rest of the level.
