@@ -1305,14 +1305,13 @@ public class Chess : MotionBase
                 }
             }
         }
-        // Every pass of this loop reads resultList[0], so only the first shape marks its member
-        // chesses with a bomb type. Passing ifSpecail skips the marking, so a rainbow trial run
-        // leaves the board untouched.
+        // Every shape marks its member chesses with its bomb type. Passing ifSpecail skips the
+        // marking, so a rainbow trial run leaves the board untouched.
         if (resultList.Count > 0 && !ifSpecail)
         {
             for (int i = 0; i < resultList.Count; i++)
             {
-                ShapeJudgeResult s = resultList[0];
+                ShapeJudgeResult s = resultList[i];
                 for (int j = 0; j < s.resultList.Count; j++)
                 {
                     for (int k = 0; k < s.resultList[j].posList.Count; k++)
