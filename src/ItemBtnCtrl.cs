@@ -21,6 +21,7 @@ public class ItemBtnCtrl : MonoBehaviour
         bg = transform.FindChild("bg");
         numText = gameObject.GetComponentInChildren<tk2dTextMesh>();
         frontPic = gameObject.GetComponentInChildren<tk2dSprite>();
+        isClickable = gameObject.collider.enabled;
     }
 
     public void SetChoose(bool choose)
@@ -39,8 +40,7 @@ public class ItemBtnCtrl : MonoBehaviour
 
     public void SetClickable(bool clickable)
     {
-        // isClickable starts false, so a first SetClickable(false) never turns off a collider
-        // enabled in the scene.
+        // isClickable starts as the collider's state in the scene, so only a change touches it.
         if (isClickable == clickable)
         {
             return;
