@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -46,5 +49,45 @@ public class BattleTests
         HpMpControl fly = Commands.Resolve("BattleHud/player1/hpFly/BloodFly").GetComponent<HpMpControl>();
         Assert.True(fly.container.gameObject.activeInHierarchy);
         Assert.Equal("-" + (GameConfig.MaxHpForBattleMode - ChessBoard.Instance.playerOneHp), fly.label.text);
+    }
+
+    static void Battle() { World.Start("Boot", "wait 5", "click MainMenuView.OnBattleModeClick", "wait 5"); }
+
+    /// <summary>The board in three colours with no two neighbours alike (so no line), then the given cells red, the first one big.</summary>
+    static void RedOnPlainBoard(params int[] cells)
+    {
+        for (int x = 0; x < 9; x++) for (int y = 0; y < 9; y++) Paint(x, y, (ChessType)((2 * y + (x & 1)) % 3 + 1), 1);
+        for (int i = 0; i < cells.Length; i += 2) Paint(cells[i], cells[i + 1], ChessType.RED, i == 0 ? 2 : 1);
+    }
+
+    static void Paint(int x, int y, ChessType type, int energy)
+    {
+        Chess c = ChessBoard.Instance.GetChess(new Vector2(x, y));
+        c.RefreshType(type);
+        c.energy = energy;
+    }
+
+    [Fact]
+    public void APieceInABombLineSucksOnlyAlongItsOtherLine()
+    {
+        World.Fresh();
+        Battle();
+        // A red line of five with a big piece (a full-screen bomb), crossed at (4,4) by a red line of three.
+        RedOnPlainBoard(4, 2, 4, 3, 4, 4, 4, 5, 4, 6, 3, 3, 5, 4);
+        World.Run("drag Chess_0_0 Chess_0_1", "wait 0.5"); // any swap starts the turn that finds them
+        var sucks = (List<SuckInfo>)typeof(ChessBoard).GetField("suckInfoList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ChessBoard.Instance);
+        Assert.Equal(new[] { ChessDirection.RIGTH_TOP, ChessDirection.LEFT_BOTTOM }, sucks.Single(s => s.chess.position == new Vector2(4, 4)).suckDirList.ToArray());
+    }
+
+    [Fact]
+    public void TwoCrossingLinesOfFourMakeAT()
+    {
+        World.Fresh();
+        string skills = Path.Combine(World.Data, "SkillAffect.csv"); // the X bomb (skill 6) unlearned, so the T is next in line
+        File.WriteAllText(skills, File.ReadAllText(skills).Replace("7,0,4,", "7,-1,4,"));
+        Battle();
+        RedOnPlainBoard(4, 6, 4, 3, 4, 4, 4, 5, 3, 3, 5, 4, 6, 5); // two red lines of four crossing at the second piece of each, (4,4)
+        World.Run("drag Chess_0_0 Chess_0_1", "wait 1.2");
+        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.isPlaying && a.clip != null && a.clip.name == "Perfect"); // a V would sound "Great"
     }
 }
