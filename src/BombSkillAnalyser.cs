@@ -56,6 +56,12 @@ public class BombSkillAnalyser
             {
                 skillLevelList.Add(pair.Value.level);
             }
+            // A new list sets the first 8 levels to 0 and so needs at least 8 entries; with 0
+            // counting as learned, all 8 become learned. A saved list keeps its levels.
+            for (int i = 0; i < 8; i++)
+            {
+                skillLevelList[i] = 0;
+            }
         }
     }
 

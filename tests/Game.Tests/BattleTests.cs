@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -83,9 +82,8 @@ public class BattleTests
     public void TwoCrossingLinesOfFourMakeAT()
     {
         World.Fresh();
-        string skills = Path.Combine(World.Data, "SkillAffect.csv"); // the X bomb (skill 6) unlearned, so the T is next in line
-        File.WriteAllText(skills, File.ReadAllText(skills).Replace("7,0,4,", "7,-1,4,"));
         Battle();
+        SingletonO<BombSkillAnalyser>.instance.skillLevelList[(int)BombType.X_SHAPE - 1] = -1; // the X unlearned, so the T is next in line
         RedOnPlainBoard(4, 6, 4, 3, 4, 4, 4, 5, 3, 3, 5, 4, 6, 5); // two red lines of four crossing at the second piece of each, (4,4)
         World.Run("drag Chess_0_0 Chess_0_1", "wait 1.2");
         Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.isPlaying && a.clip != null && a.clip.name == "Perfect"); // a V would sound "Great"

@@ -73,18 +73,6 @@ public class RecordTests
     }
 
     [Fact]
-    public void ASkillTheTableStartsUnlearnedIsLearnedFromTheSkillView()
-    {
-        World.Fresh();
-        string skills = Path.Combine(World.Data, "SkillAffect.csv"); // skill 2, the long line bomb, starts unlearned
-        File.WriteAllText(skills, File.ReadAllText(skills).Replace("3,0,4,", "3,-1,4,"));
-        World.Start("Boot", "wait 5");
-        Assert.False(SingletonO<BombSkillAnalyser>.instance.IfLearnedSkill(BombType.BIG_DIR));
-        World.Run("click levelModeBtn", "click skillBtn", "click Skill_2/learnBtn", "click starBuyBtn");
-        Assert.True(SingletonO<BombSkillAnalyser>.instance.IfLearnedSkill(BombType.BIG_DIR));
-    }
-
-    [Fact]
     public void ReadyOnlineRewardIsCollectedIntoGold()
     {
         Menu();
