@@ -245,7 +245,7 @@ public class CameraControl : BaseBehaviour {
 		// Bounds are divided by the current scale because the screen offset is in pixels while the
 		// clamp is in world units.
 		_targetPos.x = Mathf.Clamp(x,-_offset.x/_tkCamera.resolutionOverride[0].scale,mapSize.x - stageWH.width - _offset.x/_tkCamera.resolutionOverride[0].scale);		
-		_targetPos.y = Mathf.Clamp(y,-_offset.y/_tkCamera.resolutionOverride[0].scale,mapSize.y + stageWH.height - _offset.y/_tkCamera.resolutionOverride[0].scale);
+		_targetPos.y = Mathf.Clamp(y,-_offset.y/_tkCamera.resolutionOverride[0].scale,mapSize.y - stageWH.height - _offset.y/_tkCamera.resolutionOverride[0].scale);
 
 		if(resetPos)
 		{
