@@ -267,15 +267,14 @@ public class GameProcedureEditorMain : MonoBehaviour
 			if(name == "From")
 			{
 				List<Vector2> tempList = ChessBoardPosEditor.Instance.GetResult();
-				// From and To keep only the first picked cell, so the result must hold at least
-				// one entry.
-				currentGameGuide.fromFingerPos = tempList[0];
+				// From and To keep only the first picked cell; none picked leaves it unset.
+				currentGameGuide.fromFingerPos = tempList.Count > 0 ? tempList[0] : -Vector2.one;
 				layerTwoCtrl.RefreshFingerInfo(currentGameGuide.fromFingerPos,currentGameGuide.toFingerPos,currentGameGuide.fingerPointIndex);
 			}
 			if(name == "To")
 			{
 				List<Vector2> tempList = ChessBoardPosEditor.Instance.GetResult();
-				currentGameGuide.toFingerPos = tempList[0];
+				currentGameGuide.toFingerPos = tempList.Count > 0 ? tempList[0] : -Vector2.one;
 				layerTwoCtrl.RefreshFingerInfo(currentGameGuide.fromFingerPos,currentGameGuide.toFingerPos,currentGameGuide.fingerPointIndex);
 			}
 			ChessBoardPosEditor.Instance.Hide();

@@ -23,6 +23,18 @@ public class EditorToolTests
     }
 
     [Fact]
+    public void ProcedureEditorFingerCellClosedUnpickedStaysUnset()
+    {
+        World.NoScripts();
+        World.Start("LevelEditor", "type iptLoadLevel 1", "click btnLoad", "wait 1", "click btnGuide", "wait 3",
+            "click AddGuideButton", "click From/ShowButton", "click From/ShowButton",
+            "click To/ShowButton", "tap container_1_1/posEditorCover", "click To/ShowButton");
+        OneGameGuide guide = DataUtil.LoadEditorData<List<OneGameGuide>>("GameGuideData.xml").Single();
+        Assert.Equal(-Vector2.one, guide.fromFingerPos);
+        Assert.Equal(new Vector2(1, 1), guide.toFingerPos);
+    }
+
+    [Fact]
     public void MapToolPlacesMovesAndSavesMarkersThatTheMapReadsBack()
     {
         World.Play("TestLevelMap");
