@@ -39,6 +39,12 @@ public class EditorMapDragCtrl : MonoBehaviour {
 		EasyTouch.On_DragEnd += fingerMoveEnd;
 	}
 
+	void OnDestroy()
+	{
+		EasyTouch.On_Drag -= fingerMove;
+		EasyTouch.On_DragEnd -= fingerMoveEnd;
+	}
+
 	private void fingerMoveEnd(Gesture gesture)
 	{
 		holdScrolling = false;
