@@ -52,8 +52,7 @@ public class LevelEditorColliderPos : MonoBehaviour
     /// </summary>
     void Start()
     {
-        // Subscribed here and never removed, so the handler stays attached after this object is
-        // destroyed.
+        // Subscribed here and removed in OnDestroy.
         EasyTouch.On_SimpleTap += ClickLevel;
         poses = new List<Vector2>();
 		tmpPos = new Vector2 ();
@@ -95,6 +94,11 @@ public class LevelEditorColliderPos : MonoBehaviour
         goDic.Add(32, new List<GameObject>());//宝箱
 		goDic.Add(20, new List<GameObject>());//npc
         goDic.Add(34, new List<GameObject>());//限制箱子
+    }
+
+    void OnDestroy()
+    {
+        EasyTouch.On_SimpleTap -= ClickLevel;
     }
 
     public int type

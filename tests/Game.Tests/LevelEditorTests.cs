@@ -87,6 +87,14 @@ public class LevelEditorTests
     }
 
     [Fact]
+    public void ACellPickerLeftOnDoesNotTakeTheProcedureEditorsTaps()
+    {
+        World.Play("LevelEditor", "type iptLoadLevel 1", "click btnLoad", "select PassConditions/1/type 冰块", "click PassConditions/1/select",
+            "click btnGuide", "wait 3", "tap Chess_3_3", "click BackButton", "wait 2");
+        Assert.Equal("LevelEditor", Application.loadedLevelName);
+    }
+
+    [Fact]
     public void LoadingAMissingLevelIsRefused()
     {
         World.Play("LevelEditor", "type iptLoadLevel 99", "click btnLoad");
