@@ -203,9 +203,9 @@ public class LimitConditionCtrl : MonoBehaviour {
             chooseBtn = goRB.transform.FindChild("ChooseLimitCondition").GetComponent<UIButton>();
             ipLayerCount = null;
 
-            // Only reached with a random-box value; a null condition here throws inside
-            // OnSetItems.
-            OnSetItems(condition);
+            // Only reached with a random-box value; a new row (null condition) has no items yet.
+            if (condition != null)
+                OnSetItems(condition);
             if (value == "随机箱子")
             {
                 chooseBtn.gameObject.SetActive(false);
