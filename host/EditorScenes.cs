@@ -107,15 +107,12 @@ public static partial class Scenes
         tag.AddComponent<MeshRenderer>(); tag.AddComponent<tk2dSprite>();
         Engine.Prefab(tag, "LevelEditorTag");
 
-        // A pass/trigger row. The boss panel comes first: OnClickAddBoss takes the row's first active list.
+        // A pass/trigger row: its number, type list, select and delete buttons, and a panel per kind of type.
         var colors = global::LevelEditor.colorTypeDic.Keys.ToArray();
         var skills = global::LevelEditor.skillTypeDic.Keys.ToArray();
         var types = global::LevelEditor.passStringDic.Values.ToArray();
         GameObject pass = Child(null, "PassCondition", false);
         var pc = pass.AddComponent<PassConditionCtrl>();
-        pc.goBoss = Child(pass, "goBoss", false);
-        Popup(pc.goBoss, "bosses", new string[0]); Field(pc.goBoss, "bossId"); Field(pc.goBoss, "count");
-        Button(pc.goBoss, "btnAddBoss", pc, "OnClickAddBoss");
         pc.lbIndex = Label(pass, "index", "");
         pc.plPassConditions = Popup(pass, "type", types, pc, "OnValueChange");
         GameObject sel = Button(pass, "select", pc, "ClickOnSelect").gameObject;
@@ -130,6 +127,9 @@ public static partial class Scenes
             Popup(pc.colorBall, "color" + i, colors); Field(pc.colorBall, "count" + i);
             Popup(pc.skillChooser, "skill" + i, skills); Field(pc.skillChooser, "count" + i);
         }
+        pc.goBoss = Child(pass, "goBoss", false);
+        Popup(pc.goBoss, "bosses", new string[0]); Field(pc.goBoss, "bossId"); Field(pc.goBoss, "count");
+        Button(pc.goBoss, "btnAddBoss", pc, "OnClickAddBoss");
         Engine.Prefab(pass, "PassCondition");
 
         // A limit row: the random-box panel (item list, count, the row's list, cell picking) or the other types' panel (count, cell picking).

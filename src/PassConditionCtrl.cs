@@ -213,9 +213,9 @@ public class PassConditionCtrl : MonoBehaviour
     {
         try
         {
-            // Finds the first popup anywhere under this row, and a local field hides iptTmpCount;
-            // errors from bad input are shown as text rather than thrown.
-            plTmp = GetComponentInChildren<UIPopupList>();
+            // Takes the boss panel's list, and a local field hides iptTmpCount; errors from bad
+            // input are shown as text rather than thrown.
+            plTmp = goBoss.GetComponentInChildren<UIPopupList>();
             UIInput iptTmpCount = goBoss.GetComponentsInChildren<UIInput>()[0];
             plTmp.items.Add(iptTmpCount.value);
             plTmp.value = iptTmpCount.value;

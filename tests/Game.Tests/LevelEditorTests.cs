@@ -31,6 +31,16 @@ public class LevelEditorTests
     }
 
     [Fact]
+    public void ConditionRowsKeepTheirAllowedTypeAndTheirBosses()
+    {
+        World.Play("LevelEditor", "type iptLoadLevel 2", "click btnLoad", "select PassConditions/1/type Boss",
+            "type PassConditions/1/goBoss/bossId 1203", "click PassConditions/1/goBoss/btnAddBoss", "click btnSave");
+        PassCondition boss = Saved()[1].passConditions[1];
+        Assert.Equal((int)Condition.BOSS, boss.type);
+        Assert.Equal(new[] { new Vector2(1200, 3) }, boss.poses);
+    }
+
+    [Fact]
     public void InsertThenDeleteRenumbersLevels()
     {
         World.Play("LevelEditor", "type iptInsertLevel 3", "click btnInsert", "type iptXNum 7", "type iptYNum 8", "type iptMove 30", "type iptOneStar 10", "type iptTwoStar 20", "type iptThreeStar 30",
