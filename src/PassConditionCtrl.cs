@@ -230,8 +230,8 @@ public class PassConditionCtrl : MonoBehaviour
     {
         print("delete");
         mEditor.DeleteOnePS(this);
-        // Type comes from the popup, so if the popup shows a different value from the saved type,
-        // markers of that other type are cleared.
+        // Type comes from the popup, which always shows the row's type (OnValueChange puts back a
+        // refused one).
         mLecp.type = LevelEditor.passTypeDic[plPassConditions.value];
         mLecp.ClearOne(mLecp.type);
         IsSelected = false;
@@ -245,9 +245,14 @@ public class PassConditionCtrl : MonoBehaviour
         if (!isInited)
             return;
         value = plPassConditions.value;
-		// A rejected trigger type leaves conditionType as it was, but mLecp.type and the panel
-		// below still follow the new popup value.
+		// A type the row refuses leaves conditionType as it was, and the list is put back on it
+		// (which runs this again), so the panel below never shows another type.
 		conditionType = LevelEditor.passTypeDic[value];
+		if (conditionType != LevelEditor.passTypeDic[value])
+		{
+			plPassConditions.value = LevelEditor.passStringDic[conditionType];
+			return;
+		}
         mLecp.type = conditionType;
         score.SetActive(false);
         posChooser.SetActive(false);

@@ -33,8 +33,12 @@ public class LevelEditorTests
     [Fact]
     public void ConditionRowsKeepTheirAllowedTypeAndTheirBosses()
     {
-        World.Play("LevelEditor", "type iptLoadLevel 2", "click btnLoad", "select PassConditions/1/type Boss",
-            "type PassConditions/1/goBoss/bossId 1203", "click PassConditions/1/goBoss/btnAddBoss", "click btnSave");
+        // A trigger row refuses a score type: it stays a plain trigger, with no score field shown.
+        World.Play("LevelEditor", "type iptLoadLevel 2", "click btnLoad", "select PassConditions/0/type 分数");
+        Assert.Equal("普通", Commands.Resolve("PassConditions/0/type").GetComponent<UIPopupList>().value);
+        Assert.False(Commands.Resolve("PassConditions/0").GetComponent<PassConditionCtrl>().score.activeSelf);
+
+        World.Run("select PassConditions/1/type Boss", "type PassConditions/1/goBoss/bossId 1203", "click PassConditions/1/goBoss/btnAddBoss", "click btnSave");
         PassCondition boss = Saved()[1].passConditions[1];
         Assert.Equal((int)Condition.BOSS, boss.type);
         Assert.Equal(new[] { new Vector2(1200, 3) }, boss.poses);
