@@ -78,6 +78,7 @@ public class TestLevelMap : MonoBehaviour {
 		pos.Clear();
 		levelContainer.DestroyAllChildren();
 		index = 1;
+		isSelected = false;
 	}
 	
 	public void ClickToChange(){
@@ -112,6 +113,8 @@ public class TestLevelMap : MonoBehaviour {
 			return;
 		}
 		GameObject go = levelContainer.FindChild("level"+index.ToString()).gameObject;
+		// A selected level that goes is no longer selected.
+		if (selectedLevel == index) isSelected = false;
 		pos.RemoveAt(index-1);
 		DestroyImmediate(go);
 		
@@ -120,6 +123,7 @@ public class TestLevelMap : MonoBehaviour {
 	//读取数据表
 	public void ClickToLoad(){
 		levelContainer.DestroyAllChildren();
+		isSelected = false;
 		List<Vector3> tmpPos = DataUtil.LoadEditorData<List<Vector3>>("LevelPos.xml");
 		if (tmpPos == null) {
 			print ("file is empty");

@@ -52,6 +52,11 @@ public class EditorToolTests
         Engine.LoadScene("Boot");
         Engine.Run(5);
         Assert.Equal(moved, SingletonO<LevelModel>.instance.levelPosData[1]);
+
+        // The selected last level deleted: the next tap places a new marker.
+        World.Play("TestLevelMap", "click ClickToLoad", "type TestLevelMap/input " + loaded.Count, "click ClickToChange",
+            "click ClickToDelete", "tap Map_0", "click ClickToSave");
+        Assert.Equal(loaded.Count, DataUtil.LoadEditorData<List<Vector3>>("LevelPos.xml").Count);
     }
 
     [Fact]
