@@ -926,6 +926,7 @@ public partial class ChessBoard : FLEventDispatcherMono
                 {
                     editMove = editMove.nextStep[i];
                     GameProcedureEditorMain.Instance.SetCurrentPorcedure(editMove);
+                    break;
                 }
             }
         }

@@ -425,6 +425,7 @@ public class GameProcedureEditorMain : MonoBehaviour
 		OneLevelProcedure deletePocedure = GetLevelProcedure (level);
 		if (deletePocedure != null) {
 			//删除时要将该关卡的gameguide一并删除
+			DeleteOneGameGuide(deletePocedure.guideIndex);
 			ClearGameGuide(deletePocedure.firstStep);
 			levelProcedures.Remove (deletePocedure);
 			SaveData ();
@@ -568,8 +569,10 @@ public class GameProcedureEditorMain : MonoBehaviour
 			GetGameGuideIndex();
 		}
 
-		gameObject.AddComponent<ResourceManager> ();
-		gameObject.AddComponent<URLLoader> ();
+		if (GetComponent<ResourceManager> () == null) {
+			gameObject.AddComponent<ResourceManager> ();
+			gameObject.AddComponent<URLLoader> ();
+		}
 		SingletonO<StaticDataService>.instance.LoadData ();
 	}
 		

@@ -32,9 +32,9 @@ public class LayerThreeController : MonoBehaviour {
 	public void OnLayerButtonClicked(tk2dUIItem item)
 	{
 		if (contentPosTI.Text != string.Empty && item.name == "ConfirmContentPosButton") {
-			// int.Parse throws if the input holds anything other than an integer.
-			int num = int.Parse(contentPosTI.Text);
-			if(GameProcedureEditorMain.Instance.SetContentPosIndex(num))
+			// Text that is not an integer is ignored.
+			int num;
+			if(int.TryParse(contentPosTI.Text, out num) && GameProcedureEditorMain.Instance.SetContentPosIndex(num))
 			{
 				RefreshContentPosIndex(num);
 				contentPosTI.Text = string.Empty;

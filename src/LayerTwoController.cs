@@ -48,8 +48,8 @@ public class LayerTwoController : MonoBehaviour {
 	public void OnLayerButtonClicked(tk2dUIItem item)
 	{
 		if (pointTI.Text != string.Empty && item.name == "ConfirmPointIndexButton") {
-			int num = int.Parse(pointTI.Text);
-			if(GameProcedureEditorMain.Instance.SetFingerPointIndex(num))
+			int num;
+			if(int.TryParse(pointTI.Text, out num) && GameProcedureEditorMain.Instance.SetFingerPointIndex(num))
 			{
 				pointTM.text = "point: " + num;
 				pointTI.Text = string.Empty;
