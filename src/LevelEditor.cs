@@ -784,6 +784,9 @@ public class LevelEditor : UIBaseView {
                 }
             });
             GUIUtil.ShowText("第 " + tmpSelectedLevel + " 分支关修改成功！",4,1);
+        }else{
+            branchLevels[branchLevels.FindIndex(x=> x.level == vo.level)] = vo;
+            GUIUtil.ShowText("第 " + tmpSelectedLevel + " 分支关修改成功！",4,1);
         }
         iptLoadLevel.value = string.Empty;
         iptInsertLevel.value = string.Empty;

@@ -298,6 +298,8 @@ public class LimitConditionCtrl : MonoBehaviour {
         // The list text and rbTypeWithNumList share indexes, so removals must hit both at the same
         // position; identical texts remove the first match.
         int index = plTmpItemList.items.IndexOf(plTmpItemList.value);
+        if (index < 0)
+            return;
         plTmpItemList.items.RemoveAt(index);
         if (plTmpItemList.items.Count > 0)
         {
