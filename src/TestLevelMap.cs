@@ -38,6 +38,10 @@ public class TestLevelMap : MonoBehaviour {
 		EasyTouch.On_SimpleTap += Click;
 		_currentCamera = Camera.mainCamera;
 	}
+
+	void OnDestroy(){
+		EasyTouch.On_SimpleTap -= Click;
+	}
 	
 	void Click(Gesture gesture){
 		_ray = _currentCamera.ScreenPointToRay(Input.mousePosition);
