@@ -16,6 +16,7 @@ public class LevelRankUnitCtrl : MonoBehaviour {
         if (rankUnit.position <= 3) {
             rewardSprite.spriteName = "rank_icon_" + rankUnit.position;
             rewardSprite.MakePixelPerfect();
+            rewardSprite.gameObject.SetActive(true);
             lbRank.gameObject.SetActive(false);
         } else {
             // Each branch hides the other's widget, so a reused row switches cleanly between medal

@@ -5,8 +5,9 @@ public class LogoView : UIBaseView {
 
     public void End() {
         Hide();
-        // Blocks the main thread until Config.isLoading becomes false before the movie starts.
-        while (Config.isLoading) {}
+        // While Config.isLoading is set, End runs again next frame, so the movie starts only after
+        // loading and the main thread goes on meanwhile.
+        if (Config.isLoading) { CallLater("End", 0); return; }
         Handheld.PlayFullScreenMovie("logo.mp4", Color.black, FullScreenMovieControlMode.CancelOnInput);
         isEnd = true;
     }

@@ -42,6 +42,11 @@ public class MapDragCtrl : MonoBehaviour
         Messenger.AddListener<float>("ClampY", SetClampY);
     }
 
+    void OnDestroy()
+    {
+        EasyTouch.On_SimpleTap -= ClickLevel;
+    }
+
     bool isMoved = false;
 
     /// <summary>
@@ -114,11 +119,12 @@ public class MapDragCtrl : MonoBehaviour
         {
             return;
         }
-        // The lerp ends once within one unit of the target, since it never reaches it exactly.
+        // The lerp ends once within one unit of the clamped target, since it never reaches it
+        // exactly.
         tempVector3 = Vector3.Lerp(transform.position, _targetPos, Time.deltaTime);
         y = Mathf.Clamp(tempVector3.y, 0, clampY);
         transform.position = new Vector3(0f, y, 0f);
-        if (Mathf.Abs(_targetPos.y - y) < 1f)
+        if (Mathf.Abs(Mathf.Clamp(_targetPos.y, 0, clampY) - y) < 1f)
         {
             _enableScroll = false;
         }

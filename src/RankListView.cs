@@ -102,7 +102,7 @@ public class RankListView : UIBaseView
 
         rankContainer.GetComponent<UIGrid>().Reposition();
 
-        ShowTip(myRank);
+        ShowTip(myRank, rankCount);
 
         // Clearing the flag makes the next ShowRanks reuse these rows until the model reports new
         // data.
@@ -125,7 +125,7 @@ public class RankListView : UIBaseView
 
         rankContainer.GetComponent<UIGrid>().Reposition();
 
-        ShowTip(myRank);
+        ShowTip(myRank, rankCount);
 
         SingletonO<RankModel>.instance.isRankChange = false;
     }
@@ -146,7 +146,7 @@ public class RankListView : UIBaseView
 
         rankContainer.GetComponent<UIGrid>().Reposition();
 
-        ShowTip(myRank);
+        ShowTip(myRank, rankCount);
 
         SingletonO<RankModel>.instance.isRankChange = false;
     }
@@ -167,7 +167,7 @@ public class RankListView : UIBaseView
 
         rankContainer.GetComponent<UIGrid>().Reposition();
 
-        ShowTip(myRank);
+        ShowTip(myRank, rankCount);
 
         SingletonO<RankModel>.instance.isRankChange = false;
     }
@@ -216,8 +216,11 @@ public class RankListView : UIBaseView
         rankContainer.DestroyAllChildren();
     }
 
-    public void ShowTip(int myRank)
+    /// <summary>
+    /// A player listed in the rows gets no tip.
+    /// </summary>
+    public void ShowTip(int myRank, int rankCount)
     {
-        lbOutOfRank.text = "您的排名太靠后进入不了 [00ff00]" + myRank + "[-] ,要提高哦!";
+        lbOutOfRank.text = myRank > rankCount ? "您的排名太靠后进入不了 [00ff00]" + myRank + "[-] ,要提高哦!" : string.Empty;
     }
 }

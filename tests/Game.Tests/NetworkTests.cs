@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -116,6 +117,24 @@ public class NetworkTests : IDisposable
     }
 
     static void Until(Func<bool> done) { for (int i = 0; i < 40 && !done(); i++) System.Threading.Thread.Sleep(50); }
+
+    [Fact]
+    public void EachRankTypeButtonShowsItsModesRowsAndOnlyAnUnlistedPlayerGetsTheOutOfRankTip()
+    {
+        Start("wait 5");
+        RankModel ranks = SingletonO<RankModel>.instance;
+        ranks.SetRanks(NetMessage.RankType.TimeMode, new List<NetMessage.RankUnit> { new NetMessage.RankUnit { position = 1, acc = "Tim" } }, new NetMessage.RankUnit { position = 1 });
+        ranks.SetRanks(NetMessage.RankType.MoveMode, new List<NetMessage.RankUnit> { new NetMessage.RankUnit { position = 1, acc = "Mo" } }, new NetMessage.RankUnit { position = 3 });
+        Engine.AllObjects.First(g => g.name == "RankTypeView").GetComponent<RankTypeView>().Show();
+
+        World.Run("click RankTypeView/timeModeBtn");
+        Assert.Equal(new[] { "Tim" }, Commands.Resolve("RankListView/rankContainer").GetComponentsInChildren<RecordCtrl>().Select(r => r.lbName.text));
+        Assert.Equal("", World.Text("RankListView/lbOutOfRank"));
+
+        World.Run("click RankListView/btnBackToRankType", "click RankTypeView/moveModeBtn", "wait 1");
+        Assert.Equal(new[] { "Mo" }, Commands.Resolve("RankListView/rankContainer").GetComponentsInChildren<RecordCtrl>().Select(r => r.lbName.text));
+        Assert.Contains("3", World.Text("RankListView/lbOutOfRank"));
+    }
 
     static readonly string[] Login = ToLogin.Concat(new[] { "type LoginInView/iptName Alice", "click LoginInView/btnStartGame", "wait 2 real" }).ToArray();
 
