@@ -132,6 +132,7 @@ public class YRandom<T>
             }
         }
 
+        this.SetCertainPer();
         this.Reset();
 
     }
@@ -181,8 +182,8 @@ public class YRandom<T>
     {
         foreach (T element in extreElements)
         {
-            // A duplicate ends the call before Reset runs.
-            if (this.listExtreRadio.Contains(element)) return;
+            // An element that is already an extra or a certain item is skipped.
+            if (this.listExtreRadio.Contains(element) || this.dicCertainRadio.ContainsKey(element)) continue;
             this.listExtreRadio.Add(element);
         }
         this.Reset();

@@ -45,11 +45,12 @@ public class RandomMachine<T>
     /// <param name="totalProbability"></param>
     public void Reset(int totalProbability=-1)
     {
-        // With a size, the array is replaced. Without one, the array is emptied and filling starts
-        // over at slot zero.
+        // With a size, the array is replaced. Without one, the array is emptied. Either way filling
+        // starts over at slot zero.
         if (totalProbability!=-1)
         {
             values = new T[totalProbability];
+            index = 0;
         }
         else
         {

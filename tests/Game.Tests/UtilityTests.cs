@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The shared utilities that no host run reaches with these inputs, tested directly.
+public class UtilityTests
+{
+    static void RollsNeverMiss(YRandom<string> r)
+    {
+        for (int i = 0; i < 200; i++) Assert.NotNull(r.RandomValue);
+    }
+
+    [Fact]
+    public void YRandomRollsStayCoveredAfterRemoveAndRepeatedExtras()
+    {
+        UnityEngine.Random.seed = 1;
+        var r = new YRandom<string>();
+        r.SetCertain("a", 30f, "b", 20f);
+        r.SetExtra("c", "d");
+        r.Remove("a");
+        RollsNeverMiss(r);
+
+        r.SetExtra("b"); // already a certain item
+        RollsNeverMiss(r);
+
+        r.SetExtra("e", "c"); // a new extra, then one already set
+        RollsNeverMiss(r);
+    }
+
+    [Fact]
+    public void RandomMachineRefillsAfterAResetToANewSize()
+    {
+        var m = new RandomMachine<string>(2);
+        m.SetProbability("a", 2);
+        m.Reset(3);
+        m.SetProbability("b", 3);
+        Assert.Equal("b", m.RandomValue);
+    }
+}
