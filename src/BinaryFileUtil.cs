@@ -4,8 +4,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
 /// <summary>
-/// Reads and writes one object as a binary file. The bytes go to the file as they are, since
-/// SerializeUtil's binary form passes them through a UTF-8 string, which does not keep them.
+/// Reads and writes one object as a binary file. The bytes go to the file as they are, not as
+/// the Base64 text of SerializeUtil's binary form.
 /// </summary>
 public class BinaryFileUtil
 {

@@ -26,7 +26,7 @@ public class SerializeUtil
         byte[] _x = new byte[_Memory.Length];
         _Memory.Read(_x, 0, (int)_Memory.Length);
         _Memory.Close();
-        return Utf8ByteArrayToString(_x);
+        return System.Convert.ToBase64String(_x);
     }
 
     /// <summary>
@@ -34,7 +34,7 @@ public class SerializeUtil
     /// </summary>
     public static T BinaryDeserialize<T>(string str)
     {
-        byte[] bytes = StringToUTF8ByteArray(str);
+        byte[] bytes = System.Convert.FromBase64String(str);
         if (bytes == null)
             return default(T);
         // 把本地数据还原成对象

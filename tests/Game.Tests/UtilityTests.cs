@@ -36,4 +36,11 @@ public class UtilityTests
         m.SetProbability("b", 3);
         Assert.Equal("b", m.RandomValue);
     }
+
+    [Fact]
+    public void SerializeUtilBinaryRoundTripKeepsTheObject()
+    {
+        var list = new List<int> { 1, 2, 300 };
+        Assert.Equal(list, SerializeUtil.BinaryDeserialize<List<int>>(SerializeUtil.BinarySerialize<List<int>>(list)));
+    }
 }
