@@ -55,6 +55,7 @@ public class Signal
     public bool Disconnect(Slot slot)
     {
         bool result = _calls.Remove(slot);
+        _callOnce.Remove(slot);
         return result;
     }
 

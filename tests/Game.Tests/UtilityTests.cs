@@ -43,4 +43,18 @@ public class UtilityTests
         var list = new List<int> { 1, 2, 300 };
         Assert.Equal(list, SerializeUtil.BinaryDeserialize<List<int>>(SerializeUtil.BinarySerialize<List<int>>(list)));
     }
+
+    [Fact]
+    public void SignalSlotReconnectedAsPersistentStaysAfterAnEmit()
+    {
+        var signal = new Signal();
+        int calls = 0;
+        Slot slot = p => calls++;
+        signal.Connect(slot, true);
+        signal.Disconnect(slot);
+        signal.Connect(slot);
+        signal.Emit();
+        signal.Emit();
+        Assert.Equal(2, calls);
+    }
 }
