@@ -32,8 +32,8 @@ public class TweenUtil
         else
         {
             // from is stored right away so a second call made before the first update still has a
-            // start value.
-            dicTmpValue.Add(name, from);
+            // start value. A tween left running after Delete may have stored the name again.
+            dicTmpValue[name] = from;
             dicTweenIds.Add(name, LeanTween
                 .value(obj, delegate (float tmpValue)
                 {

@@ -88,4 +88,17 @@ public class BattleTests
         World.Run("drag Chess_0_0 Chess_0_1", "wait 1.2");
         Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.isPlaying && a.clip != null && a.clip.name == "Perfect"); // a V would sound "Great"
     }
+
+    [Fact]
+    public void ReplayWhileTheHpBarMovesKeepsTheBarFollowingHits()
+    {
+        World.Play("Boot", "wait 5", "click MainMenuView.OnBattleModeClick", "wait 5");
+        ChessBoard board = ChessBoard.Instance;
+        Vector2 a = World.Moves()[0].fromPos, b = World.Moves()[0].toPos;
+        World.Run("drag Chess_" + a.x + "_" + a.y + " Chess_" + b.x + "_" + b.y, "wait 1.1"); // the bar is moving
+        World.Run("click pauseBtn", "click StopView/other/replayBtn", "wait 5");
+        board.playerTwoHp = 5000;
+        World.Move();
+        Assert.Equal(board.playerTwoHp.ToString(), World.Text("BattleHud/player2/hp"));
+    }
 }
