@@ -18,8 +18,9 @@ public class YToggle : UIBaseView
 
     void Awake()
     {
-        // A length mismatch is only logged; setup continues.
-        if (btns.Length != goToggles.Length)
+        // A length mismatch is only logged; setup continues. goToggles may still be unset here and
+        // assigned by code before the first click.
+        if (goToggles != null && btns.Length != goToggles.Length)
         {
             Debug.LogError("button num must be equal to toggle num!");
         }

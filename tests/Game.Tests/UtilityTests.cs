@@ -57,4 +57,20 @@ public class UtilityTests
         signal.Emit();
         Assert.Equal(2, calls);
     }
+
+    [Fact]
+    public void YToggleShowsThePressedButtonsGroup()
+    {
+        World.Fresh();
+        var go = new GameObject("toggle");
+        go.SetActive(false);
+        var toggle = go.AddComponent<YToggle>();
+        toggle.btns = new[] { new GameObject("b0").AddComponent<UIButton>(), new GameObject("b1").AddComponent<UIButton>() };
+        go.SetActive(true);
+        GameObject g0 = new GameObject("g0"), g1 = new GameObject("g1");
+        toggle.goToggles = new[] { new[] { g0 }, new[] { g1 } };
+        toggle.btns[1].OnClick();
+        Assert.False(g0.activeSelf);
+        Assert.True(g1.activeSelf);
+    }
 }
