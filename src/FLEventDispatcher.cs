@@ -22,9 +22,9 @@ public class FLEventDispatcher : IFLEventDispatcher
         // Handlers run in registration order, each getting the same event object, so a change one
         // handler makes is seen by later ones.
         if (_handlers != null && _handlers.ContainsKey(e.Type)) {
-            List<FLEventBase.FLEventHandler> list = _handlers[e.Type];
-			// Count is read each pass, so a handler added to this type during dispatch also runs
-			// in the same dispatch.
+            List<FLEventBase.FLEventHandler> list = new List<FLEventBase.FLEventHandler>(_handlers[e.Type]);
+			// The handlers are copied first, so one added or removed during dispatch does not change
+			// which handlers this dispatch runs.
 			for( int i = 0; i < list.Count; i++ ) {
 				list[i]( e );
 			}

@@ -73,4 +73,17 @@ public class UtilityTests
         Assert.False(g0.activeSelf);
         Assert.True(g1.activeSelf);
     }
+
+    [Fact]
+    public void FLEventDispatcherRunsTheNextHandlerWhenOneRemovesItself()
+    {
+        var dispatcher = new FLEventDispatcher();
+        var ran = new List<string>();
+        FLEventBase.FLEventHandler first = null;
+        first = e => { ran.Add("first"); dispatcher.RemoveEventListener("t", first); };
+        dispatcher.AddEventListener("t", first);
+        dispatcher.AddEventListener("t", e => ran.Add("second"));
+        dispatcher.DispatchEvent(new FLEventBase("t"));
+        Assert.Equal(new[] { "first", "second" }, ran);
+    }
 }
