@@ -23,6 +23,8 @@ public class FpsTextFieldShow : MonoBehaviour {
 	
 	void Update()
 					{	
+		// A paused frame (timeScale 0) has no rate to add.
+		if (Time.deltaTime == 0) return;
 		timeleft -= Time.deltaTime;  
 		// Adds each frame's rate, scaled by timeScale. At 60 fps over 0.5 s, about 30 frames each
 		// add 60, so the average is 60.

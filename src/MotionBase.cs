@@ -159,8 +159,10 @@ public class MotionBase : FLEventDispatcherMono
     protected virtual void OnEnable()
     {
         // Tweens left on the object from before it was disabled are cancelled on re-enable, and
-        // their completion callbacks do not run.
+        // their completion callbacks do not run, so the flags are cleared here.
         LeanTween.cancel(gameObject);
+        IsTweenMove = false;
+        IsTweenScale = false;
     }
 
     public void Pause()
