@@ -106,10 +106,12 @@ public class NetworkTests : IDisposable
         Assert.NotNull(lost);
 
         var manager = new SocketManager();
+        int connects = 0;
+        manager.AddEventListener(TcpClientEvent.Connect_Result, e => { if (((TcpClientEvent)e).result) connects++; });
         manager.Connect("127.0.0.1", port);
-        Until(() => manager.IsConnect);
+        Until(() => connects == 1);
         manager.Connect(); // again, to the same address
-        Until(() => manager.IsConnect);
+        Until(() => connects == 2);
         Assert.True(manager.IsConnect);
         manager.Dispose();
         client.Dispose();
