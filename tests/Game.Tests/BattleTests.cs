@@ -5,10 +5,12 @@ using Xunit;
 
 public class BattleTests
 {
+    static void Battle() { World.Play("Boot", "wait 5", "click MainMenuView.OnBattleModeClick", "wait 5"); }
+
     [Fact]
     public void BattleEndsWhenOnePlayerHasNoHpAndRestartsFresh()
     {
-        World.Play("Boot", "wait 5", "click MainMenuView.OnBattleModeClick", "wait 5");
+        Battle();
         ChessBoard board = ChessBoard.Instance;
         Assert.Equal(GameConfig.MaxHpForBattleMode, board.playerOneHp);
         board.playerTwoHp = 1;
@@ -27,7 +29,7 @@ public class BattleTests
     [Fact]
     public void TurnsAlternateAndEachMoveHurtsTheOtherPlayer()
     {
-        World.Play("Boot", "wait 5", "click MainMenuView.OnBattleModeClick", "wait 5");
+        Battle();
         ChessBoard board = ChessBoard.Instance;
         World.Move();
         Assert.Equal(GameConfig.MaxHpForBattleMode, board.playerOneHp);
@@ -41,7 +43,7 @@ public class BattleTests
     [Fact]
     public void DamageNumbersGoBackToThePoolAndTheNextHitShowsOneAgain()
     {
-        World.Play("Boot", "wait 5", "click MainMenuView.OnBattleModeClick", "wait 5");
+        Battle();
         World.Move(); // player two's number flies and is pooled
         Assert.Equal(1, GameObjPool.instance.GetGameObjNum("BloodFly"));
         World.Move(1); // player one's hit takes it from the pool
@@ -49,8 +51,6 @@ public class BattleTests
         Assert.True(fly.container.gameObject.activeInHierarchy);
         Assert.Equal("-" + (GameConfig.MaxHpForBattleMode - ChessBoard.Instance.playerOneHp), fly.label.text);
     }
-
-    static void Battle() { World.Start("Boot", "wait 5", "click MainMenuView.OnBattleModeClick", "wait 5"); }
 
     /// <summary>The board in three colours with no two neighbours alike (so no line), then the given cells red, the first one big.</summary>
     static void RedOnPlainBoard(params int[] cells)
@@ -69,7 +69,6 @@ public class BattleTests
     [Fact]
     public void APieceInABombLineSucksOnlyAlongItsOtherLine()
     {
-        World.Fresh();
         Battle();
         // A red line of five with a big piece (a full-screen bomb), crossed at (4,4) by a red line of three.
         RedOnPlainBoard(4, 2, 4, 3, 4, 4, 4, 5, 4, 6, 3, 3, 5, 4);
@@ -81,7 +80,6 @@ public class BattleTests
     [Fact]
     public void TwoCrossingLinesOfFourMakeAT()
     {
-        World.Fresh();
         Battle();
         SingletonO<BombSkillAnalyser>.instance.skillLevelList[(int)BombType.X_SHAPE - 1] = -1; // the X unlearned, so the T is next in line
         RedOnPlainBoard(4, 6, 4, 3, 4, 4, 4, 5, 3, 3, 5, 4, 6, 5); // two red lines of four crossing at the second piece of each, (4,4)
@@ -92,7 +90,7 @@ public class BattleTests
     [Fact]
     public void ReplayWhileTheHpBarMovesKeepsTheBarFollowingHits()
     {
-        World.Play("Boot", "wait 5", "click MainMenuView.OnBattleModeClick", "wait 5");
+        Battle();
         ChessBoard board = ChessBoard.Instance;
         Vector2 a = World.Moves()[0].fromPos, b = World.Moves()[0].toPos;
         World.Run("drag Chess_" + a.x + "_" + a.y + " Chess_" + b.x + "_" + b.y, "wait 1.1"); // the bar is moving
