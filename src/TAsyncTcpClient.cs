@@ -144,7 +144,7 @@ public class TAsyncTcpClient : SocketDispose {
     /// </summary>
     public void BeginRead() {
         try {
-            stream.BeginRead(readBuf, 0, readBuf.Length, readCallback, null);
+            stream.BeginRead(readBuf, 0, readBuf.Length, readCallback, stream);
         } catch (IOException ex) {
             disconnect(ex.Message);
         }
@@ -156,10 +156,12 @@ public class TAsyncTcpClient : SocketDispose {
     private void ReadComplete(IAsyncResult ar) {
         try {
             int bytesRead;
-            // Locks on the stream so EndRead and the zero-byte check do not overlap another use of
-            // that stream.
-            lock (stream) {
-                bytesRead = stream.EndRead(ar);
+            // The read is ended on the stream it began on: after a Close and a reconnect the field
+            // holds the new stream, which an old read's failure must not touch. Locks on that stream
+            // so EndRead and the zero-byte check do not overlap another use of it.
+            NetworkStream readStream = (NetworkStream)ar.AsyncState;
+            lock (readStream) {
+                bytesRead = readStream.EndRead(ar);
                 // Zero bytes means the peer closed; reading stops and BeginRead is not called again.
                 if (bytesRead <= 0) { 
                     disconnect("Read 0 byte!");
