@@ -9,7 +9,7 @@ public partial class ChessBoard : FLEventDispatcherMono
     {
         // Map is rebuilt on every call, so pairs from an earlier detection never leak into this
         // count.
-        bombTypeDir.Clear();
+        bombTypeDic.Clear();
         int totalSupCount = 0;
 
         if (srList.Count > 0)
@@ -401,7 +401,7 @@ public partial class ChessBoard : FLEventDispatcherMono
                 yield return new WaitForSeconds(2.4f);
                 GameHUDView.uInstance.EnableStop(false);
             }
-            bombTypeDir.Clear();
+            bombTypeDic.Clear();
             gameOverBombList.Clear();
             int oneRun = 0;
             // At most overBombNum strikes fire per call. Each call recurses through

@@ -991,7 +991,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
             }
         }
         //移动加加血
-        Dictionary<Vector2, int> addHpDir = new Dictionary<Vector2, int>();
+        Dictionary<Vector2, int> addHpDic = new Dictionary<Vector2, int>();
         for (int i = 0; i < bigChessList.Count; i++)
         {
             if (GameConfig.JudgeIfNormalChess(targetChess[i].chessType))
@@ -1000,11 +1000,11 @@ public partial class ChessBoard : FLEventDispatcherMono {
                 {
                     // A normal piece heals 1, or 2 if it is big. A non-normal target (rainbow)
                     // heals 5, or refills to full hp if it is big, and always rests 2.
-                    addHpDir[targetChess[i].position] = 2;
+                    addHpDic[targetChess[i].position] = 2;
                     moveBossList[targetChess[i].position] = 2;
                 }
                 else {
-                    addHpDir[targetChess[i].position] = 1;
+                    addHpDic[targetChess[i].position] = 1;
                     moveBossList[targetChess[i].position] = 1;
                 }
             }
@@ -1012,10 +1012,10 @@ public partial class ChessBoard : FLEventDispatcherMono {
                 moveBossList[targetChess[i].position] = 2;
                 if (IsBigChess(targetChess[i].energy))
                 {
-                    addHpDir[targetChess[i].position] = JudgeTypeHp(bigChessList[i].chessType)-bigChessList[i].hp;
+                    addHpDic[targetChess[i].position] = JudgeTypeHp(bigChessList[i].chessType)-bigChessList[i].hp;
                 }
                 else {
-                    addHpDir[targetChess[i].position] = 5;
+                    addHpDic[targetChess[i].position] = 5;
                 }
             }
             // Boss data is copied to the target before the animation; the old cell is left empty
@@ -1035,7 +1035,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
             // hp is added only after the move animation, so the refresh and heal show on the
             // arrived sprite.
             yield return new WaitForSeconds(GameConfig.suckTime);
-            foreach (var pair in addHpDir) {
+            foreach (var pair in addHpDic) {
                 GetChess(pair.Key).RefreshType(ChessType.NULL);
                 if (pair.Value > 0) {
                     GetChess(pair.Key).AddHp(pair.Value);

@@ -251,7 +251,7 @@ public partial class ChessBoard : FLEventDispatcherMono
     public void DetectOneRunBomb(Chess bombChess = null, bool ifSpecial = false)
     {
         FxController.Instance.DestroyAllConnectAnim();
-        this.bombTypeDir.Clear();
+        this.bombTypeDic.Clear();
         if (bombChess != null)
         {
             if (Config.mode == GameMode.EditorMode)
@@ -313,7 +313,7 @@ public partial class ChessBoard : FLEventDispatcherMono
     public IEnumerator DetectOneRunBomb(List<Vector2> gameOverBombList)
     {
         FxController.Instance.DestroyAllConnectAnim();
-        this.bombTypeDir.Clear();
+        this.bombTypeDic.Clear();
         for (int i = 0; i < this.xNum; i++)
         {
             for (int j = 0; j < this.yNum; j++)
@@ -326,7 +326,7 @@ public partial class ChessBoard : FLEventDispatcherMono
         }
         // This overwrites any REACH_TARGET list and adds all rainbow tiles on the board to the
         // caller's list, which is changed in place.
-        this.bombTypeDir[BombType.REACH_TARGET] = gameOverBombList;
+        this.bombTypeDic[BombType.REACH_TARGET] = gameOverBombList;
         GetBombRatioAndType();
         InitFirstRunBomb();
 
@@ -365,11 +365,11 @@ public partial class ChessBoard : FLEventDispatcherMono
 
     private void AddPairToBombTypeDic(BombType type, Vector2 position)
     {
-        if(!this.bombTypeDir.ContainsKey(type))
+        if(!this.bombTypeDic.ContainsKey(type))
         {
-            this.bombTypeDir[type] = new List<Vector2>();
+            this.bombTypeDic[type] = new List<Vector2>();
         }
-        this.bombTypeDir[type].Add(position);
+        this.bombTypeDic[type].Add(position);
     }
 
     private void GetBombRatioAndType()
@@ -408,7 +408,7 @@ public partial class ChessBoard : FLEventDispatcherMono
 
     private bool SetBombRatioAndType(BombType type, float ratio)
     {
-        if(this.bombTypeDir.ContainsKey(type))
+        if(this.bombTypeDic.ContainsKey(type))
         {
             bombRatio = ratio;
             bombType = type;
@@ -652,7 +652,7 @@ public partial class ChessBoard : FLEventDispatcherMono
     private void InitFirstRunBomb()
     {
         this.currentLayer.Clear();
-		foreach (KeyValuePair<BombType, List<Vector2>> pair in this.bombTypeDir) 
+		foreach (KeyValuePair<BombType, List<Vector2>> pair in this.bombTypeDic) 
 		{
 			for (int i = 0; i < pair.Value.Count; i++) 
 			{

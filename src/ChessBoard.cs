@@ -175,7 +175,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
     public static ChessBoard _instance = null;
     public static ChessBoard Instance { get { return _instance; } }
     private BombType bombType;
-    private Dictionary<BombType, List<Vector2>> bombTypeDir = new Dictionary<BombType, List<Vector2>>();
+    private Dictionary<BombType, List<Vector2>> bombTypeDic = new Dictionary<BombType, List<Vector2>>();
 
     private List<LayerBomb> currentLayer = new List<LayerBomb>();
     private List<LayerBomb> nextLayer = new List<LayerBomb>();
