@@ -205,7 +205,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
                 case Condition.BUBBLE:
                 case Condition.NET:
                     foreach (Vector2 pos in info.poses) {
-                        GetChess(pos).AddAttachItem(PTA((Condition)info.type), info.data);
+                        GetChess(pos).AddAttachItem(ConditionToAttachment((Condition)info.type), info.data);
                     }
                     break;
                 case Condition.BOSS_POS_SMALL:
@@ -224,7 +224,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
                     break;
                 case Condition.CHESS_BOX:
                     foreach (Vector2 pos in info.poses) { 
-                        GetChess(pos).AddAttachItem(PTA((Condition)info.type),info.data);
+                        GetChess(pos).AddAttachItem(ConditionToAttachment((Condition)info.type),info.data);
                         GetChess(pos).RefreshType(ChessType.PURPLE);
                     }
                     break;
@@ -241,7 +241,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
                 case Condition.RAINBOW:
                     foreach (Vector2 pos in info.poses)
                     {
-                        GetChess(pos).RefreshType(PTC((Condition)info.type));
+                        GetChess(pos).RefreshType(ConditionToChessType((Condition)info.type));
                     }
                     break;
                 case Condition.TREASURE_BOX:
@@ -250,7 +250,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
                     {
                         foreach (Vector2 pos in info.poses)
                         {
-                            GetChess(pos).RefreshType(PTC((Condition)info.type));
+                            GetChess(pos).RefreshType(ConditionToChessType((Condition)info.type));
                         }
                     }                    
                     break;
@@ -308,7 +308,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
                 processStep = 1;//引导步骤
                 foreach (Vector2 vec2 in invokeCondition.poses)
                 {
-                    GetChess(vec2).RefreshType(PTC((Condition)invokeCondition.type));
+                    GetChess(vec2).RefreshType(ConditionToChessType((Condition)invokeCondition.type));
                 }
                 break;
             case Condition.BOX:
@@ -317,7 +317,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
                 List<Vector2> rmtl1 = new List<Vector2>(mLevelLimitConditions[0].poses);
                 foreach (Vector2 vec2 in invokeCondition.poses)
                 {
-                    GetChess(vec2).AddAttachItem(PTA(Condition.RANDOM_BOX), 1);
+                    GetChess(vec2).AddAttachItem(ConditionToAttachment(Condition.RANDOM_BOX), 1);
                     int randomIndex = UnityEngine.Random.Range(0, rmtl1.Count);
                     GetChess(vec2).randomBoxTypeAndCount = rmtl1[randomIndex];
                     rmtl1.RemoveAt(randomIndex);
@@ -353,21 +353,21 @@ public partial class ChessBoard : FLEventDispatcherMono {
                     case Condition.NET:
                         foreach (Vector2 pos in psCondition.poses)
                         {
-                            GetChess(pos).AddAttachItem(PTA(cPassCondition), psCondition.data);
+                            GetChess(pos).AddAttachItem(ConditionToAttachment(cPassCondition), psCondition.data);
                         }
                         // For these attachment goals the target is the number of cells, not the
                         // layer count in data.
                         targetNum = psCondition.poses.Count;
-                        alreadyAttachItemDic.Add(PTA(cPassCondition), 0);
+                        alreadyAttachItemDic.Add(ConditionToAttachment(cPassCondition), 0);
                         GameHUDView.uInstance.SetTask((Condition)psCondition.type, new Dictionary<int, int>() { { 6, targetNum } });
                         break;
                     case Condition.BARRIER:
                         foreach (Vector2 pos in psCondition.poses)                        
                         {
-                            GetChess(pos).AddAttachItem(PTA(cPassCondition), 1);
+                            GetChess(pos).AddAttachItem(ConditionToAttachment(cPassCondition), 1);
                         }
                         targetNum = psCondition.data;
-                        alreadyAttachItemDic.Add(PTA(cPassCondition), 0);
+                        alreadyAttachItemDic.Add(ConditionToAttachment(cPassCondition), 0);
                         GameHUDView.uInstance.SetTask((Condition)psCondition.type, new Dictionary<int, int>() { { 6, targetNum } });
                         break;
                     case Condition.BOSS:
@@ -577,7 +577,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
                     isEqual = targetNum - already <= 0;
                     break;
                 case Condition.BLOCK:
-                    already = alreadyBombChessDic[(int)PTC(cPassCondition)];
+                    already = alreadyBombChessDic[(int)ConditionToChessType(cPassCondition)];
                     isEqual = targetNum - already <= 0;
                     break;
                 case Condition.CLAY:
@@ -586,7 +586,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
                 case Condition.BUBBLE:
                 case Condition.NET:
                 case Condition.RANDOM_BOX:
-                    already = alreadyAttachItemDic[PTA(cPassCondition)];
+                    already = alreadyAttachItemDic[ConditionToAttachment(cPassCondition)];
                     isEqual = targetNum - already <= 0;
                     break;
                 case Condition.SKILL:
@@ -726,13 +726,13 @@ public partial class ChessBoard : FLEventDispatcherMono {
     /// </summary>
     /// <param name="condition"></param>
     /// <returns></returns>
-    private AttachmentType PTA(Condition condition)
+    private AttachmentType ConditionToAttachment(Condition condition)
     {
         // Condition and AttachmentType share numeric values for attachment goals, so a direct cast
         // maps one to the other.
         return (AttachmentType)condition;
     }
-    private ChessType PTC(Condition condition)
+    private ChessType ConditionToChessType(Condition condition)
     {
         if (condition == Condition.BOSS) {
             return ChessType.SMALL_BOSS;
@@ -765,7 +765,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
             return ChessType.NULL;
         }      
     }
-    private Condition ATP(AttachmentType type)
+    private Condition AttachmentToCondition(AttachmentType type)
     {
         return (Condition)type;
     }

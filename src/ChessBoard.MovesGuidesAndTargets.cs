@@ -982,7 +982,7 @@ public partial class ChessBoard : FLEventDispatcherMono
         if (Config.mode == GameMode.NormalMode && alreadyAttachItemDic.ContainsKey(type))
         {
             alreadyAttachItemDic[type]++;
-            Condition condition = ATP(type);
+            Condition condition = AttachmentToCondition(type);
             leftNum = targetNum - alreadyAttachItemDic[type];
             if (leftNum >= 0)
             {
