@@ -314,13 +314,13 @@ public partial class ChessBoard : FLEventDispatcherMono {
             case Condition.BOX:
                 processStep = 1;//引导步骤
                 //给宝箱上放随机盒子图像
-                List<Vector2> rmtl1 = new List<Vector2>(mLevelLimitConditions[0].poses);
+                List<Vector2> randomTypes = new List<Vector2>(mLevelLimitConditions[0].poses);
                 foreach (Vector2 vec2 in invokeCondition.poses)
                 {
                     GetChess(vec2).AddAttachItem(ConditionToAttachment(Condition.RANDOM_BOX), 1);
-                    int randomIndex = UnityEngine.Random.Range(0, rmtl1.Count);
-                    GetChess(vec2).randomBoxTypeAndCount = rmtl1[randomIndex];
-                    rmtl1.RemoveAt(randomIndex);
+                    int randomIndex = UnityEngine.Random.Range(0, randomTypes.Count);
+                    GetChess(vec2).randomBoxTypeAndCount = randomTypes[randomIndex];
+                    randomTypes.RemoveAt(randomIndex);
                 }
                 GameHUDView.uInstance.SetTask((Condition)28,new Dictionary<int, int>() { { 6, 1 } });
                 break;

@@ -439,19 +439,19 @@ public partial class ChessBoard : FLEventDispatcherMono
             {
                 center.smallDisList[i] = 10000;
             }
-            // lence is the number of cells to walk, taking the smaller of the allowed distance and
+            // lineLen is the number of cells to walk, taking the smaller of the allowed distance and
             // the cells left before the board edge. For example, a distance of 3 on a 5-cell line
             // walks 3 cells.
-            int lence = center.smallDisList[i] > lpos.Count ? lpos.Count : center.smallDisList[i];
-            for (int j = 0; j < lence; j++)
+            int lineLen = center.smallDisList[i] > lpos.Count ? lpos.Count : center.smallDisList[i];
+            for (int j = 0; j < lineLen; j++)
             {
                 Chess chess = GetChess(lpos[j]);
                 // An obstructing tile ends the line. It is still hit, if it lies past the round
-                // radius, and lence is shortened to its index so the affected length recorded
+                // radius, and lineLen is shortened to its index so the affected length recorded
                 // below stops there.
                 if (chess.IfCanObstruct(center.sr))
                 {
-                    lence = j;
+                    lineLen = j;
                     // Cells inside bombRound are already covered by the round explosion, so only
                     // cells at index bombRound or beyond are added here, which avoids hitting them
                     // twice.
@@ -469,7 +469,7 @@ public partial class ChessBoard : FLEventDispatcherMono
                     }
                 }
             }
-            center.smallDisAffectList.Add(lence);
+            center.smallDisAffectList.Add(lineLen);
         }
         for (int i = 0; i < center.bigDirs.Count; i++)
         {
@@ -479,13 +479,13 @@ public partial class ChessBoard : FLEventDispatcherMono
             {
                 center.bigDisList[i] = 10000;
             }
-            int lence = center.bigDisList[i] > lpos.Count ? lpos.Count : center.bigDisList[i];
-            for (int j = 0; j < lence; j++)
+            int lineLen = center.bigDisList[i] > lpos.Count ? lpos.Count : center.bigDisList[i];
+            for (int j = 0; j < lineLen; j++)
             {
                 Chess chess = GetChess(lpos[j]);
                 if (chess.IfCanObstruct(center.sr))
                 {
-                    lence = j;
+                    lineLen = j;
                     if (j >= center.bombRound)
                     {
                         JudgeIfAddLayerBomb(center, chess, (j + 1) * GameConfig.dirLightBombTime, (j + 1) * GameConfig.dirLightBombTime, bombs);
@@ -502,20 +502,20 @@ public partial class ChessBoard : FLEventDispatcherMono
             }
             // bigDisAffectList[i] collects three lengths per big direction, in the order centre
             // line, -2 side line, +2 side line.
-            center.bigDisAffectList[i].Add(lence);
+            center.bigDisAffectList[i].Add(lineLen);
             // A big direction sweeps three parallel lines. The other two start one cell away, in
             // the directions two steps either side of dir.
             Vector2 pos = ChessBoardHelper.GetChessDirPos(center.pos, ChessDirectionHelper.GetNearbyDirection(dir, -2), 1);
             lpos = GetOneLineChess(pos, dir);
             // The == -1 test can never be true here, because -1 was already turned into 10000
             // above.
-            lence = (center.bigDisList[i] > lpos.Count || center.bigDisList[i] == -1) ? lpos.Count : center.bigDisList[i];
-            for (int j = 0; j < lence; j++)
+            lineLen = (center.bigDisList[i] > lpos.Count || center.bigDisList[i] == -1) ? lpos.Count : center.bigDisList[i];
+            for (int j = 0; j < lineLen; j++)
             {
                 Chess chess = GetChess(lpos[j]);
                 if (chess.IfCanObstruct(center.sr))
                 {
-                    lence = j;
+                    lineLen = j;
                     if (j >= center.bombRound)
                     {
                         JudgeIfAddLayerBomb(center, chess, (j + 1) * GameConfig.dirLightBombTime, (j + 1) * GameConfig.dirLightBombTime, bombs);
@@ -530,16 +530,16 @@ public partial class ChessBoard : FLEventDispatcherMono
                     }
                 }
             }
-            center.bigDisAffectList[i].Add(lence);
+            center.bigDisAffectList[i].Add(lineLen);
             pos = ChessBoardHelper.GetChessDirPos(center.pos, ChessDirectionHelper.GetNearbyDirection(dir, 2), 1);
             lpos = GetOneLineChess(pos, dir);
-            lence = (center.bigDisList[i] > lpos.Count || center.bigDisList[i] == -1) ? lpos.Count : center.bigDisList[i];
-            for (int j = 0; j < lence; j++)
+            lineLen = (center.bigDisList[i] > lpos.Count || center.bigDisList[i] == -1) ? lpos.Count : center.bigDisList[i];
+            for (int j = 0; j < lineLen; j++)
             {
                 Chess chess = GetChess(lpos[j]);
                 if (chess.IfCanObstruct(center.sr))
                 {
-                    lence = j;
+                    lineLen = j;
                     if (j >= center.bombRound)
                     {
                         JudgeIfAddLayerBomb(center, chess, (j + 1) * GameConfig.dirLightBombTime, (j + 1) * GameConfig.dirLightBombTime, bombs);
@@ -554,7 +554,7 @@ public partial class ChessBoard : FLEventDispatcherMono
                     }
                 }
             }
-            center.bigDisAffectList[i].Add(lence);
+            center.bigDisAffectList[i].Add(lineLen);
         }
         return bombs;
     }
@@ -1161,9 +1161,9 @@ public partial class ChessBoard : FLEventDispatcherMono
 
             // ProcessSuck returns true when new matches were found and their animation started.
             // The monster turn runs only when the board has settled with nothing left to clear.
-            bool isLock = this.ProcessSuck();
+            bool isSucking = this.ProcessSuck();
 
-            if (!isLock)
+            if (!isSucking)
             {
                 yield return StartCoroutine(MonsterMoveJudge());
             }
