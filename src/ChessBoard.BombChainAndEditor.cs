@@ -91,7 +91,7 @@ public partial class ChessBoard : FLEventDispatcherMono
         LayerBomb currentBomb = currentLayer[0];
         currentLayer.RemoveAt(0);
         result.Add(currentBomb);
-        List<LayerBomb> lb = GetRoundBomb(1, currentBomb, currentBomb.time + GameConfig.oneRunBombTime + (float)GameConfig.oneRunBombOffsetTime / 2, currentBomb.time + GameConfig.singleBombTime, false);
+        List<LayerBomb> lb = GetRoundBomb(1, currentBomb, currentBomb.time + GameConfig.oneRunBombTime + GameConfig.oneRunBombOffsetTime / 2, currentBomb.time + GameConfig.singleBombTime, false);
 
         for (int i = 0; i < lb.Count; ++i)
         {

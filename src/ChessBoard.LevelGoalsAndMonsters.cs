@@ -846,10 +846,9 @@ public partial class ChessBoard : FLEventDispatcherMono {
 
     private ChessType GetNextMonsterType(int index)
     {
-        ChessType genType = ChessType.NULL;
         // The step must be scheduled with a non-empty list. Each call takes the first monster and
         // removes the step once its list is empty.
-        genType = stepAppearChess[index][0];
+        ChessType genType = stepAppearChess[index][0];
         stepAppearChess[index].RemoveAt(0);
         if (stepAppearChess[index].Count == 0)
         {

@@ -430,8 +430,7 @@ public partial class ChessBoard : FLEventDispatcherMono
         }
         if (normalChessList.Count > 0)
         {
-            int coun = normalChessList.Count;
-            return normalChessList[UnityEngine.Random.Range(0,coun)];
+            return normalChessList[UnityEngine.Random.Range(0, normalChessList.Count)];
         }
         else
         {

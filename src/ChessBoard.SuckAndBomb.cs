@@ -431,8 +431,6 @@ public partial class ChessBoard : FLEventDispatcherMono
         {
             ChessDirection dir = (ChessDirection)center.smallDirs[i];
             List<Vector2> lpos = GetOneLineChess(center.pos, dir);
-            // The value of nearbpos is never read after it is computed.
-            Vector2 nearbpos = GetDirChess(center.pos, ChessDirectionHelper.GetNearbyDirection(dir, 3), 1);
             // A distance of -1 means unlimited. It is replaced with 10000 so that the clamp to the
             // line length below always picks the whole line.
             if (center.smallDisList[i]==-1)
@@ -636,10 +634,9 @@ public partial class ChessBoard : FLEventDispatcherMono
         }
         for (int i = 1; i <= roundNum; i++)
         {
-            float rt;
             // Ring i ignites at i × dirLightBombTime, so outer rings follow the inner ones. For
             // example, with a step of 0.1, ring 3 fires at 0.3.
-            rt = i * GameConfig.dirLightBombTime;
+            float rt = i * GameConfig.dirLightBombTime;
             List<LayerBomb> temp = GetRoundBomb(i, center, rt, rt, true);
             for (int j = 0; j < temp.Count; j++)
             {

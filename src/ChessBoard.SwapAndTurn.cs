@@ -320,9 +320,7 @@ public partial class ChessBoard : FLEventDispatcherMono
 
 	private void ChessMoveComplete(FLEventBase e)
 	{
-		ChessEventType ce = null;
-
-		ce = (e as ChessEventType);
+		ChessEventType ce = e as ChessEventType;
 
 		if (ce != null && IsLocked && firstChooseChessPos != -Vector2.one)
 		{
@@ -1018,11 +1016,10 @@ public partial class ChessBoard : FLEventDispatcherMono
 	{
 		if (Config.mode == GameMode.TimeMode || Config.mode == GameMode.LevelMode && levelVO.limitMove < 0)
 		{
-			int tmpAdd = GameConfig.addTime;
 			int probability = Random.Range(0, 100);
 			if (probability < GameConfig.addTimeProbability)
 			{
-				return tmpAdd;
+				return GameConfig.addTime;
 			}
 		}
 
@@ -1112,7 +1109,6 @@ public partial class ChessBoard : FLEventDispatcherMono
 			bool ifContain = false;
 			for (int j = 0; j < srList.Count; j++)
 			{
-				ShapeJudgeResult tmpI = srList[j];
 				// A three-piece shape is dropped when a larger shape (type 4 and up) already
 				// covers its first and third cells and ranks at least as high. Centre shapes under
 				// directional shapes, and same-kind directional shapes facing other ways, are
@@ -1132,7 +1128,7 @@ public partial class ChessBoard : FLEventDispatcherMono
 				}
 				// A centre shape that shares its centre with any larger shape is always dropped,
 				// even when the cover test above fails.
-				if (otherTmpList[i].type == BombType.CENTER && tmpI.center == otherTmpList[i].center)
+				if (otherTmpList[i].type == BombType.CENTER && srList[j].center == otherTmpList[i].center)
 				{
 					ifContain = true;
 					break;

@@ -605,9 +605,8 @@ public partial class ChessBoard : FLEventDispatcherMono {
                         // The empty flags are flipped now so that the next pass sees the shifted
                         // state of the chain.
                         GetChess(cPos).isEmpty = true;
-                        MoveInfo moveInfo = null;
                         GetChess(nextPos).isEmpty = false;
-                        moveInfo = new MoveInfo(cPos, nextPos);
+                        MoveInfo moveInfo = new MoveInfo(cPos, nextPos);
                         moveList.Add(moveInfo);
                     } else {
                         // j is decremented so the element shifted into this slot is not skipped.
