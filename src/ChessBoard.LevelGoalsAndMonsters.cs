@@ -214,7 +214,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
                     // The three BOSS_POS conditions are mapped in order onto consecutive chess
                     // types, with condition 37 becoming chess type 103 (the first key AnalyzeBoss
                     // uses).
-                    ChessType genType = (ChessType)((int)info.type - 37 + 103);
+                    ChessType genType = (ChessType)((int)info.type - (int)Condition.BOSS_POS_SMALL + (int)ChessType.SMALL_BOSS);
                     foreach (Vector2 pos in info.poses) {
                         currentExistMonster++;
                         GetChess(pos).hp_ctrl.Reset(genType);
@@ -322,7 +322,7 @@ public partial class ChessBoard : FLEventDispatcherMono {
                     GetChess(vec2).randomBoxTypeAndCount = randomTypes[randomIndex];
                     randomTypes.RemoveAt(randomIndex);
                 }
-                GameHUDView.uInstance.SetTask((Condition)28,new Dictionary<int, int>() { { 6, 1 } });
+                GameHUDView.uInstance.SetTask(Condition.BOX,new Dictionary<int, int>() { { 6, 1 } });
                 break;
             case Condition.NORMAL:
                 processStep = 2;//引导步骤
@@ -472,20 +472,20 @@ public partial class ChessBoard : FLEventDispatcherMono {
 
         // The ContainsKey guard keeps the first target when this runs again for the same
         // condition, because Dictionary.Add would throw on a duplicate key.
-        if (num1 > 0 && !alreadyBombChessDic.ContainsKey(103))
+        if (num1 > 0 && !alreadyBombChessDic.ContainsKey((int)ChessType.SMALL_BOSS))
         {
-            alreadyBombChessDic.Add(103, 0);
-            targetBombChessDic.Add(103, num1);
+            alreadyBombChessDic.Add((int)ChessType.SMALL_BOSS, 0);
+            targetBombChessDic.Add((int)ChessType.SMALL_BOSS, num1);
         }
-        if (num2 > 0 && !alreadyBombChessDic.ContainsKey(104))
+        if (num2 > 0 && !alreadyBombChessDic.ContainsKey((int)ChessType.MIDDLE_BOSS))
         {
-            alreadyBombChessDic.Add(104, 0);
-            targetBombChessDic.Add(104, num2);
+            alreadyBombChessDic.Add((int)ChessType.MIDDLE_BOSS, 0);
+            targetBombChessDic.Add((int)ChessType.MIDDLE_BOSS, num2);
         }
-        if (num3 > 0 && !alreadyBombChessDic.ContainsKey(105))
+        if (num3 > 0 && !alreadyBombChessDic.ContainsKey((int)ChessType.BIG_BOSS))
         {
-            alreadyBombChessDic.Add(105, 0);
-            targetBombChessDic.Add(105, num3);
+            alreadyBombChessDic.Add((int)ChessType.BIG_BOSS, 0);
+            targetBombChessDic.Add((int)ChessType.BIG_BOSS, num3);
         }
 
         // A copy is handed to the HUD so its task data does not change when targetBombChessDic is

@@ -701,7 +701,7 @@ public partial class ChessBoard : FLEventDispatcherMono
 
 		// Boss type ids 103–105 are tried in turn. Each one that qualifies is scheduled two steps
 		// ahead.
-		for (int bossType = 103; bossType <= 105; bossType++)
+		for (int bossType = (int)ChessType.SMALL_BOSS; bossType <= (int)ChessType.BIG_BOSS; bossType++)
 		{
 			if (SingletonO<DeathModeHardnessAnalyser>.instance.IfGenBoss(score, bossType))
 			{
@@ -935,8 +935,8 @@ public partial class ChessBoard : FLEventDispatcherMono
                 // Board size in design pixels: 182 per row plus half a row, and 159 per column
                 // after the first plus 264. For example, 9×9 gives 1729 × 1536, which matches the
                 // 1536 design width.
-                float tmpChessBoardHeight = 182f * yNum + 91f;
-                float tmpChessBoardWidth = 159f * (xNum - 1) + 264f;
+                float tmpChessBoardHeight = BoardPosHelper.BOARD_HEIGHT * yNum + BoardPosHelper.HEIGHT_OFFSET;
+                float tmpChessBoardWidth = BoardPosHelper.BOARD_WIDTH * (xNum - 1) + 264f;
                 // On the small background the board is fitted to the width, and on the big one to
                 // the height. The camera native size is then the 1536×2048 design scaled by the
                 // inverse ratio.
@@ -955,8 +955,8 @@ public partial class ChessBoard : FLEventDispatcherMono
             else {
                 float topOfChessBoard = 0.87f;        // This is the top of our chessboard
                 float screenBottomMargin = 0.15f;
-                float tmpChessBoardHeight = 182f * yNum + 91f;
-                float tmpChessBoardWidth = 159f * (xNum - 1) + 264f;
+                float tmpChessBoardHeight = BoardPosHelper.BOARD_HEIGHT * yNum + BoardPosHelper.HEIGHT_OFFSET;
+                float tmpChessBoardWidth = BoardPosHelper.BOARD_WIDTH * (xNum - 1) + 264f;
     
                 ResolutionInfo resInfo = DisplayMetrics.GetResolutionInfoBetweenRatio(BackgroundController.isBig, screenBottomMargin, topOfChessBoard);
                 
@@ -1074,7 +1074,7 @@ public partial class ChessBoard : FLEventDispatcherMono
 
 		// Types run from 8 down to 1 so the larger shapes fill srList first and the smaller ones
 		// can then be tested against them. Only types above 3 go straight into srList.
-		for (int p = 8; p >= 1; p--)
+		for (int p = (int)BombType.FULL_SCREEN; p >= (int)BombType.CENTER; p--)
 		{
 			if (bsAly.IfLearnedSkill((BombType)p))
 			{
@@ -1090,7 +1090,7 @@ public partial class ChessBoard : FLEventDispatcherMono
 							{
 								PreBomb(tmpList[tt]);
 							}
-							if (p > 3)
+							if (p > (int)BombType.BIG_DIR)
 							{
 								srList.Add(tmpList[tt]);
 							}
