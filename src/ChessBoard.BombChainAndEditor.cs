@@ -39,21 +39,21 @@ public partial class ChessBoard : FLEventDispatcherMono
 
         if (currentLayer.Count > 0)
         {
-            int runTime = 0;
-            int supCount = 0;
+            int currentSeqNum = 0;
+            int runNum = 0;
             do
             {
                 List<List<LayerBomb>> lbList = new List<List<LayerBomb>>();
                 nextLayer.Clear();
-                // runTime accumulates across layers and seeds the sequence numbers of the next
+                // currentSeqNum accumulates across layers and seeds the sequence numbers of the next
                 // layer. For example, 3 bombs then 2 bombs gives seeds of 3 and then 5.
-                runTime += currentLayer.Count;
+                currentSeqNum += currentLayer.Count;
                 while (currentLayer.Count > 0)
                 {
                     // The first layer uses the first-run processing and every later layer uses the
-                    // radius-1 spread, so supCount must only be incremented after the whole layer
+                    // radius-1 spread, so runNum must only be incremented after the whole layer
                     // is drained.
-                    if (supCount == 0)
+                    if (runNum == 0)
                     {
                         List<LayerBomb> lb = ProcessFirstLayerBombData();
                         lbList.Add(lb);
@@ -68,12 +68,12 @@ public partial class ChessBoard : FLEventDispatcherMono
                 // handed out by list index. Bombs nearer their root therefore get the lower
                 // sequence and the lower score.
                 NextRunListSortByDis();
-                CalNextLayerBombHurt(runTime);
+                CalNextLayerBombHurt(currentSeqNum);
                 for (int i = 0; i < nextLayer.Count; ++i)
                 {
                     currentLayer.Add(nextLayer[i]);
                 }
-                ++supCount;
+                ++runNum;
 
                 // The result counts processed bomb groups over all layers, not single cells. It is
                 // 0 when no first-run bomb exists.
