@@ -128,10 +128,10 @@ public class Chess : MotionBase
     {
         info_tm = transform.Find("info").GetComponent<tk2dTextMesh>();                          //信息
         hp_ctrl = transform.Find("hp").GetComponent<HpBarCtrl>();                               //血量
-        modelSprite_bottom = transform.Find("model_bottom").GetComponent<tk2dSprite>() as tk2dSprite;         //主体图
-        modelSpriteAnim_bottom = modelSprite_bottom.GetComponent<tk2dSpriteAnimator>() as tk2dSpriteAnimator;          //主体图动画
-        modelSprite_top = transform.Find("model_top").GetComponent<tk2dSprite>() as tk2dSprite;               //眼睛
-        modelSpriteAnim_top = modelSprite_top.GetComponent<tk2dSpriteAnimator>() as tk2dSpriteAnimator;        //眼睛动画
+        modelSprite_bottom = transform.Find("model_bottom").GetComponent<tk2dSprite>();         //主体图
+        modelSpriteAnim_bottom = modelSprite_bottom.GetComponent<tk2dSpriteAnimator>();          //主体图动画
+        modelSprite_top = transform.Find("model_top").GetComponent<tk2dSprite>();               //眼睛
+        modelSpriteAnim_top = modelSprite_top.GetComponent<tk2dSpriteAnimator>();        //眼睛动画
         edge_light = transform.Find("edge_light").GetComponent<tk2dSpriteAnimator>();           //波形光圈
         edge_light.transform.localPosition = new Vector3(-160, -176, 0);
         edge_light.gameObject.SetActive(false);

@@ -50,7 +50,7 @@ public class FxController : FLEventDispatcherMono
         uiContainer = GameObject.FindGameObjectWithTag(GameTag.UI_CONTAINER).transform;
         existScoreDir = new Dictionary<Vector2, GameObject>();
         // The result object is created hidden and is only ever shown by other code.
-        result = ((GameObject)Instantiate(ChessBoard.animModel)) as GameObject;
+        result = (GameObject)Instantiate(ChessBoard.animModel);
         result.name = "result";
         result.transform.parent = uiContainer;
         result.AddComponent<MotionBase>();
@@ -270,7 +270,7 @@ public class FxController : FLEventDispatcherMono
         {
             for (int i = 0; i < lack; i++)
             {
-                GameObject text2 = ((GameObject)Instantiate(ChessBoard.textModel)) as GameObject;
+                GameObject text2 = (GameObject)Instantiate(ChessBoard.textModel);
                 GameObjPool.instance.AddToPool(text2, "score");
             }
         }
@@ -726,14 +726,14 @@ public class FxController : FLEventDispatcherMono
         if (selectedBgList == null)
         {
             selectedBgList = new List<MeshRenderer>();
-            GameObject go1 = ((GameObject)Instantiate(ChessBoard.animModel)) as GameObject;
+            GameObject go1 = (GameObject)Instantiate(ChessBoard.animModel);
             go1.transform.parent = fxContainer;
             go1.name = "Selected1";
             tk2dSprite sp1 = go1.GetComponent<tk2dSprite>();
             sp1.SetSprite(SpriteCollectionHelper.Instance.puddingSpCollection, "effect_select");
             sp1.SortingOrder = 4;
 
-            GameObject go2 = ((GameObject)Instantiate(ChessBoard.animModel)) as GameObject;
+            GameObject go2 = (GameObject)Instantiate(ChessBoard.animModel);
             go2.transform.parent = fxContainer;
             go2.name = "Selected2";
             tk2dSprite sp2 = go2.GetComponent<tk2dSprite>();

@@ -156,7 +156,7 @@ public class HpMpControl : MonoBehaviour
         // numbers still on screen.
         HpMpControl ctrl = parent.GetComponent<HpMpControl>();
         if (ctrl != null && ctrl._flyings != null)
-            ctrl._flyings.Remove(this as HpMpControl);
+            ctrl._flyings.Remove(this);
         GameObjPool.instance.AddToPool(this.gameObject, "BloodFly");
     }
 
