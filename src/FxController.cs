@@ -1091,8 +1091,7 @@ public class FxController : FLEventDispatcherMono
             // Flies the piece backwards along dir: each direction step is 60 degrees clockwise, so
             // dir 0 gives 180 and dir 1 gives 120. Rainbow pieces skip this and keep an upright
             // sprite.
-            int uditeraRots = 180 - 60 * (int)dir;
-            chess.transform.Rotate(0, 0, uditeraRots);
+            chess.transform.Rotate(0, 0, 180 - 60 * (int)dir);
         }
         chess.transform.localPosition = fromWorld;
         tk2dSprite spSuck = chess.GetComponentInChildren<tk2dSprite>();

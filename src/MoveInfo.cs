@@ -51,7 +51,6 @@ public class MoveInfoComparer : IEqualityComparer<MoveInfo>
     {
         // XOR ignores order, so reversed moves hash alike: (1,2)->(3,2) and (3,2)->(1,2) both give
         // 2.
-        int hashFromPosX = (int)obj.fromPos.x ^ (int)obj.fromPos.y ^ (int)obj.toPos.x ^ (int)obj.toPos.y;
-        return hashFromPosX;
+        return (int)obj.fromPos.x ^ (int)obj.fromPos.y ^ (int)obj.toPos.x ^ (int)obj.toPos.y;
     }
 }
