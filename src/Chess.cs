@@ -715,12 +715,10 @@ public class Chess : MotionBase
     /// <returns></returns>
     public bool IfCanBeCalToSpecialBomb(BombType currentType)
     {
-        // In spite of its name, ifBarrier holds the IfCanConnect result, which is about ice and
-        // boxes, not the barrier attachment.
-        bool ifBarrier = IfCanConnect();
+        bool canConnect = IfCanConnect();
         if (currentType == BombType.NULL)
         {
-            return IfCanBeSucked() && ifBarrier;
+            return IfCanBeSucked() && canConnect;
         }
         else
         {
@@ -734,7 +732,7 @@ public class Chess : MotionBase
                 //处理棋子本身等级 和 已经被至少爆掉一个情况下的异色计算问题
                 t = true;
             }
-            return IfCanBomb() && t && ifBarrier;
+            return IfCanBomb() && t && canConnect;
         }
     }
 

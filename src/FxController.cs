@@ -1171,13 +1171,13 @@ public class FxController : FLEventDispatcherMono
         obj.transform.position = pos;
         obj.SetActive(true);
 
-        tk2dSpriteAnimator diudiu_reachAnim = obj.GetComponent<tk2dSpriteAnimator>();
-        diudiu_reachAnim.Library = LoadingSpriteCollection.Instance.GetEffectAnimation();
-        diudiu_reachAnim.Play("disappear");
-        diudiu_reachAnim.AnimationCompleted += (a, b) => //加入对象池
+        tk2dSpriteAnimator disappearAnim = obj.GetComponent<tk2dSpriteAnimator>();
+        disappearAnim.Library = LoadingSpriteCollection.Instance.GetEffectAnimation();
+        disappearAnim.Play("disappear");
+        disappearAnim.AnimationCompleted += (a, b) => //加入对象池
         {
             GameObjPool.instance.AddToPool(obj, "disappear_anim");
-            diudiu_reachAnim.AnimationCompleted = null;
+            disappearAnim.AnimationCompleted = null;
         };
     }
 
