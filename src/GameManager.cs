@@ -305,7 +305,7 @@ public class GameManager : UIBaseView
 		message.maxCombo = SingletonO<UserModel>.instance.playerVO.bestCombo[(int)Config.mode];
 		
 		message.type = rankType;
-		SingletonO<SocketService>.instance.SendToServer(227, message);
+		SingletonO<SocketService>.instance.SendToServer((ushort)CS_ProtoType.EndlessScore, message);
     }
 	
 	private void OnLevelModeOpen(bool isOpen)
@@ -322,7 +322,7 @@ public class GameManager : UIBaseView
 			message.score = this.chessBoard.score;
 			message.maxCombo = this.chessBoard.bestCombo;
 			message.moveStep = this.chessBoard.moveStep;
-			SingletonO<SocketService>.instance.SendToServer(226, message);
+			SingletonO<SocketService>.instance.SendToServer((ushort)CS_ProtoType.LevelPass, message);
 		}
 	}
 	
