@@ -2109,7 +2109,7 @@ public class Chess : MotionBase
         bool ifBreak = false;
         // Bomb kinds are tried from enum value 8 down to 2, with every neighbouring normal colour
         // for each. The first kind and colour that gives any shape wins.
-        for (int j = 8; j >= 2; j--)
+        for (int j = (int)BombType.FULL_SCREEN; j >= (int)BombType.SMALL_DIR; j--)
         {
             for (int i = 0; i < tmpList.Count; i++)
             {

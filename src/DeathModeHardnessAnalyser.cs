@@ -96,7 +96,7 @@ public class DeathModeHardnessAnalyser
             {
                 // Type 103 reads column 5, 104 column 6, and so on; with no matching row the
                 // result is false.
-                if (scoreHardnessList[i][5 + (type - 103)] > 0)
+                if (scoreHardnessList[i][5 + (type - (int)ChessType.SMALL_BOSS)] > 0)
                 {
                     tempType = true;
                 }
