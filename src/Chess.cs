@@ -133,7 +133,7 @@ public class Chess : MotionBase
         modelSprite_top = transform.Find("model_top").GetComponent<tk2dSprite>();               //眼睛
         modelSpriteAnim_top = modelSprite_top.GetComponent<tk2dSpriteAnimator>();        //眼睛动画
         edge_light = transform.Find("edge_light").GetComponent<tk2dSpriteAnimator>();           //波形光圈
-        edge_light.transform.localPosition = new Vector3(-160, -176, 0);
+        edge_light.transform.localPosition = new Vector3(GameConfig.BitmapOffsetX, GameConfig.BitmapOffsetY, 0);
         edge_light.gameObject.SetActive(false);
         wcCtrl = transform.Find("white_cover").GetComponent<WhiteCoverCtrl>();                  //白球
         bomb_light = transform.Find("bomb_light").GetComponent<tk2dSpriteAnimator>();           //爆炸光圈
@@ -173,7 +173,7 @@ public class Chess : MotionBase
         RefreshAlphaColor();
         wcCtrl.Hide();
 
-        Vector3 pos1 = new Vector3(-160, -176, 0f);
+        Vector3 pos1 = new Vector3(GameConfig.BitmapOffsetX, GameConfig.BitmapOffsetY, 0f);
         Vector3 pos2 = new Vector3(-136 , -149.6f, 0f);
         if (GameConfig.JudgeIfNormalChess(chessType))
         {

@@ -1072,7 +1072,7 @@ public class FxController : FLEventDispatcherMono
 
             GameObject animObj = Instantiate(ChessBoard.animModel) as GameObject;
             animObj.transform.parent = chess.transform;
-            animObj.transform.localPosition = new Vector3(-160, -176, 0);
+            animObj.transform.localPosition = new Vector3(GameConfig.BitmapOffsetX, GameConfig.BitmapOffsetY, 0);
 
             mb = chess.AddComponent<MotionBase>();
         }
