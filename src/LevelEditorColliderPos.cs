@@ -145,7 +145,7 @@ public class LevelEditorColliderPos : MonoBehaviour
 			{
                 //保存坐标
                 posesDic[mType].Add(tmpPos);
-                if (mType == 17)
+                if (mType == (int)Condition.POND)
                 {
                     le.HideBlock(cellx, celly);
                 }
@@ -177,7 +177,7 @@ public class LevelEditorColliderPos : MonoBehaviour
     {
         foreach (Vector2 v in poses)
         {
-            if (type == 17)//池子
+            if (type == (int)Condition.POND)//池子
             {
                 le.HideBlock((int)v.x, (int)v.y);
             }

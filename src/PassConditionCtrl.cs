@@ -41,7 +41,7 @@ public class PassConditionCtrl : MonoBehaviour
             // A rejected value only shows an error, so the previous type is kept.
             if (index % 2 == 1)
             {
-                if (value == 33 || value == 20 || value == 28)
+                if (value == (int)Condition.NORMAL || value == (int)Condition.NPC || value == (int)Condition.BOX)
                 {
                     _conditionType = value;
                     // The trigger is also sent to the editor for the pass row that follows it
@@ -57,7 +57,7 @@ public class PassConditionCtrl : MonoBehaviour
             }
             else
             {
-                if (value == 33 || value == 20 || value == 28)
+                if (value == (int)Condition.NORMAL || value == (int)Condition.NPC || value == (int)Condition.BOX)
                 {
                     Debug.LogError("Set Pass Conditon is wrong!!!!!");
                     GUIUtil.ShowText("过关设置错误......", 2);
@@ -75,7 +75,7 @@ public class PassConditionCtrl : MonoBehaviour
         {
             List<Vector2> result = new List<Vector2>();
             // Colour types give three (colour code, count) pairs; an empty count field becomes 0.
-            if (conditionType == 8 || conditionType == 7 || conditionType == 21)
+            if (conditionType == (int)Condition.SUCK || conditionType == (int)Condition.BOMB || conditionType == (int)Condition.REMOVE)
             {
                 string iptByte1 = iptColorCount[0].value;
                 string iptByte2 = iptColorCount[1].value;
@@ -87,7 +87,7 @@ public class PassConditionCtrl : MonoBehaviour
                 result.Add(new Vector2(LevelEditor.colorTypeDic[plTmpColors[1].value], byte2));
                 result.Add(new Vector2(LevelEditor.colorTypeDic[plTmpColors[2].value], byte3));
             }
-            else if(conditionType==36)
+            else if(conditionType==(int)Condition.SKILL)
             {
                 string iptByte1 = iptColorCount[0].value;
                 string iptByte2 = iptColorCount[1].value;
@@ -99,7 +99,7 @@ public class PassConditionCtrl : MonoBehaviour
                 result.Add(new Vector2(LevelEditor.skillTypeDic[plTmpColors[1].value], byte2));
                 result.Add(new Vector2(LevelEditor.skillTypeDic[plTmpColors[2].value], byte3));
             }
-            else if (conditionType == 16 && invokeCondition != Condition.BOX)//击杀类型
+            else if (conditionType == (int)Condition.BOSS && invokeCondition != Condition.BOX)//击杀类型
             {
                 // Each boss entry is one number split by hundreds, for example 1203 gives
                 // (1200,3); loading adds x + y back to get 1203.
@@ -110,7 +110,7 @@ public class PassConditionCtrl : MonoBehaviour
                 }
 
             }
-            else if (conditionType != 33)
+            else if (conditionType != (int)Condition.NORMAL)
             {
                 // CopyTo clears result and appends the positions, so the row gets a copy of the
                 // shared list.
