@@ -1060,11 +1060,11 @@ public class LevelEditor : UIBaseView {
         PassCondition condition = new PassCondition();
         // mPsNum is already incremented, so it is the new row's 1-based number. Even rows start as
         // SCORE and take the type of row mPsNum-1 (index mPsNum-2) as their invoke condition. Odd
-        // rows start as CRUSH with SCORE as their invoke condition.
+        // rows start as NORMAL with SCORE as their invoke condition.
         if(mPsNum % 2 == 0){
             condition.type = (int)Condition.SCORE;
         }else{
-            condition.type = (int)Condition.CRUSH;
+            condition.type = (int)Condition.NORMAL;
         }
         passCtrl.InitWithCondition(mPsNum, 
                                    condition, 
