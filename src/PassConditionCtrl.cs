@@ -26,7 +26,7 @@ public class PassConditionCtrl : MonoBehaviour
     UIInput iptTmpCount;
     UIInput[] iptColorCount;
     UIPopupList[] plTmpColors;
-    UIPopupList plTmp;
+    UIPopupList plBosses;
     bool isInited;
     bool mIsSelecting;
 
@@ -77,33 +77,33 @@ public class PassConditionCtrl : MonoBehaviour
             // Colour types give three (colour code, count) pairs; an empty count field becomes 0.
             if (conditionType == (int)Condition.SUCK || conditionType == (int)Condition.BOMB || conditionType == (int)Condition.REMOVE)
             {
-                string iptByte1 = iptColorCount[0].value;
-                string iptByte2 = iptColorCount[1].value;
-                string iptByte3 = iptColorCount[2].value;
-                int byte1 = iptByte1 == string.Empty ? 0 : int.Parse(iptByte1);
-                int byte2 = iptByte2 == string.Empty ? 0 : int.Parse(iptByte2);
-                int byte3 = iptByte3 == string.Empty ? 0 : int.Parse(iptByte3);
-                result.Add(new Vector2(LevelEditor.colorTypeDic[plTmpColors[0].value], byte1));
-                result.Add(new Vector2(LevelEditor.colorTypeDic[plTmpColors[1].value], byte2));
-                result.Add(new Vector2(LevelEditor.colorTypeDic[plTmpColors[2].value], byte3));
+                string countText1 = iptColorCount[0].value;
+                string countText2 = iptColorCount[1].value;
+                string countText3 = iptColorCount[2].value;
+                int count1 = countText1 == string.Empty ? 0 : int.Parse(countText1);
+                int count2 = countText2 == string.Empty ? 0 : int.Parse(countText2);
+                int count3 = countText3 == string.Empty ? 0 : int.Parse(countText3);
+                result.Add(new Vector2(LevelEditor.colorTypeDic[plTmpColors[0].value], count1));
+                result.Add(new Vector2(LevelEditor.colorTypeDic[plTmpColors[1].value], count2));
+                result.Add(new Vector2(LevelEditor.colorTypeDic[plTmpColors[2].value], count3));
             }
             else if(conditionType==(int)Condition.SKILL)
             {
-                string iptByte1 = iptColorCount[0].value;
-                string iptByte2 = iptColorCount[1].value;
-                string iptByte3 = iptColorCount[2].value;
-                int byte1 = iptByte1 == string.Empty ? 0 : int.Parse(iptByte1);
-                int byte2 = iptByte2 == string.Empty ? 0 : int.Parse(iptByte2);
-                int byte3 = iptByte3 == string.Empty ? 0 : int.Parse(iptByte3);
-                result.Add(new Vector2(LevelEditor.skillTypeDic[plTmpColors[0].value], byte1));
-                result.Add(new Vector2(LevelEditor.skillTypeDic[plTmpColors[1].value], byte2));
-                result.Add(new Vector2(LevelEditor.skillTypeDic[plTmpColors[2].value], byte3));
+                string countText1 = iptColorCount[0].value;
+                string countText2 = iptColorCount[1].value;
+                string countText3 = iptColorCount[2].value;
+                int count1 = countText1 == string.Empty ? 0 : int.Parse(countText1);
+                int count2 = countText2 == string.Empty ? 0 : int.Parse(countText2);
+                int count3 = countText3 == string.Empty ? 0 : int.Parse(countText3);
+                result.Add(new Vector2(LevelEditor.skillTypeDic[plTmpColors[0].value], count1));
+                result.Add(new Vector2(LevelEditor.skillTypeDic[plTmpColors[1].value], count2));
+                result.Add(new Vector2(LevelEditor.skillTypeDic[plTmpColors[2].value], count3));
             }
             else if (conditionType == (int)Condition.BOSS && invokeCondition != Condition.BOX)//击杀类型
             {
                 // Each boss entry is one number split by hundreds, for example 1203 gives
                 // (1200,3); loading adds x + y back to get 1203.
-                foreach (string s in plTmp.items)
+                foreach (string s in plBosses.items)
                 {
                     int val = int.Parse(s);
                     result.Add(new Vector2(val - val % 100, val % 100));
@@ -215,10 +215,10 @@ public class PassConditionCtrl : MonoBehaviour
         {
             // Takes the boss panel's list, and a local field hides iptTmpCount; errors from bad
             // input are shown as text rather than thrown.
-            plTmp = goBoss.GetComponentInChildren<UIPopupList>();
+            plBosses = goBoss.GetComponentInChildren<UIPopupList>();
             UIInput iptTmpCount = goBoss.GetComponentsInChildren<UIInput>()[0];
-            plTmp.items.Add(iptTmpCount.value);
-            plTmp.value = iptTmpCount.value;
+            plBosses.items.Add(iptTmpCount.value);
+            plBosses.value = iptTmpCount.value;
         }
         catch (System.Exception e)
         {
@@ -309,9 +309,9 @@ public class PassConditionCtrl : MonoBehaviour
 				break;
             case 16://击杀类型
                 goBoss.SetActive(true);
-                plTmp = goBoss.GetComponentInChildren<UIPopupList>();
+                plBosses = goBoss.GetComponentInChildren<UIPopupList>();
                 iptTmpCount = goBoss.GetComponentsInChildren<UIInput>()[1];
-                Debug.Log(plTmp.gameObject.name + " " + iptTmpCount.gameObject.name); ;
+                Debug.Log(plBosses.gameObject.name + " " + iptTmpCount.gameObject.name); ;
                 break;
             default:
                 break;
@@ -420,16 +420,16 @@ public class PassConditionCtrl : MonoBehaviour
 				break;
             case 16://击杀类型
                 goBoss.SetActive(true);
-                plTmp = goBoss.GetComponentInChildren<UIPopupList>();
+                plBosses = goBoss.GetComponentInChildren<UIPopupList>();
                 iptTmpCount = goBoss.GetComponentsInChildren<UIInput>()[1];
                 foreach (var item in condition.poses)
                 {
-                    plTmp.items.Add(((int)(item.x + item.y)).ToString());
+                    plBosses.items.Add(((int)(item.x + item.y)).ToString());
                 }
                 if (condition.poses.Count > 0)
                 {
                     Vector2 item = condition.poses[0];
-                    plTmp.value = ((int)(item.x + item.y)).ToString();
+                    plBosses.value = ((int)(item.x + item.y)).ToString();
                 }
                 iptTmpCount.value = condition.data.ToString();
                 break;
