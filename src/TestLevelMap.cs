@@ -17,7 +17,7 @@ public class TestLevelMap : MonoBehaviour {
 	private int index = 1;
 	private bool isSelected = false;
 	private int selectedLevel;
-	private TestLevelCtrl tmpCtrl;
+	private TestLevelCtrl selectedCtrl;
 
 	private void InitMapBg(){
 		for(int i=0;i<Config.mapNum;i++){
@@ -89,7 +89,7 @@ public class TestLevelMap : MonoBehaviour {
 		print (input.value);
 		// Pressing again while a level is selected only deselects it.
 		if (isSelected){
-			tmpCtrl.UnSelected();
+			selectedCtrl.UnSelected();
 			isSelected = false;
 			return;
 		}
@@ -103,8 +103,8 @@ public class TestLevelMap : MonoBehaviour {
 				return;
 			}
 			isSelected = true;
-			tmpCtrl = levelContainer.FindChild("level"+selectedLevel.ToString()).GetComponent<TestLevelCtrl>();
-			tmpCtrl.Selected();
+			selectedCtrl = levelContainer.FindChild("level"+selectedLevel.ToString()).GetComponent<TestLevelCtrl>();
+			selectedCtrl.Selected();
 		}
 
 	}
@@ -128,19 +128,19 @@ public class TestLevelMap : MonoBehaviour {
 	public void ClickToLoad(){
 		levelContainer.DestroyAllChildren();
 		isSelected = false;
-		List<Vector3> tmpPos = DataUtil.LoadEditorData<List<Vector3>>("LevelPos.xml");
-		if (tmpPos == null) {
+		List<Vector3> loadedPos = DataUtil.LoadEditorData<List<Vector3>>("LevelPos.xml");
+		if (loadedPos == null) {
 			print ("file is empty");
 			index = 1;
 			return;
 		}else{
-			for(int i=0;i<tmpPos.Count;i++){
-				GameObject go = Instance.InitByLP("LevelTest", "level"+(i+1).ToString(), levelContainer, tmpPos[i],new Vector3(0.7f,0.7f,0.7f));
+			for(int i=0;i<loadedPos.Count;i++){
+				GameObject go = Instance.InitByLP("LevelTest", "level"+(i+1).ToString(), levelContainer, loadedPos[i],new Vector3(0.7f,0.7f,0.7f));
 				go.GetComponent<TestLevelCtrl>().label.text = (i+1).ToString();
 			}
-			index = tmpPos.Count+1;
+			index = loadedPos.Count+1;
 			// The loaded list becomes the working list that later edits and saves use.
-			pos = tmpPos;
+			pos = loadedPos;
 		}
 	}
 }
