@@ -229,8 +229,8 @@ public class LevelEditor : UIBaseView {
     int tmpSelectedLevel;
 
     public void ShowBlocks(){
-        foreach(GameObject gameObject in listDeletedBlocks){
-            gameObject.SetActive(true);
+        foreach(GameObject block in listDeletedBlocks){
+            block.SetActive(true);
         }
     }
 
@@ -239,11 +239,11 @@ public class LevelEditor : UIBaseView {
     /// than destroyed, so ShowBlocks can restore it.
     /// </summary>
     public void HideBlock(int x,int y){
-        GameObject gameobject = tranBlockCollider.FindChild("" + x + "_" + y).gameObject;
-        gameobject.SetActive(false);
-        print(gameobject.name);
-        print(gameobject.activeInHierarchy);
-        listDeletedBlocks.Add(gameobject);
+        GameObject block = tranBlockCollider.FindChild("" + x + "_" + y).gameObject;
+        block.SetActive(false);
+        print(block.name);
+        print(block.activeInHierarchy);
+        listDeletedBlocks.Add(block);
     }
 
     /// <summary>

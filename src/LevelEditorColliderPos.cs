@@ -53,7 +53,7 @@ public class LevelEditorColliderPos : MonoBehaviour
     void Start()
     {
         // Subscribed here and removed in OnDestroy.
-        EasyTouch.On_SimpleTap += ClickLevel;
+        EasyTouch.On_SimpleTap += OnTapCell;
         poses = new List<Vector2>();
 		tmpPos = new Vector2 ();
 
@@ -98,7 +98,7 @@ public class LevelEditorColliderPos : MonoBehaviour
 
     void OnDestroy()
     {
-        EasyTouch.On_SimpleTap -= ClickLevel;
+        EasyTouch.On_SimpleTap -= OnTapCell;
     }
 
     public int type
@@ -126,7 +126,7 @@ public class LevelEditorColliderPos : MonoBehaviour
     /// Taps count only while the editor reports a selection, and only when they hit a collider on
     /// ChessContainerLayer.
     /// </summary>
-    void ClickLevel(Gesture gesture)
+    void OnTapCell(Gesture gesture)
     {
         if (!le.IsSelected)
             return;

@@ -96,10 +96,10 @@ public class LimitConditionCtrl : MonoBehaviour {
                 // The (-1,-1) entry separates item pairs from cell positions; OnSetItems splits on
                 // this same value when loading.
                 result.Add(-Vector2.one);
-                List<Vector2> mPoses = mLecp.GetPos(type);
-                for (int i = 0; i < mPoses.Count; i++)
+                List<Vector2> cellPoses = mLecp.GetPos(type);
+                for (int i = 0; i < cellPoses.Count; i++)
                 {
-                    result.Add(mPoses[i]);
+                    result.Add(cellPoses[i]);
                 }
 
             }
