@@ -440,8 +440,7 @@ public class GameProcedureEditorMain : MonoBehaviour
 	/// </summary>
 	public bool ChangeLevelProcedureLevel(int fromLevel ,int toLevel) 
 	{
-		OneLevelProcedure tempProcedure = GetLevelProcedure (toLevel);
-		if (tempProcedure != null) {
+		if (GetLevelProcedure (toLevel) != null) {
 			return false;
 		}
 		OneLevelProcedure levelProcedure = GetLevelProcedure (fromLevel);

@@ -283,7 +283,7 @@ public class LevelEditor : UIBaseView {
         // keep scale 1.
         int max = Mathf.Max(x,y);
         if(max > GameConfig.column){
-            tranGameManager.localScale = new Vector3(((float)GameConfig.column)/((float)max),((float)GameConfig.column)/((float)max), 1);
+            tranGameManager.localScale = new Vector3((float)GameConfig.column/max,(float)GameConfig.column/max, 1);
         }else{
             tranGameManager.localScale = Vector3.one;
         }
