@@ -30,7 +30,7 @@ public class LevelModel
 		foreach (PassCondition item in vo.limitConditions)
 		{
 			// A limit condition of type 32 marks a level that has a treasure chest.
-			if (item.type == 32)
+			if (item.type == (int)Condition.TREASURE_BOX)
 				return true;
 		}
 		return false;
@@ -43,7 +43,7 @@ public class LevelModel
 		foreach (PassCondition item in vo.passConditions)
 		{
 			// A pass condition of type 16 marks a boss level.
-			if (item.type == 16)
+			if (item.type == (int)Condition.BOSS)
 			{
 				return true;
 			}
