@@ -273,7 +273,7 @@ public class NetCache : FLEventDispatcherMono {
         }
 
         getRankList.start = 1;
-        getRankList.count = 100;
+        getRankList.count = NetConfig.totalRankNum;
         getRankList.range = NetMessage.RankRange.ALL;
 
         SingletonO<SocketService>.instance.SendToServer((ushort)NetMessage.pack.GET_RANK, getRankList);
