@@ -166,7 +166,7 @@ public class BinaryMessageHandler :SocketDispose{
         DelegateCallBack deleCallBack;
         // Callbacks come from a pool and return to it after they run in update, so fields are
         // assigned again each time.
-        deleCallBack = (DelegateCallBack)ObjectPool.getObject(typeof(DelegateCallBack), (object)data, delegateDic[param]);
+        deleCallBack = (DelegateCallBack)ObjectPool.getObject(typeof(DelegateCallBack), data, delegateDic[param]);
         deleCallBack.delegat = delegateDic[param];
         deleCallBack.data = data;
         lock (deleCallBacks) deleCallBacks.Enqueue(deleCallBack);
@@ -263,8 +263,6 @@ public class BinaryMessageHandler :SocketDispose{
     protected byte[] parseDataForServer(IExtensible data) {
         PrepareWriter();
 
-        Type type = data.GetType();
-
         serializer.Serialize(writeStream, data);
 
         byteLength = Convert.ToInt32(writeStream.Length);
@@ -298,10 +296,10 @@ public class BinaryMessageHandler :SocketDispose{
     //////////////////////////////////////////////////////////public
 
     public byte[] getSendBytes(IExtensible data, ushort param) {
-        return BinaryHand.ToBytes((ushort)param, 0, parseDataForServer(data));
+        return BinaryHand.ToBytes(param, 0, parseDataForServer(data));
     }
     public IExtensible ParseNetInfo<T>(byte[] respBytes) where T  : IExtensible {
-        return (IExtensible)parseServerData<T>(respBytes);
+        return parseServerData<T>(respBytes);
     }
     public IExtensible ParseNetInfo(IExtensible data, byte[] respBytes) {
         return parseServerData(data, respBytes);

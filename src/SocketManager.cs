@@ -59,7 +59,7 @@ public class SocketManager :SocketDispose {
         }
 
         if (thread == null) {
-            thread = new global::System.Threading.Thread(TryConnect);
+            thread = new Thread(TryConnect);
             thread.IsBackground = true;
         }
         thread.Start();
@@ -68,7 +68,6 @@ public class SocketManager :SocketDispose {
     }
 
     void connectResult(FLEventBase e) {
-        bool result = ((TcpClientEvent)e).result;
         DispatchEvent(e, string.Empty);
     }
 
@@ -131,6 +130,6 @@ public class SocketManager :SocketDispose {
     }
 
     public void AddProtoType(ushort packet, Type type) {
-        tasyncTcpClient.message.AddProtoType((ushort)packet, type);
+        tasyncTcpClient.message.AddProtoType(packet, type);
     }     
 }
