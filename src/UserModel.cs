@@ -362,9 +362,9 @@ public class UserModel
 		}
 
 		//删除现在的
-		playerVO.listOnLineRewards.Remove( playerVO.listOnLineRewards.Find(new Predicate<OnlineRewardVO>(delegate(OnlineRewardVO x) {
+		playerVO.listOnLineRewards.Remove( playerVO.listOnLineRewards.Find(delegate(OnlineRewardVO x) {
 			return x.mode == vo.mode && x.rewardID == vo.rewardID;
-		})));
+		}));
 
 		// When the removed step was the last one, no successor is added and the method returns
 		// null.
@@ -410,9 +410,9 @@ public class UserModel
 		}
 		
 		//删除现在的
-		playerVO.listOffLineRewards.Remove( playerVO.listOffLineRewards.Find(new Predicate<OfflineRewardVO>(delegate(OfflineRewardVO x) {
+		playerVO.listOffLineRewards.Remove( playerVO.listOffLineRewards.Find(delegate(OfflineRewardVO x) {
 			return x.rewardID == vo.rewardID;
-		})));
+		}));
 		
 		if(vo.index < groupRewardDic[vo.rewardID].Count-1){
 			playerVO.listOffLineRewards.Add(groupRewardDic[vo.rewardID][vo.index + 1]);
