@@ -16,7 +16,7 @@ public class Achivement : MonoBehaviour {
         this.achiveName.text = achiveName;
         this.achiveIntro.text = achiveIntro;
         // Reached when current meets or exceeds target, so 5 of 5 counts as reached.
-        isReach = (current >= target) ? true : false;
+        isReach = current >= target;
         achiveNum.text = current + "/" + target;
         // Greys every child widget including the labels set above; nothing here turns them back to
         // their own colour on a later call.
