@@ -23,7 +23,7 @@ public class LoginInView : UIBaseView
         // Socket listeners are registered before the name is restored so a result is never missed.
         SingletonO<SocketService>.instance.onConnectResult += OnConnectResult;
 
-        SingletonO<SocketService>.instance.AddRecListener<NetMessage.Login_Res>(209, LoginCallBack, true);
+        SingletonO<SocketService>.instance.AddRecListener<NetMessage.Login_Res>((ushort)NetMessage.pack.LOGIN_RES, LoginCallBack, true);
 
         mIsInited = false;
         
@@ -83,7 +83,7 @@ public class LoginInView : UIBaseView
             NetMessage.Login param = new NetMessage.Login();
             param.account = iptName.label.text;
 
-            SingletonO<SocketService>.instance.SendToServer(225, param);
+            SingletonO<SocketService>.instance.SendToServer((ushort)NetMessage.pack.LOGIN, param);
         }
     }
 

@@ -48,8 +48,7 @@ public class OtherModeEndView : MonoBehaviour
             protoData.maxCombo = SingletonO<UserModel>.instance.playerVO.bestCombo[(int)Config.mode];
             protoData.type = type;
 
-            // 227 is the message id the server expects for this payload.
-            SingletonO<SocketService>.instance.SendToServer(227, protoData);
+            SingletonO<SocketService>.instance.SendToServer((ushort)CS_ProtoType.EndlessScore, protoData);
         }
         #endregion
 
