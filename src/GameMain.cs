@@ -28,8 +28,7 @@ public class GameMain : UIBaseView
 		Config.loadingCount = 0;
 		gameObject.AddComponent<ResourceManager>();
 		gameObject.AddComponent<URLLoader>();
-		StaticDataService sds = SingletonO<StaticDataService>.instance;
-		sds.LoadData();
+		SingletonO<StaticDataService>.instance.LoadData();
 
 		// Only the macOS editor keeps isShangdi; on every other platform player data comes from
 		// file and is saved on quit.
