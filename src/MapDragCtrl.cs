@@ -83,7 +83,7 @@ public class MapDragCtrl : MonoBehaviour
     {
         if (gesture.touchCount > 1)
             return;
-        _enableScroll = _enableScroll == true ? false : false;
+        _enableScroll = false;
         previousTouchPosition = gesture.position;
     }
 
@@ -133,7 +133,7 @@ public class MapDragCtrl : MonoBehaviour
     void ClickLevel(Gesture gesture)
     {
         // Always disables scrolling so a tap stops any fling in progress.
-        _enableScroll = _enableScroll == true ? false : false;
+        _enableScroll = false;
         _ray = _currentCamera.ScreenPointToRay(Input.mousePosition);
         if (Physics.Raycast(_ray, out _hit, Mathf.Infinity, 1 << LayerMask.NameToLayer("Level")))
         {

@@ -23,7 +23,7 @@ public class MisstionButton : CommonButton {
     public void SetMissionState(int state) {
         // Any state of zero or above counts as enabled; only negative values lock and grey the
         // button.
-        bool isEnable = (state >= 0) ? true : false;
+        bool isEnable = state >= 0;
         // The label named unlocked is shown when disabled and the one named locked when enabled,
         // so the names run opposite to what they display.
         lbUnLocked.gameObject.SetActive(!isEnable);
