@@ -31,7 +31,7 @@ public class RewardUnitCtrl : MonoBehaviour {
         currentObtain = SingletonO<UserModel>.instance.OnlineRewardTaskGet(orVO.mode, orVO.rewardID);
         lbRewardPercentage.text = currentObtain.ToString() + "/" + orVO.condtionNum;
         // A condtionNum of zero makes this divide by zero and gives Infinity or NaN.
-        slRewardPercentage.value = (float)currentObtain / (float)orVO.condtionNum;
+        slRewardPercentage.value = (float)currentObtain / orVO.condtionNum;
         lbRewardItemNum.text = orVO.rewardItemNum.ToString();
         spItem.spriteName = SingletonO<ItemModel>.instance.staticItemData[orVO.rewardItemID].picName;
         currentRewardVO = orVO;
@@ -61,7 +61,7 @@ public class RewardUnitCtrl : MonoBehaviour {
         // Progress is capped at the target, so 7 of 5 shows as 5/5.
         currentObtain = currentObtain > orVO.condtionNum ? orVO.condtionNum : currentObtain;
         lbRewardPercentage.text = currentObtain.ToString() + "/" + orVO.condtionNum;
-        slRewardPercentage.value = (float)currentObtain / (float)orVO.condtionNum;
+        slRewardPercentage.value = (float)currentObtain / orVO.condtionNum;
         lbRewardItemNum.text = orVO.rewardItemNum.ToString();
         spItem.spriteName = SingletonO<ItemModel>.instance.staticItemData[orVO.rewardItemID].picName;
         currentRewardVO = orVO;
