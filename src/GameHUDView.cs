@@ -22,7 +22,7 @@ public class GameHUDView : UIBaseView
     }
 
     public BaseHUD[] childHUDs;
-    BaseHUD tmpHud;
+    BaseHUD currentHud;
     public ItemCtrl itemCtrl;
     void Awake()
     {
@@ -55,9 +55,9 @@ public class GameHUDView : UIBaseView
         }
 
         // childHUDs is indexed by the GameMode value, so its order must match the enum.
-        tmpHud = childHUDs[(int)Config.mode];
-        tmpHud.gameObject.SetActive(true);
-        tmpHud.Reset(vo);
+        currentHud = childHUDs[(int)Config.mode];
+        currentHud.gameObject.SetActive(true);
+        currentHud.Reset(vo);
         itemCtrl.InitItems();
     }
 
@@ -79,7 +79,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
-        tmpHud.InitHp(player1hp, player2hp);
+        currentHud.InitHp(player1hp, player2hp);
     }
     public void UpdateHp(int player, int hp, int loseHp)
     {
@@ -89,7 +89,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
-        tmpHud.UpdateHp(player, hp, loseHp);
+        currentHud.UpdateHp(player, hp, loseHp);
     }
 
     public void LoseHp(Vector3 pos, int player, int loseHp, int currentHp)
@@ -103,11 +103,11 @@ public class GameHUDView : UIBaseView
 
         if (player == 1)
         {
-            toPos = tmpHud.ctrl1.spHead.transform.position;
+            toPos = currentHud.ctrl1.spHead.transform.position;
         }
         else
         {
-            toPos = tmpHud.ctrl2.spHead.transform.position;
+            toPos = currentHud.ctrl2.spHead.transform.position;
         }
 
 
@@ -128,7 +128,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
-        tmpHud.LoseTotalHp(player, loseHp);
+        currentHud.LoseTotalHp(player, loseHp);
     }
 
     public void SetTurn(int player)
@@ -139,7 +139,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
-        tmpHud.SetTurn(player);
+        currentHud.SetTurn(player);
     }
 
     public void ShowGuide(int player, string text)
@@ -150,7 +150,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
-        tmpHud.ShowGuide(player, text);
+        currentHud.ShowGuide(player, text);
     }
     public void HideGuide()
     {
@@ -160,7 +160,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
-        tmpHud.HideGuide();
+        currentHud.HideGuide();
     }
     public bool IsPlayingGuide()
     {
@@ -174,7 +174,7 @@ public class GameHUDView : UIBaseView
         {
             return false;
         }
-        return tmpHud.isPlayingGuide;
+        return currentHud.isPlayingGuide;
     }
 
     public void ShowTarget(string text)
@@ -304,7 +304,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
-        tmpHud.SetPossibleMove(num);
+        currentHud.SetPossibleMove(num);
     }
 
     public void SetRemainMove(int num)
@@ -315,7 +315,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
-        tmpHud.SetRemainMove(num);
+        currentHud.SetRemainMove(num);
     }
 
     public void SetRemainTime(int sec)
@@ -326,7 +326,7 @@ public class GameHUDView : UIBaseView
             return;
         }
         //代码结
-        tmpHud.SetRemainTime(sec);
+        currentHud.SetRemainTime(sec);
     }
 
 
