@@ -17,7 +17,7 @@ public class LevelCtrl : MonoBehaviour {
     /// Shared scale for level buttons; the show tweens return buttons to this value rather than to
     /// one.
     /// </summary>
-    Vector3 tmpV = new Vector3(0.7f, 0.7f, 0.7f);
+    Vector3 buttonScale = new Vector3(0.7f, 0.7f, 0.7f);
     public void InitLevels() {
         vo = SingletonO<UserModel>.instance.playerVO;
         levelPos = SingletonO<LevelModel>.instance.levelPosData;
@@ -25,7 +25,7 @@ public class LevelCtrl : MonoBehaviour {
         // Level i uses levelPos[i - 1], so the position list must hold at least as many entries as
         // there are static levels.
         for (int i = 1; i <= SingletonO<LevelModel>.instance.staticLevelData.Count; i++) {
-            LevelBtnCtrl levelBtnCtrl = Instance.InitByLP(PrefabConfig.Level_Button, "Level_" + i, this.transform, levelPos[i - 1], tmpV).GetComponent<LevelBtnCtrl>();
+            LevelBtnCtrl levelBtnCtrl = Instance.InitByLP(PrefabConfig.Level_Button, "Level_" + i, this.transform, levelPos[i - 1], buttonScale).GetComponent<LevelBtnCtrl>();
             levelBtnCtrl.gameObject.layer = LayerHelper.layer("Level");
             levelBtnCtrl.Init(i);
             // bestLevel is the level in progress: lower levels are completed with their stored
@@ -63,14 +63,14 @@ public class LevelCtrl : MonoBehaviour {
                 mLevelDic[key].transform.localScale = Vector3.zero;
             }
             if (mLevelDic[key].transform.localScale == Vector3.zero) {
-                LeanTween.scale(mLevelDic[key].gameObject, tmpV, 0.8f).setEase(LeanTweenType.easeOutBounce);
+                LeanTween.scale(mLevelDic[key].gameObject, buttonScale, 0.8f).setEase(LeanTweenType.easeOutBounce);
             }
         }
     }
 
     public void ShowLevels() {
         foreach (var key in mLevelDic.Keys) {
-            mLevelDic[key].transform.localScale = tmpV;
+            mLevelDic[key].transform.localScale = buttonScale;
         }
     }
 
