@@ -33,8 +33,8 @@ public class LevelModeEndView : UIBaseView
 	public GameObject[] goesStarBombEffect;
 
     GameObject goResult;
-    UIButton tmpBtn;
-    LevelRankView tmpRank;
+    UIButton openRankBtn;
+    LevelRankView openRank;
 
     /// <summary>
     /// A negative tmpStar means the level was lost; zero or more is a pass with that many stars.
@@ -264,46 +264,46 @@ public class LevelModeEndView : UIBaseView
     //切换关卡排名按钮
     public void OnClickRanks()
     {
-        // Pressing the active tab again closes the rank list and brings the result back; tmpBtn is
-        // then cleared so the next press counts as a fresh choice.
-        if (UIButton.current == tmpBtn)
+        // Pressing the active tab again closes the rank list and brings the result back;
+        // openRankBtn is then cleared so the next press counts as a fresh choice.
+        if (UIButton.current == openRankBtn)
         {
             goResult.SetActive(true);
 
-            tmpRank.Hide();
-            tmpBtn.GetComponent<UITweener>().PlayReverse();
-            tmpBtn = null;
+            openRank.Hide();
+            openRankBtn.GetComponent<UITweener>().PlayReverse();
+            openRankBtn = null;
         }
         else if (UIButton.current == btnServerRanks)
         {
             // Only one rank list is shown at a time; the one open before is hidden first.
-            if (tmpRank != null)
+            if (openRank != null)
             {
-                tmpRank.Hide();
+                openRank.Hide();
             }
-            tmpBtn = btnServerRanks;
-            tmpRank = serverRank;
+            openRankBtn = btnServerRanks;
+            openRank = serverRank;
 
             btnServerRanks.GetComponent<UITweener>().PlayForward();
             btnFriendRanks.GetComponent<UITweener>().PlayReverse();
 
             goResult.SetActive(false);
-            tmpRank.Show();
+            openRank.Show();
         }
         else if (UIButton.current == btnFriendRanks)
         {
-            if (tmpRank != null)
+            if (openRank != null)
             {
-                tmpRank.Hide();
+                openRank.Hide();
             }
-            tmpBtn = btnFriendRanks;
-            tmpRank = friendRank;
+            openRankBtn = btnFriendRanks;
+            openRank = friendRank;
 
             btnFriendRanks.GetComponent<UITweener>().PlayForward();
             btnServerRanks.GetComponent<UITweener>().PlayReverse();
 
             goResult.SetActive(false);
-            tmpRank.Show();
+            openRank.Show();
         }
     }
 }

@@ -32,8 +32,8 @@ public class ReadyGameView : UIBaseView
 
     private UILabel lbIntro;
 
-    private UIButton tmpBtn;
-    private LevelRankView tmpRank;
+    private UIButton openRankBtn;
+    private LevelRankView openRank;
 
     private void Awake()
     {
@@ -159,21 +159,21 @@ public class ReadyGameView : UIBaseView
     /// </summary>
     void Reset()
     {
-        if (btnServerRanks == tmpBtn)
+        if (btnServerRanks == openRankBtn)
         {
             btnServerRanks.GetComponent<UITweener>().ResetToBeginning();
         }
-        else if (btnFriendRanks == tmpBtn)
+        else if (btnFriendRanks == openRankBtn)
         {
             btnFriendRanks.GetComponent<UITweener>().ResetToBeginning();
         }
 
         goLevelInfo.SetActive(true);
-        if (tmpRank != null)
-            tmpRank.Hide();
+        if (openRank != null)
+            openRank.Hide();
 
-        tmpRank = null;
-        tmpBtn = null;
+        openRank = null;
+        openRankBtn = null;
     }
 
     public void HideAndReset()
@@ -190,38 +190,38 @@ public class ReadyGameView : UIBaseView
     /// </summary>
     public void OnClickRanks()
     {
-        if (UIButton.current == tmpBtn)
+        if (UIButton.current == openRankBtn)
         {
             goLevelInfo.SetActive(true);
-            tmpRank.Hide();
-            tmpBtn.GetComponent<UITweener>().PlayReverse();
-            tmpBtn = null;
+            openRank.Hide();
+            openRankBtn.GetComponent<UITweener>().PlayReverse();
+            openRankBtn = null;
             return;
         }
         if (UIButton.current == btnServerRanks)
         {
-            if (tmpRank != null)
+            if (openRank != null)
             {
-                tmpRank.Hide();
+                openRank.Hide();
                 
             }
-            tmpBtn = btnServerRanks;
-            tmpRank = serverRank;
+            openRankBtn = btnServerRanks;
+            openRank = serverRank;
             btnServerRanks.GetComponent<UITweener>().PlayForward();
             btnFriendRanks.GetComponent<UITweener>().PlayReverse();
             goLevelInfo.SetActive(false);
-            tmpRank.Show();
+            openRank.Show();
         }
         else if (UIButton.current == btnFriendRanks)
         {
-            if (tmpRank != null)
-                tmpRank.Hide();
-            tmpBtn = btnFriendRanks;
-            tmpRank = friendRank;
+            if (openRank != null)
+                openRank.Hide();
+            openRankBtn = btnFriendRanks;
+            openRank = friendRank;
             btnFriendRanks.GetComponent<UITweener>().PlayForward();
             btnServerRanks.GetComponent<UITweener>().PlayReverse();
             goLevelInfo.SetActive(false);
-            tmpRank.Show();
+            openRank.Show();
         }
     }
 }
