@@ -28,7 +28,7 @@ public class LevelModeEndView : UIBaseView
 
     public Transform tranYanHua;
 
-    int tmpLevel;
+    int level;
 
 	public GameObject[] goesStarBombEffect;
 
@@ -37,12 +37,12 @@ public class LevelModeEndView : UIBaseView
     LevelRankView openRank;
 
     /// <summary>
-    /// A negative tmpStar means the level was lost; zero or more is a pass with that many stars.
+    /// A negative star count means the level was lost; zero or more is a pass with that many stars.
     /// </summary>
-    public void ShowResult(int tmpLevel, int tmpStar, int score)
+    public void ShowResult(int level, int star, int score)
     {
-        this.tmpLevel = tmpLevel;
-        if (tmpStar < 0)
+        this.level = level;
+        if (star < 0)
         {
             goFail.SetActive(true);
             goSuccess.SetActive(false);
@@ -50,9 +50,9 @@ public class LevelModeEndView : UIBaseView
 
             // Treasure slot shows one of three states: already opened, a pending count from the
             // "TmpTreasure" pref, or a question mark when nothing is pending.
-            if (SingletonO<LevelModel>.instance.HasTreasure(tmpLevel))
+            if (SingletonO<LevelModel>.instance.HasTreasure(level))
             {
-                if (SingletonO<UserModel>.instance.HasGotTreasure(tmpLevel))
+                if (SingletonO<UserModel>.instance.HasGotTreasure(level))
                 {
                     goFailTreasure[0].SetActive(true);
                 }
@@ -74,7 +74,7 @@ public class LevelModeEndView : UIBaseView
             // Losing costs one HP before the rank request is made, and the rank is only fetched
             // here, not sent.
             SingletonO<UserModel>.instance.RemoveOneHp();
-            NetCache.instance.AskLevelData(tmpLevel, serverRank.OnGetRank);
+            NetCache.instance.AskLevelData(level, serverRank.OnGetRank);
         }
         else
         {
@@ -87,10 +87,10 @@ public class LevelModeEndView : UIBaseView
 
             #region 赛后宝箱 goSuccessTreasure
 
-            if (SingletonO<LevelModel>.instance.HasTreasure(tmpLevel))
+            if (SingletonO<LevelModel>.instance.HasTreasure(level))
             {
                 //如果已经获得过，显示打开
-                if (Config.playerVO.levelInfos[tmpLevel - 1].getTreasure)
+                if (Config.playerVO.levelInfos[level - 1].getTreasure)
                 {
                     goSuccessTreasure[0].SetActive(true);
                 }
@@ -102,7 +102,7 @@ public class LevelModeEndView : UIBaseView
                     goSuccessTreasure[2].transform.FindChild("num").GetComponent<UILabel>().text = PlayerPrefs.GetInt("TmpTreasure").ToString();
                     // Marking the treasure as taken here means the next pass of this level shows
                     // the opened state instead of the count.
-                    Config.playerVO.levelInfos[tmpLevel - 1].getTreasure = true;
+                    Config.playerVO.levelInfos[level - 1].getTreasure = true;
                 }
                 else
                 {
@@ -121,12 +121,12 @@ public class LevelModeEndView : UIBaseView
             CallLaterRepeat("PlayYanhuaEffect", 0.5f, 0.5f);
             // The map is updated before the star animation starts, so it already holds the new
             // star count when the player returns.
-            ViewHelp.GetView<LevelMapView>().UpdateLevelMap(tmpLevel, tmpStar);
+            ViewHelp.GetView<LevelMapView>().UpdateLevelMap(level, star);
             GameHUDView.uInstance.ClearAnger();
-            StartCoroutine(ShowStars(tmpStar));
+            StartCoroutine(ShowStars(star));
 
             // On a pass the result is uploaded and the rank callback is fed from the server reply.
-            NetCache.instance.SendLevelData(tmpLevel, serverRank.OnGetRank);
+            NetCache.instance.SendLevelData(level, serverRank.OnGetRank);
         }
     }
 
@@ -139,14 +139,14 @@ public class LevelModeEndView : UIBaseView
 
     /// <summary>
     /// Each star gets its sound and burst effect 0.5 s apart; goesStarBombEffect needs at least
-    /// tmpStar entries.
+    /// one entry per star.
     /// </summary>
-    IEnumerator ShowStars(int tmpStar)
+    IEnumerator ShowStars(int star)
     {
-        starAnimCtrl.ShowStars(tmpStar);
+        starAnimCtrl.ShowStars(star);
         yield return new WaitForSeconds(0.5f);
 
-        for (int i = 0; i < tmpStar; i++)
+        for (int i = 0; i < star; i++)
         {
 			SoundManager.Instance.PlayEffect(SoundType.GetStar);
 			goesStarBombEffect[i].GetComponent<ParticleSystem>().Play();
