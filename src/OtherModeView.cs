@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Leaderboard screen for the move-limited (Classical), timed and endless modes; one container,
-/// grid and list of row objects per mode, with goTmp and listTmpObjs pointing at the selected
-/// mode's set.
+/// grid and list of row objects per mode, with goSelectedContainer and listSelectedObjs pointing
+/// at the selected mode's set.
 /// </summary>
 public class OtherModeView : UIBaseView
 {
@@ -14,7 +14,7 @@ public class OtherModeView : UIBaseView
 
     public CommonTip noLifeTip;
 
-    private GameObject goTmp;
+    private GameObject goSelectedContainer;
 
     public UILabel lbIntro;
     private List<GameObject> listTimeObjs = new List<GameObject>();
@@ -38,8 +38,8 @@ public class OtherModeView : UIBaseView
         // Classical is preselected, so mode, container and row list must start in agreement with
         // it; OnClick keeps all three in step afterwards.
         mSelectMode = GameMode.MoveMode;
-        goTmp = goClassicalContainer;
-        listTmpObjs = listClassicalObjs;
+        goSelectedContainer = goClassicalContainer;
+        listSelectedObjs = listClassicalObjs;
     }
 
     public void Back()
@@ -93,20 +93,20 @@ public class OtherModeView : UIBaseView
         if(UIButton.current.name == "Classical")
         {
             mSelectMode = GameMode.MoveMode;
-            listTmpObjs = listClassicalObjs;
-            goTmp = goClassicalContainer;
+            listSelectedObjs = listClassicalObjs;
+            goSelectedContainer = goClassicalContainer;
         }
         else if (UIButton.current.name == "Time")
         {
             mSelectMode = GameMode.TimeMode;
-            listTmpObjs = listTimeObjs;
-            goTmp = goTimeContainer;
+            listSelectedObjs = listTimeObjs;
+            goSelectedContainer = goTimeContainer;
         }
         else
         {
             mSelectMode = GameMode.DeathMode;
-            listTmpObjs = listEndlessObjs;
-            goTmp = goEndlessContainer;
+            listSelectedObjs = listEndlessObjs;
+            goSelectedContainer = goEndlessContainer;
         }
         lastBtn = UIButton.current;
     }
@@ -117,9 +117,9 @@ public class OtherModeView : UIBaseView
     /// </summary>
     public void PlayForwardRankAnimation()
     {
-        for (int i = 0; i < listTmpObjs.Count; i++)
+        for (int i = 0; i < listSelectedObjs.Count; i++)
         {
-            UITweener tween = listTmpObjs[i].GetComponentsInChildren<UITweener>()[0];
+            UITweener tween = listSelectedObjs[i].GetComponentsInChildren<UITweener>()[0];
             tween.delay = i * 0.1f;
             tween.duration = 0.3f;
             tween.ResetToBeginning();
@@ -133,10 +133,10 @@ public class OtherModeView : UIBaseView
     /// </summary>
     public void PlayReverseRankAnimation()
     {
-        for (int i = 0; i < listTmpObjs.Count; i++)
+        for (int i = 0; i < listSelectedObjs.Count; i++)
         {
-            print(listTmpObjs[i].name);
-            UITweener tween = listTmpObjs[i].GetComponentsInChildren<UITweener>()[1];
+            print(listSelectedObjs[i].name);
+            UITweener tween = listSelectedObjs[i].GetComponentsInChildren<UITweener>()[1];
             tween.delay = 0.3f + i * 0.1f;
             tween.duration = 0.3f;
             tween.ResetToBeginning();
@@ -169,7 +169,7 @@ public class OtherModeView : UIBaseView
     RankModel mRankModel;
     PlayerVO mMyselfVO;
 
-    private List<GameObject> listTmpObjs;
+    private List<GameObject> listSelectedObjs;
     private GameMode mSelectMode;
     private Transform current;
 
