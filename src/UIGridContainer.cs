@@ -14,7 +14,7 @@ public class UIGridContainer : UIBaseView {
 	/// </summary>
 	public UIGridUnit AddUnit(string prefabName)
 	{
-		GameObject go =  Instance.Init(prefabName, "Unit", tranGridContainer) as GameObject;
+		GameObject go =  Instance.Init(prefabName, "Unit", tranGridContainer);
 		UIGridUnit unit = go.GetComponent<UIGridUnit>();
 		
 		listGridUnits.Add(unit);

@@ -21,7 +21,7 @@ public class UIManager : UIBaseView
 
     public void ShowUI()
     {
-        GameObject go = (GameObject)GameObject.Instantiate(Resources.Load("UIRoot")) as GameObject;
+        GameObject go = (GameObject)GameObject.Instantiate(Resources.Load("UIRoot"));
         go.name = "UIRoot";
     }
 
