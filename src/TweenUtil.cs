@@ -13,7 +13,6 @@ public class TweenUtil
     {
         if (dicTweenIds.ContainsKey(name))
         {
-            float lastSetValue = dicTmpValue[name];
             if (isOverride)
             {
                 // Cancels only the earlier tween stored under this name. Without isOverride, that
