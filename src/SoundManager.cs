@@ -11,7 +11,7 @@ public class SoundManager : FLEventDispatcherMono
     private AudioSource bgmAudio;
     private AudioClip lastClip;
     private Dictionary<SoundType, AudioClip> audiosDic = new Dictionary<SoundType, AudioClip>();
-    private Dictionary<SoundType, bool> limitDir = new Dictionary<SoundType, bool>();
+    private Dictionary<SoundType, bool> repeatGuard = new Dictionary<SoundType, bool>();
     private Dictionary<string, AudioClip> dicPSClips = new Dictionary<string, AudioClip>();
     private List<AudioSource> listAudios = new List<AudioSource>();
     private Dictionary<SoundType, AudioSource> dicAudios = new Dictionary<SoundType, AudioSource>();
@@ -118,7 +118,7 @@ public class SoundManager : FLEventDispatcherMono
         // stored as null.
         audiosDic.Add(type, Resources.Load(soundName) as AudioClip);
         // A freshly loaded type starts unguarded.
-        limitDir[type] = false;
+        repeatGuard[type] = false;
     }
 
     public void PlayEffect(SoundType type)
@@ -138,7 +138,7 @@ public class SoundManager : FLEventDispatcherMono
     {
         // Stopping is skipped while the repeat guard is set, that is, during the first 0.1 s of
         // playback.
-        if (dicAudios.ContainsKey(type) && !limitDir[type])
+        if (dicAudios.ContainsKey(type) && !repeatGuard[type])
         {
             Destroy(dicAudios[type]);
             dicAudios.Remove(type);
@@ -149,7 +149,7 @@ public class SoundManager : FLEventDispatcherMono
     ///播放音效.
     IEnumerator Play(SoundType type)
     {
-        if (audiosDic.ContainsKey(type) && !limitDir[type])
+        if (audiosDic.ContainsKey(type) && !repeatGuard[type])
         {
             AudioSource audioSrc = gameObject.AddComponent<AudioSource>();
             audioSrc.clip = audiosDic[type];
@@ -160,14 +160,14 @@ public class SoundManager : FLEventDispatcherMono
                 dicAudios.Add(type, audioSrc);
             }
             audioSrc.Play();
-            limitDir[type] = true;
+            repeatGuard[type] = true;
             // The repeat guard holds for one 0.1 s wait. Another request for this type in that
             // window is dropped, and StopPlayEffect ignores it too. The loop runs at least once,
             // since the source reports playing right after Play.
             while (audioSrc != null && audioSrc.isPlaying)
             {
                 yield return new WaitForSeconds(0.1f);
-                limitDir[type] = false;
+                repeatGuard[type] = false;
             }
             // StopPlayEffect may have destroyed this source mid-play. Unity then compares it equal
             // to null, so it is not destroyed twice.
