@@ -13,17 +13,17 @@ static public class GameObjectExtension
         son.transform.localPosition = pos;
     }
 
-    static public void reInitPos(this GameObject trans)
+    static public void reInitPos(this GameObject go)
     {
-        trans.setPosition(0, 0);
+        go.setPosition(0, 0);
     }
 
     /// <summary>
     /// A null axis keeps its current value.
     /// </summary>
-    static public void setPosition(this GameObject trans, float? x = null, float? y = null, float? z = null)
+    static public void setPosition(this GameObject go, float? x = null, float? y = null, float? z = null)
     {
-        var pos = trans.transform.localPosition;
+        var pos = go.transform.localPosition;
 
         if (x.HasValue)
         {
@@ -40,7 +40,7 @@ static public class GameObjectExtension
             pos.z = z.Value;
         }
 
-        trans.transform.localPosition = pos;
+        go.transform.localPosition = pos;
     }
 	
 	static public void setPosition(this MonoBehaviour mono, float? x = null, float? y = null, float? z = null)
@@ -51,9 +51,9 @@ static public class GameObjectExtension
     /// <summary>
     /// Deeper layers come forward: layer 3 gives z = -0.03.
     /// </summary>
-    static public void Zsort(this GameObject trans, int layer)
+    static public void Zsort(this GameObject go, int layer)
     {
-        trans.setPosition(null, null, -0.01f * layer);
+        go.setPosition(null, null, -0.01f * layer);
     }
 
     static public Transform[] GetChilds(this Transform tran)
@@ -127,14 +127,14 @@ static public class GameObjectExtension
     /// <summary>
     /// The bool argument picks this overload. isLocal false edits the world position instead.
     /// </summary>
-    public static void setPosition(this GameObject trans, bool isLocal = true, float? x = null, float? y = null, float? z = null)
+    public static void setPosition(this GameObject go, bool isLocal = true, float? x = null, float? y = null, float? z = null)
     {
         Vector3 pos;
 
         if (isLocal)
-            pos = trans.transform.localPosition;
+            pos = go.transform.localPosition;
         else
-            pos = trans.transform.position;
+            pos = go.transform.position;
 
         if (x.HasValue)
         {
@@ -152,9 +152,9 @@ static public class GameObjectExtension
         }
 
         if (isLocal)
-            trans.transform.localPosition = pos;
+            go.transform.localPosition = pos;
         else
-            trans.transform.position = pos;
+            go.transform.position = pos;
     }
 
     /// <summary>
