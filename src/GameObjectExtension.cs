@@ -205,19 +205,19 @@ static public class GameObjectExtension
     /// </summary>
     static private void setScale(GameObject gameObject, float? x, float? y, float? z)
     {
-        var pos = gameObject.transform.localScale;
+        var scale = gameObject.transform.localScale;
         if (x.HasValue)
         {
-            pos.x = x.Value;
+            scale.x = x.Value;
         }
         if (y.HasValue)
         {
-            pos.y = y.Value;
+            scale.y = y.Value;
         }
         if (z.HasValue)
         {
-            pos.z = z.Value;
+            scale.z = z.Value;
         }
-        gameObject.transform.localScale = pos;
+        gameObject.transform.localScale = scale;
     }
 }
