@@ -11,7 +11,7 @@ public class ChangeColorPanelCtrl : MonoBehaviour
 
     private static ChangeColorPanelCtrl _instance;
 
-    public static ChangeColorPanelCtrl Instacne
+    public static ChangeColorPanelCtrl Instance
     {
         get 
         { 

@@ -264,7 +264,7 @@ public partial class ChessBoard
                 break;
             case 3:
                 // The colour picked on the panel; NULL means none has been picked yet.
-                ChessType targetType = ChangeColorPanelCtrl.Instacne.chessType;
+                ChessType targetType = ChangeColorPanelCtrl.Instance.chessType;
                 if (GameConfig.JudgeIfNormalChess(chess.chessType)
                     && chess.chessType != targetType
                     && targetType != ChessType.NULL

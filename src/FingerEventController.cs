@@ -185,8 +185,8 @@ public class FingerEventController : FLEventDispatcherMono {
             {
                 if (CheckHit())
                 {
-                    ChangeColorPanelCtrl.Instacne.SetChoose(_hit.collider.gameObject.name);
-                    ChangeColorPanelCtrl.Instacne.Hide();
+                    ChangeColorPanelCtrl.Instance.SetChoose(_hit.collider.gameObject.name);
+                    ChangeColorPanelCtrl.Instance.Hide();
                 }
                 return true;
             }

@@ -75,7 +75,7 @@ public class ItemCtrl : MonoBehaviour
         }
         // Another booster taking over from the colour-change one closes its colour panel.
         if (selectedItemId == 3 && itemId != 3) {
-            ChangeColorPanelCtrl.Instacne.Hide();
+            ChangeColorPanelCtrl.Instance.Hide();
         }
         // Instant-use boosters apply at once and never stay selected; the booster they deselected
         // is no longer selected either.
@@ -89,9 +89,9 @@ public class ItemCtrl : MonoBehaviour
         // 点到换色那个道具的时候调出换色面板
         if (itemId == 3) {
             if (itemsDic[itemId].isChosen) {
-                ChangeColorPanelCtrl.Instacne.Show();
+                ChangeColorPanelCtrl.Instance.Show();
             } else {
-                ChangeColorPanelCtrl.Instacne.Hide();
+                ChangeColorPanelCtrl.Instance.Hide();
             }
         }
         if (itemsDic[itemId].isChosen)

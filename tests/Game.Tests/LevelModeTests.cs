@@ -165,6 +165,6 @@ public class LevelModeTests
         Assert.Equal(1, player.itemInfos[0].itemNum); // the charge was dropped with the reshuffle, not used on the tap
 
         World.Run("click Item3", "click Item0");
-        Assert.False(ChangeColorPanelCtrl.Instacne.gameObject.activeSelf);
+        Assert.False(ChangeColorPanelCtrl.Instance.gameObject.activeSelf);
     }
 }
