@@ -42,7 +42,7 @@ public class CStringUtil
     /// <summary>
     /// Logs a separator line made of the given string repeated.
     /// </summary>
-    public static void DebugLogSpiteLine(string s)
+    public static void DebugLogSplitLine(string s)
     {
         StringBuilder line = new StringBuilder();
         for (int i = 0; i < 40; i++)

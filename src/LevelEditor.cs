@@ -386,9 +386,9 @@ public class LevelEditor : UIBaseView {
 
         vo.passConditions = mPassConditions;
 
-        CStringUtil.DebugLogSpiteLine("#");
+        CStringUtil.DebugLogSplitLine("#");
         CStringUtil.DebugLog<PassCondition>("passCondition",mPassConditions);
-        CStringUtil.DebugLogSpiteLine("#");
+        CStringUtil.DebugLogSplitLine("#");
 
         // A level with no pass condition is rejected before anything is written.
         if(mPassConditions.Count == 0){
@@ -398,7 +398,7 @@ public class LevelEditor : UIBaseView {
         vo.limitConditions = mLimitConditions;
 
         CStringUtil.DebugLog<PassCondition>("limitCondition",mLimitConditions);
-        CStringUtil.DebugLogSpiteLine("#");
+        CStringUtil.DebugLogSplitLine("#");
 
         // At most one of the new, insert and edit paths runs. New appends at the end. Insert
         // places the level at the chosen 1-based slot and renumbers the entries after it.
@@ -738,9 +738,9 @@ public class LevelEditor : UIBaseView {
 
         vo.passConditions = mPassConditions;
 
-        CStringUtil.DebugLogSpiteLine("#");
+        CStringUtil.DebugLogSplitLine("#");
         CStringUtil.DebugLog<PassCondition>("passCondition",mPassConditions);
-        CStringUtil.DebugLogSpiteLine("#");
+        CStringUtil.DebugLogSplitLine("#");
 
         if(mPassConditions.Count == 0){
             GUIUtil.ShowText("至少需要有一个过关条件,保存失败!",4,1);
@@ -749,7 +749,7 @@ public class LevelEditor : UIBaseView {
         vo.limitConditions = mLimitConditions;
 
         CStringUtil.DebugLog<PassCondition>("limitCondition",mLimitConditions);
-        CStringUtil.DebugLogSpiteLine("#");
+        CStringUtil.DebugLogSplitLine("#");
 
         if(isNew){
             GUIUtil.ShowText("第 " + tmpSelectedLevel + " 分支关新建成功！",4,1);
