@@ -31,7 +31,6 @@ public enum Condition
 	TREASURE_BOX = 32,	/*宝箱*/
 
 	NORMAL  = 33,		//正常过关
-	CRUSH   = NORMAL,	//a new trigger row's default in the level editor
 	LIMIT_RANDOM_BOX = 34,		//有限随机箱子
 
 	RAINBOW = 35,		/*关卡AI用*/
